@@ -93,3 +93,45 @@ public class NodeComparer : IComparer<PriorityNode>
         
     }
 }
+
+/// <summary>
+/// A grid of GridNode cells over the area from MapStartPosition, Width by Length cells of Tilesize. Obstacles
+/// mark the cells they cover as not walkable and free them again.
+/// </summary>
+public class Pathfinder : MonoBehaviour {
+    public static Pathfinder Instance;
+    public Vector3 MapStartPosition;
+    public int Width = 10;
+    public int Length = 10;
+    public float Tilesize = 1f;
+    public GridNode[,] Map;
+    void Awake() {
+        Instance = this;
+        Map = new GridNode[Width, Length];
+        for (int x = 0; x < Width; x++)
+            for (int y = 0; y < Length; y++)
+                Map[x, y] = new GridNode(x, y, MapStartPosition.y, y * Width + x, MapStartPosition.x + x * Tilesize, MapStartPosition.z + y * Tilesize, true);
+    }
+    /// <summary>
+    /// Marks the cell under each point as not walkable and hands the distinct cells to done.
+    /// </summary>
+    public void AAAAAAAAAAAAAAAha(List<Vector3> points, System.Action<List<Vector2>> done) {
+        List<Vector2> cells = new List<Vector2>();
+        foreach (Vector3 p in points) {
+            int x = Mathf.FloorToInt((p.x - MapStartPosition.x) / Tilesize);
+            int y = Mathf.FloorToInt((p.z - MapStartPosition.z) / Tilesize);
+            if (x < 0 || y < 0 || x >= Width || y >= Length || cells.Contains(new Vector2(x, y)))
+                continue;
+            Map[x, y].isWalkable = false;
+            cells.Add(new Vector2(x, y));
+        }
+        done(cells);
+    }
+    /// <summary>
+    /// Marks the given cells walkable again.
+    /// </summary>
+    public void AAAAAAAAAAAAAAAAAAAho(List<Vector2> cells) {
+        foreach (Vector2 c in cells)
+            Map[(int)c.x, (int)c.y].isWalkable = true;
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// A waypoint of the WaypointPathfinder's map: an object tagged "Waypoint" with its neighbours set in the scene.
+/// </summary>
+public class WaypointNode : MonoBehaviour {
+    public int ID;
+    public List<WaypointNode> neighbors = new List<WaypointNode>();
+    public Vector3 position { get { return transform.position; } }
+}
+
+/// <summary>
+/// A waypoint during one search: distanceFromA is the estimate to the end, distanceFromB the cost from the start,
+/// indexTranslater its slot in the open list's heap.
+/// </summary>
+public class PathNode {
+    public Vector3 position;
+    public int ID;
+    public PathNode parent;
+    public List<WaypointNode> neighbors;
+    public float distanceFromA;
+    public float distanceFromB;
+    public float totalCost;
+    public int indexTranslater;
+    public PathNode(Vector3 position, int ID, PathNode parent, List<WaypointNode> neighbors, float distanceFromA, float distanceFromB, float totalCost) {
+        this.position = position;
+        this.ID = ID;
+        this.parent = parent;
+        this.neighbors = neighbors;
+        this.distanceFromA = distanceFromA;
+        this.distanceFromB = distanceFromB;
+        this.totalCost = totalCost;
+    }
+}
+
+public class PathRequest {
+    public Vector3 startNode;
+    public Vector3 EndNode;
+    public System.Action<List<Vector3>> Callback;
+    public PathRequest(Vector3 startNode, Vector3 endNode, System.Action<List<Vector3>> callback) {
+        this.startNode = startNode;
+        EndNode = endNode;
+        Callback = callback;
+    }
+}
