@@ -209,7 +209,7 @@ public class GearManager : MonoBehaviour {
 		if(strGear1 > 0) {
 		
 			// 클래스에 기본 무기를 넣어줌
-			ItemCatalog.CatalogItem weapon1 = ItemCatalog.inst.GetWeaponByIndex(strGear1-1);
+			ItemCatalog.CatalogItem weapon1 = ItemCatalog.inst.GetItem(strGear1-1);
 
 			// 무기 추가
 			AddPlayerWeaponRegister(weapon1);
@@ -220,7 +220,7 @@ public class GearManager : MonoBehaviour {
 		if(strGear2 > 0) {
 		
 			// 클래스에 기본 무기를 넣어줌
-			ItemCatalog.CatalogItem weapon2 = ItemCatalog.inst.GetWeaponByIndex(strGear2-1);
+			ItemCatalog.CatalogItem weapon2 = ItemCatalog.inst.GetItem(strGear2-1);
 
 			// 무기 추가
 			AddPlayerWeaponRegister(weapon2);
@@ -231,7 +231,7 @@ public class GearManager : MonoBehaviour {
 		if(arrayCount <= 0) {
 
 			// 마이박스에 무기가 없다면 기본무기를 세팅
-			ItemCatalog.CatalogItem defaultWeapon = ItemCatalog.inst.GetWeaponByIndex(0);
+			ItemCatalog.CatalogItem defaultWeapon = ItemCatalog.inst.GetItem(0);
 
 			// 무기 추가
 			AddPlayerWeaponRegister(defaultWeapon);
@@ -877,7 +877,7 @@ public class GearManager : MonoBehaviour {
 			// modelId is used directly as the catalog index here, while EquipLoadout subtracts one
 			// from its arguments. The magazine is not refilled, so clipAmmo can end up above a
 			// smaller clipSize.
-			ItemCatalog.CatalogItem weapon = ItemCatalog.inst.GetWeaponByIndex(model);
+			ItemCatalog.CatalogItem weapon = ItemCatalog.inst.GetItem(model);
 			if(weapon == null) {
 				continue;
 			}

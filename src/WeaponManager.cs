@@ -69,29 +69,29 @@ public class WeaponManager : MonoBehaviour {
     {
         // nEndCnt is stored as gun index + 1, so 0 means nothing is equipped. For example, nEndCnt
         // 3 puts gun 2 in the slot.
-        PlayerInventory.WeaponSlot skillNode = PlayerInventory.inst.getSkillNodeBySkillId(
-            AppConfig.inst.getCurSlotIndex(), 
+        PlayerInventory.WeaponSlot skillNode = PlayerInventory.inst.GetWeaponSlot(
+            AppConfig.inst.LobbyCharSlot(), 
             0);
 
         int cnt = 0;
 
-        if (skillNode != null && skillNode.nEndCnt > 0)
+        if (skillNode != null && skillNode.idx > 0)
         {
-            SetSlotValue(0, skillNode.nEndCnt - 1);
+            SetSlotValue(0, skillNode.idx - 1);
             cnt++;
         }
 
-        PlayerInventory.WeaponSlot skillNode_1 = PlayerInventory.inst.getSkillNodeBySkillId(
-            AppConfig.inst.getCurSlotIndex(),
+        PlayerInventory.WeaponSlot skillNode_1 = PlayerInventory.inst.GetWeaponSlot(
+            AppConfig.inst.LobbyCharSlot(),
             1);
 
         // If the inventory has no node for slot 1, the slot keeps its current value instead of
         // being cleared.
         if (skillNode_1 != null)
         {
-            if (skillNode_1.nEndCnt > 0)
+            if (skillNode_1.idx > 0)
             {
-                SetSlotValue(1, skillNode_1.nEndCnt - 1);
+                SetSlotValue(1, skillNode_1.idx - 1);
                 cnt++;
             }
             else
@@ -219,7 +219,7 @@ public class WeaponManager : MonoBehaviour {
 	void loadWeaponModel()
 	{
 		// Load Weapon Models
-		for (int i = 0; i < ItemCatalog.inst.getWeaponModelCount (); ++ i) 
+		for (int i = 0; i < ItemCatalog.inst.GetItemCount (); ++ i) 
 		{
 			// Make Model Path
 			string path = getModelPathById (i);
@@ -267,6 +267,7 @@ public class WeaponManager : MonoBehaviour {
 	public void RefreshWeapons()
 	{
         refreshGraphic();
+        refreshWeaponModel();
 
         for (int i = 0; i < equips.Count; ++i)
         {

@@ -39,30 +39,30 @@ public class WeaponNode : MonoBehaviour {
 
 	public void SyncSlotsFromInventory()
 	{
-		Debug.Log("ResetSlot !! " + AppConfig.Instance.GetEquipingType());
+		Debug.Log("ResetSlot !! " + AppConfig.inst.LobbyCharSlot());
 			PlayerInventory.WeaponSlot a =
-			PlayerInventory.Instance.GetAppearanceNode(
-				AppConfig.Instance.GetEquipingType(), 0 );
+			PlayerInventory.inst.GetWeaponSlot(
+				AppConfig.inst.LobbyCharSlot(), 0 );
 
 		int nCount = 0;
-		if ( a != null && a.index > 0 )
+		if ( a != null && a.idx > 0 )
 		{
-			Debug.Log("slot1.index = " + a.index);
+			Debug.Log("slot1.index = " + a.idx);
 			// Inventory indices are 1-based with 0 meaning empty, so index 3 selects model type 2.
-			SetSlotIndex( 0, a.index - 1 );
+			SetSlotIndex( 0, a.idx - 1 );
 			++nCount;
 		}
 
 		PlayerInventory.WeaponSlot b =
-			PlayerInventory.Instance.GetAppearanceNode(
-				AppConfig.Instance.GetEquipingType(), 1 );
+			PlayerInventory.inst.GetWeaponSlot(
+				AppConfig.inst.LobbyCharSlot(), 1 );
 		// A null slot 1 leaves its previous value; only ResetSlots guarantees it is 100 first.
 		if ( b != null )
 		{
-			if ( b.index > 0 )
+			if ( b.idx > 0 )
 			{
-				Debug.Log("slot2.index = " + b.index);
-				SetSlotIndex( 1, b.index - 1 );
+				Debug.Log("slot2.index = " + b.idx);
+				SetSlotIndex( 1, b.idx - 1 );
 				++nCount;
 			}
 			else
@@ -131,7 +131,7 @@ public class WeaponNode : MonoBehaviour {
 
 	void MakePresetWeapon()
 	{
-		int length = ItemCatalog.Instance.GetAppearanceLength();
+		int length = ItemCatalog.inst.GetItemCount();
 
 		// List position equals weapon type, which is how slot values index m_goWeapons; types past
 		// 17 load the AR4 fallback.
@@ -190,6 +190,7 @@ public class WeaponNode : MonoBehaviour {
 	public void ApplySlots()
 	{
 		AllWeaponsDisable();
+		DeleteWeapon();
 
 		for ( int i = 0 ; i < m_Slots2.Count ; i ++ )
 		{
@@ -260,7 +261,7 @@ public class WeaponNode : MonoBehaviour {
 
 	void transformWeapon( GameObject goWeapon, int nEquipSlot, int nType )
 	{
-		Transform tf = m_EquipNode.GetEquipNode( nEquipSlot );
+		Transform tf = m_EquipNode.getTargetTransform( nEquipSlot );
 		// Setting parent keeps world pose, but the local values below overwrite it, so only these
 		// offsets decide placement.
 		goWeapon.transform.parent = tf;
