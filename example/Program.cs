@@ -36,15 +36,20 @@ static class Program
 				case "frames": Engine.Run(int.Parse(w[1])); break;
 				case "click": Engine.Click(F(w[1]), F(w[2])); Engine.Frame(); break;
 				case "press": Engine.Press(w[1]); Engine.Frame(); break;
+				case "scroll": Engine.Scroll(F(w[1]), F(w[2]), F(w[3])); Engine.Frame(); break;
 				case "gui": foreach (Engine.DrawnItem d in Engine.Drawn) Console.WriteLine(d); break;
 				case "objects": foreach (GameObject g in Engine.Objects.Where(g => g.transform.parent == null)) Print(g, ""); break;
 				case "move": GameObject.Find(w[1]).transform.position = V(w, 2); break;
 				case "destroy": UnityEngine.Object.Destroy(GameObject.Find(w[1])); break;
 				case "grid": PrintGrid(); break;
+				case "deliver":
+					foreach (PhotonView.SentCall c in PhotonView.Sent.ToList()) c.Deliver();
+					PhotonView.Sent.Clear();
+					break;
 				case "path":
 					WaypointPathfinder.Instance.RequestPath(V(w, 1), V(w, 4), r => Console.WriteLine("path: " + (r == null ? "null" : string.Join(" ", r))));
 					break;
-				default: Console.WriteLine("commands: frames N | click X Y | press BUTTON | gui | objects | move NAME X Y Z | destroy NAME | grid | path X Y Z X Y Z"); break;
+				default: Console.WriteLine("commands: frames N | click X Y | press BUTTON | scroll X Y DY | gui | objects | move NAME X Y Z | destroy NAME | grid | path X Y Z X Y Z | deliver"); break;
 			}
 		}
 	}

@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal static int frame;
 		internal static HashSet<string> pendingButtons = new HashSet<string>(), buttons = new HashSet<string>();
 		internal static Vector2? pendingClick;
+		internal static (Vector2 at, float by)? pendingScroll;
 		public static string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public class DrawnItem
@@ -40,6 +41,7 @@ namespace UnityEngine
 			pendingButtons.Clear();
 			buttons.Clear();
 			pendingClick = null;
+			pendingScroll = null;
 			Drawn = new List<DrawnItem>();
 			Debug.Lines.Clear();
 			Screen.width = 1920;
@@ -51,6 +53,7 @@ namespace UnityEngine
 
 		public static void Click(float x, float y) { pendingClick = new Vector2(x, y); }
 		public static void Press(string button) { pendingButtons.Add(button); }
+		public static void Scroll(float x, float y, float by) { pendingScroll = (new Vector2(x, y), by); }
 		public static void AddScene(string name) => SceneManagement.SceneManager.scenes.Add(name);
 		public static void Run(int frames, float dt = 0.02f) { for (int i = 0; i < frames; i++) Frame(dt); }
 
@@ -70,6 +73,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live()) if (b.started) { GUI.color = Color.white; GUI.enabled = true; Send(b, "OnGUI"); }
 			Drawn = GUI.drawing;
 			pendingClick = null;
+			pendingScroll = null;
 			Resume(true);
 			foreach (var d in delayed.Where(d => d.time <= Time.time).ToList()) { delayed.Remove(d); Object.Destroy(d.obj); }
 			buttons.Clear();

@@ -63,6 +63,12 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Rect position, Vector2 scroll, Rect view) => BeginScrollView(position, scroll, view, false, false, GUIStyle.none, GUIStyle.none);
 		public static Vector2 BeginScrollView(Rect position, Vector2 scroll, Rect view, bool alwaysH, bool alwaysV, GUIStyle h, GUIStyle v)
 		{
+			// The host's scroll over the view moves it down by that much, within the content.
+			if (Engine.pendingScroll.HasValue && Screen(position).Contains(Engine.pendingScroll.Value.at))
+			{
+				scroll.y = Mathf.Clamp(scroll.y + Engine.pendingScroll.Value.by, 0f, Mathf.Max(0f, view.height - position.height));
+				Engine.pendingScroll = null;
+			}
 			origins.Push(origin);
 			origin += position.position - scroll;
 			return scroll;

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class GameState : MonoBehaviour {
+    public enum GAMESTATE {
+        CONNECT = 0,
+        LOBBY,
+        PLAYING
+    }
+    public static GameState inst;
+    public GAMESTATE m_state;
+    public float m_fRoundTime;
+    void Awake() {
+        inst = this;
+    }
+    public void AAAAAAAAAAAAAAAAArb(GAMESTATE state) {
+        m_state = state;
+        Debug.Log("GameState = " + state);
+    }
+    public void AAAAAAAAAAAAAAAAAAAAqs(float seconds) {
+        m_fRoundTime = seconds;
+    }
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// The level's soldiers: the scene's PlayerNodes, their sides and hit-point counters.
+public class PlayerManager : MonoBehaviour {
+    public static PlayerManager inst;
+    private Dictionary<int, AAAAAAAAAAAAAAAAjt> m_dicCounter = new Dictionary<int, AAAAAAAAAAAAAAAAjt>();
+    void Awake() {
+        inst = this;
+    }
+    // the user's soldier
+    public PlayerNode AAAAAAAAAAAAAAty() {
+        foreach (PlayerNode p in FindObjectsOfType<PlayerNode>()) {
+            if (p.m_bUser) {
+                return p;
+            }
+        }
+        return null;
+    }
+    // nearest other living soldier within dist
+    public PlayerNode AAAAAAAAAAAAAAAAAAuj(PlayerNode self, float dist, bool enemiesOnly) {
+        PlayerNode near = null;
+        foreach (PlayerNode p in FindObjectsOfType<PlayerNode>()) {
+            if (p == self || p.AAAAAAAAAAAAAAAuw() || (enemiesOnly && AAAAAAAAAAAAAAAAqr(self.actorNr, p.actorNr))) {
+                continue;
+            }
+            float d = Vector3.Distance(self.transform.position, p.transform.position);
+            if (d <= dist) {
+                dist = d;
+                near = p;
+            }
+        }
+        return near;
+    }
+    // the side of a player index: odd or even, as LevelManager.IsOdd
+    public bool AAAAAAAAAAAAAAAAqp(int playerIndex) {
+        return playerIndex % 2 == 0 ? false : true;
+    }
+    public bool AAAAAAAAAAAAAAAAqr(int actorA, int actorB) {
+        return AAAAAAAAAAAAAAAAqp(actorA) == AAAAAAAAAAAAAAAAqp(actorB);
+    }
+    // the special shot: every enemy of the shooter within 3 units of its aim point takes the power
+    public void AAAAAAAAAAAAAAAAAAAAtr(int viewID, float power) {
+        PlayerNode shooter = PhotonView.AAAAAAAAAAAAAAAAAlg(viewID).GetComponent<PlayerNode>();
+        Vector3 aim = shooter.AAAAAAAAAAAAAAAAAAAAuz();
+        foreach (PlayerNode p in FindObjectsOfType<PlayerNode>()) {
+            if (p != shooter && !AAAAAAAAAAAAAAAAqr(shooter.actorNr, p.actorNr) && Vector3.Distance(p.AAAAAAAAAAAAAAAAAAAAAfe(), aim) <= 3f) {
+                p.AAAAAAAAAAAAAAAut(power, shooter, PlayerNode.DAMAGETYPE.WEAPON);
+            }
+        }
+    }
+    // the hit-point counter of an actor
+    public AAAAAAAAAAAAAAAAjt AAAAAAAAAAAAAAAAApe(int actorNr) {
+        AAAAAAAAAAAAAAAAjt counter;
+        if (!m_dicCounter.TryGetValue(actorNr, out counter)) {
+            counter = new AAAAAAAAAAAAAAAAjt();
+            m_dicCounter[actorNr] = counter;
+        }
+        return counter;
+    }
+}
