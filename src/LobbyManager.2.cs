@@ -126,12 +126,12 @@ public partial class LobbyManager : MonoBehaviour {
 			int iValue = (iType == 0) ? weapon.Price_Gold : weapon.Price_Gem;
 			if (iType == 0)
 			{
-				if (PlayerInventory.inst.GetUserPropertyValueAsInteger(PlayerInventory.USERPROPERTY.GOLD )< iValue)
+				if (PlayerInventory.inst.GetUserPropertyInt(PlayerInventory.USERPROPERTY.GOLD )< iValue)
 					bEnough = false;
 			}
 			else
 			{
-				if (PlayerInventory.inst.GetUserPropertyValueAsInteger(PlayerInventory.USERPROPERTY.GEM )< iValue)
+				if (PlayerInventory.inst.GetUserPropertyInt(PlayerInventory.USERPROPERTY.GEM )< iValue)
 					bEnough = false;
 			}
 			
@@ -157,7 +157,7 @@ public partial class LobbyManager : MonoBehaviour {
 		}
 		
 		// Start Battle appears only when the slot has a record and no popup is open.
-		if (record != null && popupType == POPUPTYPE.POPUP_NONE)
+		if (record != null && popupType == POPUPTYPE.NONE)
 		{
 			Color oldcolor = Color.white;
 			// PingPong runs from 0 to 1 and back once per second at this speed, so alpha pulses
@@ -233,18 +233,18 @@ public partial class LobbyManager : MonoBehaviour {
 			
 			PlayerInventory.WeaponSlot record = PlayerInventory.inst.GetWeaponSlot(localTankSlot, i);
 			
-			if (record != null && record.iWinCount > 0)
+			if (record != null && record.idx > 0)
 			{
 				// Win count 1 maps to rank index 0; the branch only runs for counts above zero.
-				int iRank = record.iWinCount -1;
-				GUI.Label(rc2, record.iWinCount.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
+				int iRank = record.idx -1;
+				GUI.Label(rc2, record.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
 				
 				PlayerInventory.InventoryEntry rank = PlayerInventory.inst.GetGischaUnlock(localTankSlot, iRank);
 				rank = PlayerInventory.inst.GetGischaUnlock(localTankSlot, iRank);
 				
 				if (rank != null)
 				{
-					ItemCatalog.CatalogItem info = ItemCatalog.inst.GetItem(rank.iRank);
+					ItemCatalog.CatalogItem info = ItemCatalog.inst.GetItem(rank.idx);
 					Texture2D tex = info.refTextureSource;
 					Rect rc6 = new Rect(rc2.x + rc2.width*0.1f, rc2.y, rc2.width*0.8f, rc2.height);
 					GUI.DrawTexture(rc6, tex);
@@ -365,7 +365,7 @@ public partial class LobbyManager : MonoBehaviour {
 					}
 				}
 			}
-			Show3DLogo(catalogGroup, bUnlock);
+			DrawItemInfo(catalogGroup, bUnlock);
 		}
 	}
 }

@@ -16,19 +16,19 @@ public partial class LobbyManager : MonoBehaviour
 
 		Rect labelRect = new Rect(rect.x, rect.y - rect.height * 0.1f, rect.width, rect.height * 0.1f);
 		FillRect(labelRect, Color.black);
-		GUI.Label(labelRect, " Attribute", ScreenLayout.inst.GetStyleIni().GetStyle("Text18Italic"));
+		GUI.Label(labelRect, " Attribute", ScreenLayout.inst.GetSkin().GetStyle("Text18Italic"));
 
 		GUI.color = new Color(0, 0, 0, 0.3f);
 		GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, rect.height*1.1f), m_imgList[1]);
 
 		Rect labelLevelRect = new Rect(rect.xMax - rect.width*0.15f, rect.y, rect.width*0.15f, rect.height*0.08f);
 		GUI.color = new Color(1, 1, 1, 0.9f);
-		GUI.Label(labelLevelRect, "Lv." + item.level.ToString(), ScreenLayout.inst.GetStyleIni().GetStyle("Text8Middle"));
+		GUI.Label(labelLevelRect, "Lv." + item.level.ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text8Middle"));
 
 		Rect label2 = new Rect(rect.x, rect.y + rect.height*0.07f, rect.width, rect.height*0.08f);
 		
 		GUI.color = new Color(1, 1, 1, 0.9f);
-		GUI.Label(label2, item.name, ScreenLayout.inst.GetStyleIni().GetStyle("Text16"));
+		GUI.Label(label2, item.name, ScreenLayout.inst.GetSkin().GetStyle("Text16"));
 
 		//draw icon
 		GUI.DrawTexture(new Rect(rect.x + rect.width*0.18f, rect.y + rect.height*0.15f, rect.width*0.6f, rect.height*0.2f), item.icon);
@@ -67,14 +67,14 @@ public partial class LobbyManager : MonoBehaviour
 			// Rows start two row-heights down (j+2) so they sit below the icon; each step is 1.1
 			// row heights to leave a gap.
 			Rect lRect = new Rect(labelRect2.x, labelRect2.y + (j+2) * labelRect2.height*1.1f, labelRect2.width, labelRect2.height);
-			GUI.Label(lRect, label, ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));
+			GUI.Label(lRect, label, ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 
 			float nextraw = 0;
 			Rect lRect2 = new Rect(lRect.x + lRect.width*0.72f, lRect.y, lRect.width, lRect.height);
 			// Rows 0..4 show a number and bar; row 5 (AMMO) shows "ammo/maxAmmo" text instead.
 			if (j < 5)
 			{
-				GUI.Label(lRect2, value.ToString(), ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));
+				GUI.Label(lRect2, value.ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 				// For slot 1 with class 3, accuracy gets a "+5" bonus drawn as an orange extension
 				// of 0.05 (5 of 100) after the white bar.
 				if (localTankSlot == 1 && item.classIndex == 3 && j == 1)
@@ -82,7 +82,7 @@ public partial class LobbyManager : MonoBehaviour
 					nextraw = 0.05f;
 					GUI.color = new Color(1, 0.5f, 0, 1);
 					GUI.Label(new Rect(lRect2.x + lRect2.width*0.1f, lRect2.y, lRect2.width, lRect2.height),
-						"(+5)", ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));
+						"(+5)", ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 				}
 			}
 
@@ -108,7 +108,7 @@ public partial class LobbyManager : MonoBehaviour
 			else
 			{
 				string sn = value.ToString() + "/" + item.maxAmmo.ToString();
-				GUI.Label(new Rect(lRect.x + lRect.width*0.25f, lRect.y, lRect.width, lRect.height), sn, ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));
+				GUI.Label(new Rect(lRect.x + lRect.width*0.25f, lRect.y, lRect.width, lRect.height), sn, ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 			}
 
 		}
@@ -117,7 +117,7 @@ public partial class LobbyManager : MonoBehaviour
 		// expiry line. Both owned states offer Equip.
 		int state = 0;
 		string buttonText = "Buy";
-		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.FindEntry(localTankSlot, item.id);
+		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localTankSlot, item.id);
 		if (entry != null)
 		{
 			state = entry.state;
@@ -128,8 +128,8 @@ public partial class LobbyManager : MonoBehaviour
 					buttonText = "Equip";
 
 					Rect expireRect = new Rect (rect.x, rect.y + rect.height*0.96f, rect.width, rect.height*0.13f);
-					string rt = GetRemainingTimeText(entry.endDate);
-					GUI.Label(expireRect, rt, ScreenLayout.inst.GetStyleIni().GetStyle("Text16"));
+					string rt = GetRemainingTimeText(entry.EndDate);
+					GUI.Label(expireRect, rt, ScreenLayout.inst.GetSkin().GetStyle("Text16"));
 
 					break;
 				}
@@ -158,9 +158,9 @@ public partial class LobbyManager : MonoBehaviour
 
 			//label
 			GUI.color = Color.red;
-			GUI.Label(new Rect(durationRect.x, durationRect.y-durationRect.height*0.2f, buttonRect.width, durationRect.height), "Required Level: " + item.level.ToString(), ScreenLayout.inst.GetStyleIni().GetStyle("Text8Middle"));
+			GUI.Label(new Rect(durationRect.x, durationRect.y-durationRect.height*0.2f, buttonRect.width, durationRect.height), "Required Level: " + item.level.ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text8Middle"));
 
-			if (DrawCostButton(buttonRect, price.ToString(), 1, Color.white, possible))
+			if (DrawShopButton(buttonRect, price.ToString(), 1, Color.white, possible))
 			{
 				// The purchase request runs as a coroutine while the local balance is reduced and
 				// the item marked purchased right away, so the screen reflects the buy before the
@@ -193,8 +193,8 @@ public partial class LobbyManager : MonoBehaviour
 					if (j == selectedDuration)	FillRect(new Rect(optionRect.x, optionRect.y, optionRect.width, 2), new Color(1, 0.5f, 0, 0.8f));
 					else FillRect(new Rect(optionRect.x, optionRect.y, optionRect.width, 2), new Color(0, 0, 0, 0.3f));
 
-					GUI.Label(optionRect, label, ScreenLayout.inst.GetStyleIni().GetStyle("Text16"));
-					if (GUI.Button(new Rect(optionRect.x, optionRect.y, optionRect.width, durationRect.height), string.Empty, ScreenLayout.inst.GetStyleIni().GetStyle("Text16")))
+					GUI.Label(optionRect, label, ScreenLayout.inst.GetSkin().GetStyle("Text16"));
+					if (GUI.Button(new Rect(optionRect.x, optionRect.y, optionRect.width, durationRect.height), string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 					{
 						selectedDuration = j;
 					}
@@ -236,7 +236,7 @@ public partial class LobbyManager : MonoBehaviour
 						if (PlayerInventory.inst.GetUserPropertyInt(PlayerInventory.USERPROPERTY.GEM) < price)	possible = false;
 					}
 				}
-				if (DrawPriceButton(buttonRect, price.ToString(), priceType, Color.white, possible))
+				if (DrawShopButton(buttonRect, price.ToString(), priceType, Color.white, possible))
 				{
 					StartCoroutine(MatchmakingService.inst.BuyItem(localTankSlot, item.id, dButton));
 					SpendCurrency(priceType, price);
@@ -248,7 +248,7 @@ public partial class LobbyManager : MonoBehaviour
 			{
 				// entry is not null here because states 1 and 2 are only set from a found entry.
 				// The Equip button is hidden once the entry is equipped.
-				if (entry.equipped == 0 && DrawButton(buttonRect, buttonText, Color.white, true))
+				if (entry.equipped == 0 && PushButton(buttonRect, buttonText, Color.white, true))
 				{
 					EquipItem(pendingRequestCount, entry);
 				}
@@ -291,8 +291,8 @@ public partial class LobbyManager : MonoBehaviour
 
 			if (i == pendingRequestCount) GUI.color = new Color(0, 0, 0, 1);
 			GUI.color = i == pendingRequestCount ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.8f);
-			GUI.Label(tabButtonRect, label, ScreenLayout.inst.GetStyleIni().GetStyle("Text16"));	
-			if (GUI.Button(tabButtonRect, string.Empty, ScreenLayout.inst.GetStyleIni().GetStyle("Text16")))
+			GUI.Label(tabButtonRect, label, ScreenLayout.inst.GetSkin().GetStyle("Text16"));	
+			if (GUI.Button(tabButtonRect, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 			{
 				pendingRequestCount = i;
 				selectedItem = 0;
@@ -334,7 +334,7 @@ public partial class LobbyManager : MonoBehaviour
 				case 8: itemName = "Ammo Box Medium"; break;
 				case 9: itemName = "Ammo Box Large"; break;
 			}
-			GUI.Label(new Rect(itemRect.x + itemRect.width * 0.35f, itemRect.y, itemRect.width, itemRect.height), itemName, ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));
+			GUI.Label(new Rect(itemRect.x + itemRect.width * 0.35f, itemRect.y, itemRect.width, itemRect.height), itemName, ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 			
 			// The detail panel is drawn inside the row loop for the selected row only, before that
 			// row's click is handled, so a click shows the new selection on the next frame.
@@ -343,7 +343,7 @@ public partial class LobbyManager : MonoBehaviour
 				DrawSupplyInfo(m_imgSupply[3+i], itemName);
 			}
 
-			if (GUI.Button(itemRect, string.Empty, ScreenLayout.inst.GetStyleIni().GetStyle("Text16")))
+			if (GUI.Button(itemRect, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 			{
 				selectedItem = i;
 			}
@@ -369,14 +369,14 @@ public partial class LobbyManager : MonoBehaviour
 
 		Rect label2 = new Rect(rect.x + rect.width*0.18f, rect.y + rect.height*0.07f, rect.width*0.6f, rect.height*0.08f);
 		GUI.color = new Color(1, 1, 1, 0.9f);
-		GUI.Label(label2, itemName, ScreenLayout.inst.GetStyleIni().GetStyle("Text16"));
+		GUI.Label(label2, itemName, ScreenLayout.inst.GetSkin().GetStyle("Text16"));
 
 		//draw icon
 		GUI.DrawTexture(new Rect(rect.x + rect.width*0.18f, rect.y + rect.height*0.15f, rect.width*0.6f, rect.height*0.2f), icon);
 
 
 		Rect buyRect = new Rect(rect.x + rect.width*0.18f, rect.y + rect.height*0.5f, rect.width*0.6f, rect.height*0.08f);
-		DrawButton(buyRect, "Buy", new Color(1, 1, 1, 0.7f), true);
+		PushButton(buyRect, "Buy", new Color(1, 1, 1, 0.7f), true);
 
 
 		GUI.color = col;
@@ -400,7 +400,7 @@ public partial class LobbyManager : MonoBehaviour
 
 			GUI.color = new Color(0.8f, 0.1f, 0.1f, 0.8f);
 			Rect label2 = new Rect(rect.x + rect.width*0.04f, rect.y - rect.height*0.01f, rect.width*0.82f, rect.height*0.1f);
-			GUI.Label(label2, "Supply #0" + i.ToString(), ScreenLayout.inst.GetStyleIni().GetStyle("Text18Italic"));
+			GUI.Label(label2, "Supply #0" + i.ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text18Italic"));
 			GUI.color = prevColor;
 
 			Rect imgRect = new Rect(rect.x + rect.width*0.09f, rect.y + rect.height*0.102f, rect.width*0.21f, rect.height*0.19f);
@@ -416,7 +416,7 @@ public partial class LobbyManager : MonoBehaviour
 
 				Rect lRect2 = new Rect(lRect1.x, iconRect.y, lRect1.width, lRect1.height);
 				GUI.color = new Color(0.4f, 0.2f, 0.2f, 0.8f);
-				GUI.Label(lRect2, "Supply Item 0" + (i+1).ToString(), ScreenLayout.inst.GetStyleIni().GetStyle("Text18Italic"));
+				GUI.Label(lRect2, "Supply Item 0" + (i+1).ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text18Italic"));
 				GUI.color = prevColor;
 
 				Rect fRect2 = new Rect(fRect1.x, iconRect.y + lRect2.height*1.1f, fRect1.width, fRect1.height);
@@ -432,7 +432,7 @@ public partial class LobbyManager : MonoBehaviour
 					label1 = "Equip";
 				}
 				GUI.DrawTexture(fRect2, pressed?m_imgCommon[2]:m_imgCommon[1]);
-				GUI.Label(fRect2, label1, ScreenLayout.inst.GetStyleIni().GetStyle("Text16"));
+				GUI.Label(fRect2, label1, ScreenLayout.inst.GetSkin().GetStyle("Text16"));
 
 				// Slot buttons are only active while no popup is open, so a click cannot stack a
 				// second popup.
@@ -440,9 +440,9 @@ public partial class LobbyManager : MonoBehaviour
 				{
 					int requiredLevel = 15 + i*5;
 					string message = "This requires level " + requiredLevel.ToString() + "\n";
-					if (GUI.Button(fRect2, string.Empty, ScreenLayout.inst.GetStyleIni().GetStyle("Text16")))
+					if (GUI.Button(fRect2, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 					{
-						ShowPopup(LobbyManager.POPUPTYPE.OK, pressed?"Already in use!\n":message);
+						ShowPopUp(LobbyManager.POPUPTYPE.OK, pressed?"Already in use!\n":message);
 					}
 				}
 			}
@@ -468,7 +468,7 @@ public partial class LobbyManager : MonoBehaviour
 
 		Rect titleRect = new Rect(rect.x, rect.y, rect.width, rect.height*0.6f);
 		FillRect(titleRect, Color.black);
-		GUI.Label(titleRect, " Training", ScreenLayout.inst.GetStyleIni().GetStyle("Text18Italic"));
+		GUI.Label(titleRect, " Training", ScreenLayout.inst.GetSkin().GetStyle("Text18Italic"));
 
 		Color temp = GUI.color;
 
@@ -490,8 +490,8 @@ public partial class LobbyManager : MonoBehaviour
 			Rect iconRect = new Rect(rr.x + rr.width*0.25f, rr.y, rr.width*0.5f, rr.height*1f);
 			GUI.DrawTexture(iconRect, m_imgCustom[i]);
 
-			GUI.Label(new Rect(rr.x + rr.width * 0.05f, rr.y - rr.height*0.4f, rr.width, rr.height), category, ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));	
-			if (GUI.Button(rr, string.Empty, ScreenLayout.inst.GetStyleIni().GetStyle("Text16")))
+			GUI.Label(new Rect(rr.x + rr.width * 0.05f, rr.y - rr.height*0.4f, rr.width, rr.height), category, ScreenLayout.inst.GetSkin().GetStyle("Text8"));	
+			if (GUI.Button(rr, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 			{
 				pendingRequestCount = i;
 				selectedItem = 0;
@@ -523,9 +523,9 @@ public partial class LobbyManager : MonoBehaviour
 			GUI.DrawTexture(new Rect(itemRect.x + itemRect.width*0.1f, itemRect.y, itemRect.width*0.15f, itemRect.height*1.0f), m_imgCustom[0]);
 
 			string skillName = data.name;
-			GUI.Label(new Rect(itemRect.x + itemRect.width*0.3f, itemRect.y, itemRect.width, itemRect.height), skillName, ScreenLayout.inst.GetStyleIni().GetStyle("Text8"));
+			GUI.Label(new Rect(itemRect.x + itemRect.width*0.3f, itemRect.y, itemRect.width, itemRect.height), skillName, ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 			
-			if (GUI.Button(itemRect, string.Empty, ScreenLayout.inst.GetStyleIni().GetStyle("Text16")))
+			if (GUI.Button(itemRect, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 			{
 				selectedItem = i;
 

@@ -272,7 +272,7 @@ public partial class LobbyManager : MonoBehaviour
 		SetupVideoNode();
 		// The country is read after the inventory refresh coroutine has been started, but the
 		// coroutine may not have finished yet, so this can still be the value cached before it.
-		countryCode = PlayerInventory.inst.GetUserInfoProperty(PlayerInventory.USERPROPERTY.COUNTRY);
+		countryCode = PlayerInventory.inst.GetUserPropertyInt(PlayerInventory.USERPROPERTY.COUNTRY);
 		UpdateWeaponSlot();
 	}
 

@@ -1,0 +1,38 @@
+// Stands in for the network library's static client: no network, the calls only move its state.
+
+public enum ClientState
+{
+	PeerCreated,
+	JoinedLobby,
+	Joined,
+}
+
+public static class NetworkClient
+{
+	public class ServerSettings
+	{
+		public string ServerAddress;
+	}
+
+	public static ServerSettings PhotonServerSettings = new ServerSettings();
+	public static bool automaticallySyncScene;
+	public static string playerName;
+	public static string gameVersion;
+	public static ClientState connectionStateDetailed = ClientState.PeerCreated;
+
+	public static bool ConnectUsingSettings(string version)
+	{
+		gameVersion = version;
+		connectionStateDetailed = ClientState.JoinedLobby;
+		return true;
+	}
+
+	public static bool JoinRandomRoom()
+	{
+		if (connectionStateDetailed != ClientState.JoinedLobby)
+			return false;
+
+		connectionStateDetailed = ClientState.Joined;
+		return true;
+	}
+}
