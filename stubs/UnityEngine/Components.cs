@@ -15,7 +15,6 @@ namespace UnityEngine
 	public partial class MeshFilter : Component
 	{
 		public Mesh mesh = new Mesh();
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public partial class Renderer : Component
@@ -50,7 +49,6 @@ namespace UnityEngine
 	public partial class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		internal virtual Bounds LocalBox => new Bounds(Vector3.zero, Vector3.one);
 		public Bounds bounds => Box.World(transform, LocalBox);
 
@@ -134,8 +132,6 @@ namespace UnityEngine
 			return hits.Count > 0;
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(origin, direction, out RaycastHit h, maxDistance, layerMask);
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Cast(origin, direction, 0f, maxDistance, layerMask, false).ToArray();
 		// Colliders the sphere already touches at the start are hit at distance 0.
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Cast(origin, direction, radius, maxDistance, layerMask, true).ToArray();
 	}
@@ -143,15 +139,9 @@ namespace UnityEngine
 	public partial class Animator : Behaviour
 	{
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public float speed = 1f;
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
 		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 	}
 
 	public partial class AudioClip : Object { }
@@ -159,22 +149,12 @@ namespace UnityEngine
 	public partial class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
-		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 	}
 
-	public partial class Camera : Behaviour
-	{
-		public float fieldOfView = 60f, depth;
-		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
-	}
+	public partial class Camera : Behaviour { }
 
-	public partial class Light : Behaviour
-	{
-		public float intensity = 1f;
-		public Color color = Color.white;
-	}
+	public partial class Light : Behaviour { }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Coroutine> routines = new List<Coroutine>();
-		internal static List<(float time, Object obj)> delayed = new List<(float, Object)>();
 		internal static int frame;
 		internal static HashSet<string> pendingButtons = new HashSet<string>(), buttons = new HashSet<string>();
 		internal static Vector2? pendingClick;
@@ -34,10 +33,8 @@ namespace UnityEngine
 			foreach (GameObject g in objects.Where(g => g.transform.parent is null).ToList()) Object.Destroy(g);
 			objects.Clear();
 			routines.Clear();
-			delayed.Clear();
 			frame = 0;
 			Time.time = Time.deltaTime = 0;
-			Time.frameCount = 0;
 			pendingButtons.Clear();
 			buttons.Clear();
 			pendingClick = null;
@@ -60,7 +57,6 @@ namespace UnityEngine
 		public static void Frame(float dt = 0.02f)
 		{
 			frame++;
-			Time.frameCount++;
 			Time.deltaTime = dt;
 			Time.time += dt;
 			buttons = pendingButtons;
@@ -75,7 +71,6 @@ namespace UnityEngine
 			pendingClick = null;
 			pendingScroll = null;
 			Resume(true);
-			foreach (var d in delayed.Where(d => d.time <= Time.time).ToList()) { delayed.Remove(d); Object.Destroy(d.obj); }
 			buttons.Clear();
 		}
 
@@ -114,16 +109,12 @@ namespace UnityEngine
 	public static partial class Time
 	{
 		public static float time, deltaTime;
-		public static int frameCount;
-		public static float realtimeSinceStartup => time;
 	}
 
 	public static partial class Input
 	{
 		public static bool GetButtonDown(string name) => Engine.buttons.Contains(name);
 		public static bool GetButton(string name) => Engine.buttons.Contains(name);
-		public static bool GetButtonUp(string name) => false;
-		public static float GetAxis(string name) => 0f;
 	}
 
 	public static partial class Screen
@@ -140,8 +131,6 @@ namespace UnityEngine
 			Lines.Add(s);
 			Console.WriteLine(s);
 		}
-		public static void LogWarning(object message) => Log(message);
-		public static void LogError(object message) => Log(message);
 		public static void LogException(Exception e) => Log(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 	}
 
@@ -170,14 +159,10 @@ namespace UnityEngine
 		}
 		static void Set(string key, string value) { Values[key] = value; Save(); }
 		public static void Save() => File.WriteAllLines(path, Values.Select(p => p.Key + "=" + p.Value));
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int v) => Set(key, v.ToString());
-		public static void SetFloat(string key, float v) => Set(key, v.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		public static void SetString(string key, string v) => Set(key, v);
 		public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out string s) && int.TryParse(s, out int v) ? v : def;
-		public static float GetFloat(string key, float def = 0f) => Values.TryGetValue(key, out string s) && float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v) ? v : def;
 		public static string GetString(string key, string def = "") => Values.TryGetValue(key, out string s) ? s : def;
 	}
 
@@ -201,11 +186,7 @@ namespace UnityEngine
 
 	public partial class Texture2D : Texture
 	{
-		Color[] pixels;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-		public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
-		public Color GetPixel(int x, int y) => pixels[y * width + x];
-		public void Apply() { }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public partial class TextAsset : Object
@@ -239,8 +220,6 @@ namespace UnityEngine
 			else return null;
 			return loaded[full] = o;
 		}
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
-		public static Object Load(string path, Type type) => Load(path) is Object o && type.IsInstanceOfType(o) ? o : null;
 	}
 }
 

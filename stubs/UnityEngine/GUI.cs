@@ -8,7 +8,6 @@ namespace UnityEngine
 	public partial class GUIStyle
 	{
 		public string name = "";
-		public int fontSize;
 		public GUIStyle() { }
 		public GUIStyle(string name) { this.name = name; }
 		public static GUIStyle none => new GUIStyle();
@@ -43,7 +42,6 @@ namespace UnityEngine
 		public static void Label(Rect r, string text, GUIStyle style) => Draw("Label", r, text);
 		public static void DrawTexture(Rect r, Texture tex) => Draw("Texture", r, tex == null ? "" : tex.name);
 		public static bool Button(Rect r, string text) => Button(r, text, GUIStyle.none);
-		public static bool Button(Rect r, Texture tex) => Button(r, tex == null ? "" : tex.name, GUIStyle.none);
 		// The first button drawn under the host's click takes it.
 		public static bool Button(Rect r, string text, GUIStyle style)
 		{
@@ -60,7 +58,6 @@ namespace UnityEngine
 			origin += r.position;
 		}
 		public static void EndGroup() { origin = origins.Pop(); }
-		public static Vector2 BeginScrollView(Rect position, Vector2 scroll, Rect view) => BeginScrollView(position, scroll, view, false, false, GUIStyle.none, GUIStyle.none);
 		public static Vector2 BeginScrollView(Rect position, Vector2 scroll, Rect view, bool alwaysH, bool alwaysV, GUIStyle h, GUIStyle v)
 		{
 			// The host's scroll over the view moves it down by that much, within the content.

@@ -34,9 +34,6 @@ namespace UnityEngine
 			else if (o is Component c) c.DestroyComponent();
 			else o.destroyed = true;
 		}
-		public static void Destroy(Object o, float t) { Engine.delayed.Add((Time.time + t, o)); }
-		public static void DestroyImmediate(Object o) => Destroy(o);
-		public static void DontDestroyOnLoad(Object o) { }
 
 		public static Object Instantiate(Object original)
 		{
@@ -46,19 +43,6 @@ namespace UnityEngine
 			Object copy = original.Copy();
 			copy.name = original.name + "(Clone)";
 			return copy;
-		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Instantiate(original);
-			Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return o;
-		}
-		public static Object Instantiate(Object original, Transform parent)
-		{
-			Object o = Instantiate(original);
-			((o as GameObject)?.transform ?? (o as Component)?.transform)?.SetParent(parent, false);
-			return o;
 		}
 		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
@@ -128,7 +112,6 @@ namespace UnityEngine
 		}
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 		public T[] GetComponents<T>() => components.Where(c => c is T).Cast<T>().ToArray();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -136,12 +119,9 @@ namespace UnityEngine
 			ForTree(g => { if (includeInactive || g.activeInHierarchy || g.isAsset) list.AddRange(g.components.Where(c => c is T).Cast<T>()); });
 			return list.ToArray();
 		}
-		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-		public bool CompareTag(string t) => tag == t;
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
 		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
 
 		internal void DestroyTree()
@@ -191,8 +171,6 @@ namespace UnityEngine
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public bool CompareTag(string t) => gameObject.tag == t;
 		internal void DestroyComponent()
 		{
 			destroyed = true;
@@ -215,7 +193,6 @@ namespace UnityEngine
 				if (awoken && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
 	}
 
 	public partial class MonoBehaviour : Behaviour
@@ -228,9 +205,6 @@ namespace UnityEngine
 			c.Step();
 			return c;
 		}
-		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopCoroutine(IEnumerator e) { foreach (Coroutine c in Engine.routines) if (c.stack.Contains(e)) c.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in Engine.routines) if (c.owner == (object)this) c.done = true; }
 		public static void print(object message) => Debug.Log(message);
 	}
 
@@ -312,10 +286,8 @@ namespace UnityEngine
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 forward => rotation * Vector3.forward;
-		public Transform root => _parent is null ? this : _parent.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
-		public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
 		// Setting the parent keeps the world pose.
@@ -344,17 +316,6 @@ namespace UnityEngine
 		{
 			Vector3 q = Quaternion.Inverse(lr) * ((_parent is null ? p : _parent.InverseTransformPoint(p)) - lp);
 			return new Vector3(q.x / ls.x, q.y / ls.y, q.z / ls.z);
-		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-		public void Translate(Vector3 v) { position += v; }
-		public void LookAt(Transform t) => LookAt(t.position);
-		public void LookAt(Vector3 target)
-		{
-			Vector3 d = (target - position).normalized;
-			if (d.sqrMagnitude < 1e-10f) return;
-			float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = -(float)Math.Asin(d.y) * Mathf.Rad2Deg;
-			rotation = Quaternion.Euler(pitch, yaw, 0);
 		}
 	}
 }
