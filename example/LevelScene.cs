@@ -17,7 +17,7 @@ static class LevelScene
 	}
 
 	// A soldier: body capsule, a body part collider "soldier_1", two weapon bones and the gun's aim object.
-	static GameObject Soldier(string name, Vector3 position, float yaw, bool user, int viewID, int actorNr)
+	internal static GameObject Soldier(string name, Vector3 position, float yaw, bool user, int viewID, int actorNr)
 	{
 		GameObject g = Make(name, position);
 		g.transform.eulerAngles = new Vector3(0f, yaw, 0f);

@@ -5,43 +5,12 @@ using Xunit;
 
 public class SoldierTests
 {
-	static GameObject Child(GameObject parent, string name, Vector3 local)
-	{
-		var c = new GameObject(name);
-		c.transform.SetParent(parent.transform, false);
-		c.transform.localPosition = local;
-		return c;
-	}
-
-	// A soldier as example/LevelScene.cs builds it.
+	// A soldier as the start's level scene builds it.
 	static PlayerNode Soldier(string name, Vector3 at, float yaw, bool user, int viewID, int actor)
 	{
-		var g = new GameObject(name);
-		g.SetActive(false);
-		g.transform.position = at;
-		g.transform.eulerAngles = new Vector3(0f, yaw, 0f);
-		var body = g.AddComponent<CapsuleCollider>();
-		body.center = new Vector3(0f, 0.85f, 0f);
-		body.radius = 0.3f;
-		body.height = 1.7f;
-		g.AddComponent<Animator>();
-		g.AddComponent<ShaderManager>();
-		g.AddComponent<AudioSource>();
-		g.AddComponent<SoundNode>();
-		var view = g.AddComponent<PhotonView>();
-		view.viewID = viewID;
-		view.isMine = user;
-		var gear = g.AddComponent<GearManager>();
-		gear.m_transBone = new[] { Child(g, "hand", new Vector3(0.3f, 1.1f, 0.2f)).transform, Child(g, "back", new Vector3(0f, 1.3f, -0.2f)).transform };
-		var part = Child(g, "soldier_1", Vector3.zero).AddComponent<BoxCollider>();
-		part.center = new Vector3(0f, 0.9f, 0f);
-		part.size = new Vector3(0.8f, 1.8f, 0.8f);
-		var node = g.AddComponent<PlayerNode>();
-		node.m_bUser = user;
-		node.actorNr = actor;
-		node.FSM_Gun = Child(g, "FSM_Gun", new Vector3(0.2f, 1.3f, 0.3f));
+		GameObject g = LevelScene.Soldier(name, at, yaw, user, viewID, actor);
 		g.SetActive(true);
-		return node;
+		return g.GetComponent<PlayerNode>();
 	}
 
 	// The user at the origin facing +z with catalog items (index + 1) in the slot's weapon slots, an enemy ahead.
