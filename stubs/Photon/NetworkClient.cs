@@ -17,12 +17,10 @@ public static class NetworkClient
 	public static ServerSettings PhotonServerSettings = new ServerSettings();
 	public static bool automaticallySyncScene;
 	public static string playerName;
-	public static string gameVersion;
 	public static ClientState connectionStateDetailed = ClientState.PeerCreated;
 
 	public static bool ConnectUsingSettings(string version)
 	{
-		gameVersion = version;
 		connectionStateDetailed = ClientState.JoinedLobby;
 		return true;
 	}
