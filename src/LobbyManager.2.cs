@@ -235,7 +235,7 @@ public partial class LobbyManager : MonoBehaviour {
 			
 			if (record != null && record.idx > 0)
 			{
-				// Win count 1 maps to rank index 0; the branch only runs for counts above zero.
+				// The slot's idx is catalog index + 1, so idx 1 maps to item 0; the branch only runs for idx above zero.
 				int iRank = record.idx -1;
 				GUI.Label(rc2, record.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
 				
@@ -298,7 +298,7 @@ public partial class LobbyManager : MonoBehaviour {
 				}
 				
 				if ( i == selectedItem ) {
-					// The selected item is remembered so it can be shown in 3D after the list.
+					// The selected item is remembered so its item panel can be drawn after the list.
 					catalogGroup = weapon;
 					GUI.color = new Color ( 0f, 0f, 0f, 1f);
 				}

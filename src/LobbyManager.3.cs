@@ -248,7 +248,7 @@ public partial class LobbyManager : MonoBehaviour
 			{
 				// entry is not null here because states 1 and 2 are only set from a found entry.
 				// The Equip button is hidden once the entry is equipped.
-				if (entry.equipped == 0 && PushButton(buttonRect, buttonText, Color.white, true))
+				if (entry.equipSlot == 0 && PushButton(buttonRect, buttonText, Color.white, true))
 				{
 					EquipItem(pendingRequestCount, entry);
 				}

@@ -133,13 +133,9 @@ public partial class LobbyManager : MonoBehaviour
 		foreach (PlayerInventory.InventoryEntry e in PlayerInventory.inst.GetEventDataInfo(localTankSlot).Values)
 		{
 			if (e != null && e.equipSlot == tab + 1)
-			{
 				e.equipSlot = 0;
-				e.equipped = 0;
-			}
 		}
 		entry.equipSlot = tab + 1;
-		entry.equipped = 1;
 		PlayerInventory.inst.GetWeaponSlot(localTankSlot, tab).idx = entry.idx + 1;
 		WeaponManager.inst.UpdateSlotsFromInventory();
 	}

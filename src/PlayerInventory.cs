@@ -27,7 +27,6 @@ public class PlayerInventory {
 		public int		state;					// 0 not owned (expired), 1 timed, 2 permanent
 		public int		EndDate;				// seconds left
 		public int		equipSlot;				// weapon slot + 1, 0 not equipped
-		public int		equipped;
 		public int		result;
 	}
 
@@ -82,7 +81,7 @@ public class PlayerInventory {
 	}
 	public SkillSlot GetItemInfo(int slot, int skill) { return GetSkillSlot(slot, skill); }
 
-	public OwnedItem GetOwnedItem(int n) { return n < items.Count ? items[n] : null; }
+	public OwnedItem GetOwnedItem(int n) { return items.Find(o => o.idx == n); }
 
 	// melee power of a soldier: 40, +5 per class index, +2 per level
 	public float AAAAAAAAAAAAAAxv(int classIndex, int level) {

@@ -67,8 +67,8 @@ public class WeaponManager : MonoBehaviour {
 
     public void UpdateSlotsFromInventory()
     {
-        // nEndCnt is stored as gun index + 1, so 0 means nothing is equipped. For example, nEndCnt
-        // 3 puts gun 2 in the slot.
+        // A weapon slot's idx is stored as gun index + 1, so 0 means nothing is equipped. For example,
+        // idx 3 puts gun 2 in the slot.
         PlayerInventory.WeaponSlot skillNode = PlayerInventory.inst.GetWeaponSlot(
             AppConfig.inst.LobbyCharSlot(), 
             0);

@@ -151,6 +151,20 @@ public class LobbyTests
 		Assert.Equal(3, Inv.GetWeaponSlot(0, 0).idx);
 		Assert.Equal("prefGE36(Clone)", ShownOn(lm, 0, 0));
 		Assert.False(Shows("Equip"));
+
+		// the AP-5 ran out in the secondary slot: bought again, it can be equipped there
+		Click("Secondary");
+		Click("AP-5");
+		Click("1 Day");
+		Click("120", "Button");
+		Click("Equip");
+		Assert.Equal(8, Inv.GetWeaponSlot(0, 1).idx);
+
+		// attribute row n shows when item n is owned
+		Lobby(Account.Replace("item|0|1\nitem|1|1\nitem|2|1\nitem|3|1\nitem|4|1\nitem|5|1\n", "item|3|2\nitem|5|1\n"));
+		Click("Weapon");
+		string[] rows = { "DAMAGE", "ACCURACY", "REFIRE", "RECOIL", "WEIGHT", "AMMO" };
+		Assert.Equal(new[] { "RECOIL", "AMMO" }, Engine.Drawn.Select(d => d.Text).Where(rows.Contains));
 	}
 
 	[Theory]

@@ -253,15 +253,16 @@ public class SoldierTests
 	[Fact]
 	public void Fire3MeleeSendsOnMeleeRPCThatDamagesWhenDelivered()
 	{
+		PlayerInventory.inst.level = 5;
 		PlayerNode user = Level(out PlayerNode enemy, dist: 2f);
 		Press("Fire3");
-		float power = PlayerInventory.inst.AAAAAAAAAAAAAAxv(0, PlayerInventory.inst.level);
-		Assert.Contains("Melee Power = " + power, Debug.Lines);
+		// assault (class 0) at level 5: 40 + 2 * 5
+		Assert.Contains("Melee Power = 50", Debug.Lines);
 		Assert.Equal(100f, enemy.m_fHealth);
 		PhotonView.SentCall call = Assert.Single(PhotonView.Sent);
 		Assert.Equal("OnMeleeRPC", call.method);
 		call.Deliver();
-		Assert.Equal(100f - power, enemy.m_fHealth);
+		Assert.Equal(50f, enemy.m_fHealth);
 		Assert.Contains(Debug.Lines, l => l.StartsWith("Damage = ") && l.Contains("MELEE"));
 
 		// too far, or behind

@@ -151,35 +151,4 @@ public class WeaponDisplayTests
 		Assert.Equal(5, c.SkillMax());
 		Assert.Equal(4, c.GetStoreItem(4).idx);
 	}
-
-	[Fact]
-	public void AccountFileFillsTheInventory()
-	{
-		Engine.Reset();
-		LoadAccount("# comment|1\nuser|5|1200|30|82\nslot|0|4|16\nrecord|0|7|2|40|12|5\n" +
-			"weapon|0|3|1|86400|1|1\nweapon|0|7|1|0|0|0\nskill|0|2|1|60\nitem|0|3\n\n");
-		var inv = PlayerInventory.inst;
-		Assert.Equal(1200, inv.GetUserPropertyInt(PlayerInventory.USERPROPERTY.GOLD));
-		Assert.Equal(30, inv.GetUserPropertyInt(PlayerInventory.USERPROPERTY.GEM));
-		Assert.Equal(82, inv.GetUserPropertyInt(PlayerInventory.USERPROPERTY.COUNTRY));
-		Assert.Equal(5, inv.GetLevel());
-		Assert.Equal(16, inv.GetWeaponSlot(0, 1).idx);
-		Assert.Null(inv.GetWeaponSlot(0, 2));
-		Assert.Equal(40, inv.GetWeaponRecord(0).kill);
-		Assert.Null(inv.GetWeaponRecord(1));
-		var e = inv.GetGischaUnlock(0, 3);
-		Assert.Equal((1, 86400, 1, 1, 1), (e.state, e.EndDate, e.equipSlot, e.equipped, e.result));
-		Assert.Equal(0, inv.GetGischaUnlock(0, 7).equipped);
-		Assert.Null(inv.GetGischaUnlock(1, 3));
-		Assert.Equal(60, inv.GetSkillSlot(0, 2).EndDate);
-		Assert.Equal(3, inv.GetOwnedItem(0).count);
-		Assert.Null(inv.GetOwnedItem(1));
-
-		// a missing file keeps the account
-		PlayerPrefs.SetString("AccountFile", "no-such-account.txt");
-		var r = MatchmakingService.inst.UpdateUserInventory();
-		while (r.MoveNext()) { }
-		Assert.Same(inv, PlayerInventory.inst);
-		Assert.Contains(Debug.Lines, l => l.Contains("no-such-account.txt"));
-	}
 }

@@ -39,7 +39,7 @@ public class MatchmakingService {
 					s.record = new PlayerInventory.PlayerRecord { iWinCount = v[2], iLoseCount = v[3], kill = v[4], iHeadKill = v[5], iSurvivor = v[6] };
 					break;
 				case "weapon":
-					s.entries[v[2]] = new PlayerInventory.InventoryEntry { idx = v[2], state = v[3], EndDate = v[4], equipSlot = v[5], equipped = v[5] > 0 ? 1 : 0, result = v[6] };
+					s.entries[v[2]] = new PlayerInventory.InventoryEntry { idx = v[2], state = v[3], EndDate = v[4], equipSlot = v[5], result = v[6] };
 					break;
 				case "skill":
 					s.skills[v[2]] = new PlayerInventory.SkillSlot { idx = v[2], state = v[3], EndDate = v[4] };
@@ -82,7 +82,7 @@ public class MatchmakingService {
 		PlayerInventory.InventoryEntry e = PlayerInventory.inst.GetGischaUnlock(slot, idx);
 		if (e != null && e.state == 1 && e.EndDate <= 0) {
 			e.state = 0;
-			e.equipSlot = e.equipped = 0;
+			e.equipSlot = 0;
 		}
 		yield return null;
 	}
