@@ -1,14 +1,10 @@
 using UnityEngine;
 
-// A soldier's shader switch; the stand-in engine draws nothing, so the switch is kept as state.
+// A soldier's shader switch; the stand-in engine draws nothing, so the switch changes nothing.
 public class ShaderManager : MonoBehaviour {
     public enum SHADERTYPE {
         RIM = 0
     }
-    public bool m_bRim;
     public void AAAAAAAAAAAAAAAAAAAAtj(SHADERTYPE type, bool on) {
-        if (type == SHADERTYPE.RIM) {
-            m_bRim = on;
-        }
     }
 }

@@ -55,7 +55,7 @@ public class LevelTests
 
 		Engine.DrawnItem start = Engine.Drawn.Single(d => d.Kind == "Button");
 		Assert.Contains(Engine.Drawn, d => d.Kind == "Label");
-		Engine.Click(start.Rect.center.x, start.Rect.center.y);
+		Engine.Click(start.Rect.x + start.Rect.width / 2, start.Rect.y + start.Rect.height / 2);
 		Engine.Frame();
 		Assert.Equal(GameState.GAMESTATE.PLAYING, GameState.inst.m_state);
 		Assert.Contains("GameState = PLAYING", Debug.Lines);
@@ -80,7 +80,7 @@ public class LevelTests
 		LevelManager village = Level(L.VILLAGE);
 		Assert.Null(village.GetComponent<PlayerManager>());
 		Engine.Frame();
-		Assert.Equal("Village", SceneManager.GetActiveScene().name);
+		Assert.Contains("Setting scene Village", Debug.Lines);
 		Assert.Equal(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.NONE, AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb());
 
 		Engine.Reset();

@@ -15,15 +15,10 @@ public class LobbyTests
 	static LobbyManager Lobby(string account = Account, int slot = 0, int matchFail = 0)
 	{
 		Engine.Reset();
-		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "lobby-tests.prefs");
-		PlayerPrefs.DeleteAll();
 		string path = Path.Combine(Path.GetTempPath(), "lobby-tests-account.txt");
 		File.WriteAllText(path, account);
-		PlayerPrefs.SetString("AccountFile", path);
-		PlayerPrefs.SetString("ServerAddress", "127.0.0.9");
-		PlayerPrefs.SetString("Nickname", "Tester");
-		PlayerPrefs.SetInt("LobbyCharSlot", slot);
-		PlayerPrefs.SetInt("MatchFail", matchFail);
+		File.WriteAllText(PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "lobby-tests.prefs"),
+			"AccountFile=" + path + "\nServerAddress=127.0.0.9\nNickname=Tester\nLobbyCharSlot=" + slot + "\nMatchFail=" + matchFail);
 		NetworkClient.connectionStateDetailed = ClientState.PeerCreated;
 		NetworkClient.playerName = null;
 		MatchmakingService.inst = new MatchmakingService();
@@ -43,7 +38,7 @@ public class LobbyTests
 
 	static void Click(Engine.DrawnItem item)
 	{
-		Engine.Click(item.Rect.center.x, item.Rect.center.y);
+		Engine.Click(item.Rect.x + item.Rect.width / 2, item.Rect.y + item.Rect.height / 2);
 		Engine.Run(2);
 	}
 

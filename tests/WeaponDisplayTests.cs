@@ -20,15 +20,14 @@ public class WeaponDisplayTests
 
 	// The models shown (renderer on) under a mount.
 	static GameObject[] Shown(Transform mount) =>
-		Enumerable.Range(0, mount.childCount).Select(i => mount.GetChild(i).gameObject)
+		mount.Cast<Transform>().Select(t => t.gameObject)
 			.Where(g => g.GetComponentsInChildren<Renderer>().All(r => r.enabled)).ToArray();
 
 	static void LoadAccount(string text)
 	{
 		string path = Path.Combine(Path.GetTempPath(), "weapon-display-account.txt");
 		File.WriteAllText(path, text);
-		PlayerPrefs.SetString("AccountFile", path);
-		PlayerPrefs.SetInt("LobbyCharSlot", 0);
+		File.WriteAllText(PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "weapon-display.prefs"), "AccountFile=" + path + "\nLobbyCharSlot=0");
 		MatchmakingService.inst = new MatchmakingService();
 		var e = MatchmakingService.inst.UpdateUserInventory();
 		while (e.MoveNext()) { }
@@ -89,7 +88,7 @@ public class WeaponDisplayTests
 		var node = Character(out Transform m0, out Transform m1);
 		var wm = new GameObject("lobby").AddComponent<WeaponManager>();
 		Engine.Frame();
-		Assert.Equal(0, m0.childCount + m1.childCount);
+		Assert.Empty(m0.Cast<Transform>().Concat(m1.Cast<Transform>()));
 		Assert.DoesNotContain(Engine.Objects, g => g.name.StartsWith("pref") && g.GetComponent<Renderer>().enabled);
 
 		wm.SetEquipNode(node.gameObject);

@@ -50,7 +50,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		internal virtual Bounds LocalBox => new Bounds(Vector3.zero, Vector3.one);
-		public Bounds bounds => Box.World(transform, LocalBox);
 
 		// Distance along the ray to this collider's box grown by radius, 0 when the start is inside, -1 on a miss.
 		internal float Cast(Vector3 origin, Vector3 dir, float radius, float maxDistance)
@@ -101,7 +100,7 @@ namespace UnityEngine
 	public partial struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float distance;
 		public Transform transform => collider?.transform;
 	}
@@ -119,7 +118,7 @@ namespace UnityEngine
 				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				if (!startInside && c.Cast(origin, dir, 0f, 0f) == 0f) continue;
 				float t = c.Cast(origin, dir, radius, maxDistance);
-				if (t >= 0f) hits.Add(new RaycastHit { collider = c, distance = t, point = origin + dir * t, normal = -dir });
+				if (t >= 0f) hits.Add(new RaycastHit { collider = c, distance = t, point = origin + dir * t });
 			}
 			return hits.OrderBy(h => h.distance).ToList();
 		}
@@ -131,7 +130,6 @@ namespace UnityEngine
 			hit = hits.FirstOrDefault();
 			return hits.Count > 0;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(origin, direction, out RaycastHit h, maxDistance, layerMask);
 		// Colliders the sphere already touches at the start are hit at distance 0.
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Cast(origin, direction, radius, maxDistance, layerMask, true).ToArray();
 	}
@@ -144,11 +142,8 @@ namespace UnityEngine
 		public void SetTrigger(string name) { parameters[name] = true; }
 	}
 
-	public partial class AudioClip : Object { }
-
 	public partial class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }

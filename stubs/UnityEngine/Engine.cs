@@ -44,7 +44,6 @@ namespace UnityEngine
 			Screen.width = 1920;
 			Screen.height = 1080;
 			SceneManagement.SceneManager.scenes.Clear();
-			SceneManagement.SceneManager.active = 0;
 			Random.InitState(1);
 		}
 
@@ -157,16 +156,13 @@ namespace UnityEngine
 				return values;
 			}
 		}
-		static void Set(string key, string value) { Values[key] = value; Save(); }
 		public static void Save() => File.WriteAllLines(path, Values.Select(p => p.Key + "=" + p.Value));
-		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void SetInt(string key, int v) => Set(key, v.ToString());
-		public static void SetString(string key, string v) => Set(key, v);
+		public static void SetInt(string key, int v) { Values[key] = v.ToString(); Save(); }
 		public static int GetInt(string key, int def = 0) => Values.TryGetValue(key, out string s) && int.TryParse(s, out int v) ? v : def;
 		public static string GetString(string key, string def = "") => Values.TryGetValue(key, out string s) ? s : def;
 	}
 
-	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
+	public enum SystemLanguage { Chinese, English, German, Japanese, Korean }
 
 	public static partial class Application
 	{
@@ -179,15 +175,9 @@ namespace UnityEngine
 		public static int NameToLayer(string name) => Array.IndexOf(builtIn, name) is int i && i >= 0 && name != "" ? i : -1;
 	}
 
-	public partial class Texture : Object
-	{
-		public int width, height;
-	}
+	public partial class Texture : Object { }
 
-	public partial class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public partial class Texture2D : Texture { }
 
 	public partial class TextAsset : Object
 	{
@@ -203,12 +193,7 @@ namespace UnityEngine
 			string full = Path.Combine(Engine.ResourcesRoot, path);
 			if (loaded.TryGetValue(full, out Object o)) return o;
 			string name = Path.GetFileName(path);
-			if (File.Exists(full + ".png"))
-			{
-				byte[] b = File.ReadAllBytes(full + ".png");
-				int w = b.Length >= 24 ? b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19] : 0, h = b.Length >= 24 ? b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23] : 0;
-				o = new Texture2D(w, h) { name = name };
-			}
+			if (File.Exists(full + ".png")) o = new Texture2D { name = name };
 			else if (File.Exists(full + ".txt")) o = new TextAsset { name = name, text = File.ReadAllText(full + ".txt") };
 			else if (File.Exists(full + ".prefab"))
 			{
@@ -235,16 +220,9 @@ namespace UnityEngine.SceneManagement
 	public static partial class SceneManager
 	{
 		internal static List<string> scenes = new List<string>();
-		internal static int active;
 		public static int sceneCount => scenes.Count;
 		public static Scene GetSceneAt(int i) => new Scene { name = scenes[i], buildIndex = i };
-		public static Scene GetActiveScene() => scenes.Count > 0 ? GetSceneAt(active) : default;
-		public static bool SetActiveScene(Scene s)
-		{
-			if (!s.IsValid() || s.buildIndex >= scenes.Count) return false;
-			active = s.buildIndex;
-			return true;
-		}
+		public static bool SetActiveScene(Scene s) => s.IsValid() && s.buildIndex < scenes.Count;
 	}
 }
 
