@@ -51,11 +51,7 @@ public partial class LobbyManager : MonoBehaviour
 			if (popupState == POPUPSTATE.NOMATCH)
 				GUI.Label(new Rect(rc.x, rc.yMax, rc.width, rc.height), retryMessage, ScreenLayout.inst.GetSkin().GetStyle("Text16"));
 			if (PushButton(new Rect(popupRect.x + popupRect.width * 0.3f, popupRect.y + popupRect.height * 0.75f, popupRect.width * 0.4f, popupRect.height * 0.15f), "OK", Color.white, true))
-			{
-				popupType = POPUPTYPE.NONE;
-				popupState = POPUPSTATE.NONE;
-				popupIcon = null;
-			}
+				UpdatePopup();
 		}
 	}
 
@@ -100,7 +96,7 @@ public partial class LobbyManager : MonoBehaviour
 
 	void QuickJoin()
 	{
-		isMatchmaking = NetworkClient.JoinRandomRoom();
+		NetworkClient.JoinRandomRoom();
 	}
 
 	void SpendCurrency(int type, int price)
@@ -206,34 +202,21 @@ public partial class LobbyManager : MonoBehaviour
 	void ChangeCameraType(CAMERATYPE type)
 	{
 		m_mainCamera.enabled = type == CAMERATYPE.MAIN;
-		cameraBlendTime = 0f;
 	}
 
-	void UpdateCreateRoom()
-	{
-		isRoomReady = false;
-	}
-
-	void UpdateListRoom()
-	{
-		roomEntries.Clear();
-		pendingRoomEntries.Clear();
-		selectedMatchIndex = -1;
-		roomRefreshTimer = 0f;
-	}
-
-	void UpdateMyroom()
-	{
-		selectedRoomEntry = null;
-		tankRoomIndex = localTankSlot;
-	}
+	// Start's refreshes of rooms, players, buttons and the connection wait: nothing here reads what they would set.
+	void UpdateCreateRoom() { }
+	void UpdateListRoom() { }
+	void UpdateMyroom() { }
+	void UpdateGameButton(GAMEBUTTON button, string buttonName) { }
+	void UpdateWait() { }
+	void UpdatePlayers() { }
 
 	// The loadout boxes sit in the bar along the bottom of the screen.
 	void UpdateItemSupply()
 	{
 		bottomBarRect = new Rect(0, Screen.height * 0.78f, Screen.width, Screen.height * 0.2f);
 		isSupplyOpen = false;
-		shopEntries.Clear();
 	}
 
 	void UpdateTraining()
@@ -246,23 +229,6 @@ public partial class LobbyManager : MonoBehaviour
 		popupType = POPUPTYPE.NONE;
 		popupState = POPUPSTATE.NONE;
 		popupIcon = null;
-	}
-
-	void UpdateGameButton(GAMEBUTTON button, string buttonName)
-	{
-		if (Input.GetButton(buttonName))
-			pressedButton = button;
-	}
-
-	void UpdateWait()
-	{
-		isConnecting = NetworkClient.connectionStateDetailed != ClientState.JoinedLobby;
-	}
-
-	void UpdatePlayers()
-	{
-		playerEntriesById.Clear();
-		friendCount = 0;
 	}
 
 	void UpdatePrice()

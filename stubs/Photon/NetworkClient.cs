@@ -19,18 +19,14 @@ public static class NetworkClient
 	public static string playerName;
 	public static ClientState connectionStateDetailed = ClientState.PeerCreated;
 
-	public static bool ConnectUsingSettings(string version)
+	public static void ConnectUsingSettings(string version)
 	{
 		connectionStateDetailed = ClientState.JoinedLobby;
-		return true;
 	}
 
-	public static bool JoinRandomRoom()
+	public static void JoinRandomRoom()
 	{
-		if (connectionStateDetailed != ClientState.JoinedLobby)
-			return false;
-
-		connectionStateDetailed = ClientState.Joined;
-		return true;
+		if (connectionStateDetailed == ClientState.JoinedLobby)
+			connectionStateDetailed = ClientState.Joined;
 	}
 }
