@@ -32,12 +32,12 @@ public class PlayerManager : MonoBehaviour {
         }
         return near;
     }
-    // the side of a player index: odd or even, as LevelManager.IsOdd
+    // the side of a player index: odd or even
     public bool AAAAAAAAAAAAAAAAqp(int playerIndex) {
-        return playerIndex % 2 == 0 ? false : true;
+        return LevelManager.Instance.IsOdd(playerIndex);
     }
     public bool AAAAAAAAAAAAAAAAqr(int actorA, int actorB) {
-        return AAAAAAAAAAAAAAAAqp(actorA) == AAAAAAAAAAAAAAAAqp(actorB);
+        return LevelManager.Instance.HaveSameParity(actorA, actorB);
     }
     // the special shot: every enemy of the shooter within 3 units of its aim point takes the power
     public void AAAAAAAAAAAAAAAAAAAAtr(int viewID, float power) {

@@ -22,7 +22,11 @@ public class SoldierTests
 		PlayerPrefs.SetInt("LobbyCharSlot", slot);
 		PlayerInventory.inst.GetWeaponSlot(slot, 0).idx = gear1;
 		PlayerInventory.inst.GetWeaponSlot(slot, 1).idx = gear2;
-		new GameObject("Players").AddComponent<PlayerManager>();
+		// a level that adds the PlayerManager and moves nobody
+		GameObject level = new GameObject("LevelManager");
+		level.SetActive(false);
+		level.AddComponent<LevelManager>().m_idxLevel = LevelManager.LEVELTYPE.DARK_01;
+		level.SetActive(true);
 		PlayerNode user = Soldier("User", Vector3.zero, 0f, true, 1, 1);
 		enemy = Soldier("Enemy", new Vector3(0f, height, dist), 180f, false, 2, enemyActor);
 		Engine.Frame();
