@@ -35,7 +35,7 @@ public class PlayerInventory {
 	}
 
 	public class OwnedItem {
-		public int idx, count;
+		public int idx;
 	}
 
 	public class CharSlot {

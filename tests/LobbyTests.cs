@@ -7,7 +7,7 @@ public class LobbyTests
 {
 	const string Account = "user|5|1200|30|82\nslot|0|4|8\nrecord|0|7|2|40|12|5\n" +
 		"weapon|0|3|1|86400|1|1\nweapon|0|7|1|0|2|0\nweapon|0|15|2|0|0|0\nskill|0|0|2|0\n" +
-		"item|0|1\nitem|1|1\nitem|2|1\nitem|3|1\nitem|4|1\nitem|5|1\n";
+		"item|0\nitem|1\nitem|2\nitem|3\nitem|4\nitem|5\n";
 
 	static PlayerInventory Inv => PlayerInventory.inst;
 
@@ -156,7 +156,7 @@ public class LobbyTests
 		Assert.Equal(8, Inv.GetWeaponSlot(0, 1).idx);
 
 		// attribute row n shows when item n is owned
-		Lobby(Account.Replace("item|0|1\nitem|1|1\nitem|2|1\nitem|3|1\nitem|4|1\nitem|5|1\n", "item|3|2\nitem|5|1\n"));
+		Lobby(Account.Replace("item|0\nitem|1\nitem|2\nitem|3\nitem|4\nitem|5\n", "item|3\nitem|5\n"));
 		Click("Weapon");
 		string[] rows = { "DAMAGE", "ACCURACY", "REFIRE", "RECOIL", "WEIGHT", "AMMO" };
 		Assert.Equal(new[] { "RECOIL", "AMMO" }, Engine.Drawn.Select(d => d.Text).Where(rows.Contains));

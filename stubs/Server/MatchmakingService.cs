@@ -45,7 +45,7 @@ public class MatchmakingService {
 					s.skills[v[2]] = new PlayerInventory.SkillSlot { idx = v[2], state = v[3], EndDate = v[4] };
 					break;
 				case "item":
-					inv.items.Add(new PlayerInventory.OwnedItem { idx = v[1], count = v[2] });
+					inv.items.Add(new PlayerInventory.OwnedItem { idx = v[1] });
 					break;
 				}
 			}
