@@ -379,14 +379,16 @@ public class LevelManager : MonoBehaviour {
         return position;
     }
     /// <summary>
-    /// In TEAMBATTLE, the PlayerManager test on playerIndex picks a random team spawn or a random
-    /// battle spawn. Every other mode draws from the random-spawn list, and Initialize adds nothing
-    /// to that list.
+    /// In TEAMBATTLE, TEAMMISSION and SURVIVAL, the PlayerManager test on playerIndex picks a random
+    /// team spawn or a random battle spawn. Every other mode draws from the random-spawn list, and
+    /// Initialize adds nothing to that list.
     /// </summary>
     public Vector3 GetSpawnPosition(int playerIndex) {
         AAAAAAAAAAAAAAAAAAAqa.GAMEMODE mode = AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb();
         switch (mode) {
             case AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMBATTLE:
+            case AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMMISSION:
+            case AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.SURVIVAL:
                 return PlayerManager.inst.AAAAAAAAAAAAAAAAqp(playerIndex) ? GetRandomTeamSpawn() : GetRandomBattleSpawn();
             default:
                 return GetRandPosition();

@@ -104,8 +104,8 @@ public class LevelTests
 		Assert.NotSame(respawn.transform, cam.m_target);
 		Engine.Run(20);
 		Assert.Same(respawn.transform, cam.m_target);
-		// SURVIVAL draws from the empty random list
-		Assert.Equal(Vector3.zero, user.transform.position);
+		// SURVIVAL, like TEAMBATTLE: actor 1 takes a DARK_04 team spawn
+		Assert.Contains(user.transform.position, new[] { V(-65, 2, -93), V(68, 3, -94), V(69, 3, 4), V(11, 1, -73), V(-66, 2, -94) });
 		Assert.Equal(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.SURVIVAL, AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb());
 	}
 
