@@ -26,9 +26,10 @@ public class FloatExtensionsTests
 		// 350..10 wraps through 0.
 		Assert.Equal(0.75f, 5f.InverseLerpAngle(350f, 10f), 4);
 		Assert.Equal(0.25f, 355f.InverseLerpAngle(350f, 10f), 4);
-		// A larger first end measures from the smaller one.
-		Assert.Equal(0.5f, 45f.InverseLerpAngle(90f, 0f), 4);
-		Assert.Equal(0.75f, 5f.InverseLerpAngle(10f, 350f), 4);
+		// Down from a larger first end: measured from the first end.
+		Assert.Equal(1f / 3f, 60f.InverseLerpAngle(90f, 0f), 4);
+		Assert.Equal(0.25f, 5f.InverseLerpAngle(10f, 350f), 4);
+		Assert.Equal(0.75f, 355f.InverseLerpAngle(10f, 350f), 4);
 		// Outside the arc, or equal ends.
 		Assert.Equal(-1f, 180f.InverseLerpAngle(350f, 10f));
 		Assert.Equal(-1f, 10f.InverseLerpAngle(10f, 10f));

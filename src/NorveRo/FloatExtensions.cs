@@ -79,8 +79,8 @@ namespace NorveRo
 
 			if (a0 > a1)
 			{
-				if (z < a0 && z >= a1) return (z - a1) / (a0 - a1);
-				if (z - 360f < a0 && z - 360f >= a1) return (z - 360f - a1) / (a0 - a1);
+				if (z < a0 && z >= a1) return (a0 - z) / (a0 - a1);
+				if (z - 360f < a0 && z - 360f >= a1) return (a0 - (z - 360f)) / (a0 - a1);
 			}
 
 			// Angles outside the arc, or equal ends, give -1.
