@@ -290,6 +290,11 @@ public class WeaponManager : MonoBehaviour {
 
                 if(equips[0] == equips[i])
                 {
+                    // As in AttachWeapon, nothing is mounted until SetEquipNode has supplied a
+                    // mount source.
+                    if (equipNode == null)
+                        continue;
+
                     makeWeapon(gunIndex);
                     setPlayerWeaponByProp(weaponObj, 1, gunIndex);
                 }

@@ -217,6 +217,12 @@ public class WeaponNode : MonoBehaviour {
 				// instantiated copy when both slots match.
 				if ( m_Slots2[0] == m_Slots2[i] ) //  서브가 뭐냐 주슬롯하고 같은무기냐
 				{
+					// As in AttachModel, nothing is shown without an equip node.
+					if ( m_EquipNode == null )
+					{
+						continue;
+					}
+
 					MakeWeapon( slotValue );
 					transformWeapon( m_goWeapon, i, slotValue );
 				}

@@ -84,16 +84,20 @@ public class WeaponDisplayTests
 	public void NothingIsAttachedBeforeSetEquipNode()
 	{
 		Engine.Reset();
-		LoadAccount("slot|0|5|0\n");
+		// the same gun in both slots: slot 1 would take a copy
+		LoadAccount("slot|0|3|3\n");
 		var node = Character(out Transform m0, out Transform m1);
 		var wm = new GameObject("lobby").AddComponent<WeaponManager>();
+		var wn = new GameObject("stage").AddComponent<WeaponNode>();
 		Engine.Frame();
 		Assert.Empty(m0.Cast<Transform>().Concat(m1.Cast<Transform>()));
 		Assert.DoesNotContain(Engine.Objects, g => g.name.StartsWith("pref") && g.GetComponent<Renderer>().enabled);
+		Assert.DoesNotContain(Debug.Lines, l => l.Contains("Exception"));
 
 		wm.SetEquipNode(node.gameObject);
 		wm.UpdateSlotsFromInventory();
-		Assert.Equal("prefKA5C(Clone)", Shown(m0).Single().name);
+		Assert.Equal("prefGE36(Clone)", Shown(m0).Single().name);
+		Assert.Equal("prefGE36(Clone)", Shown(m1).Single().name);
 	}
 
 	[Fact]
