@@ -355,7 +355,7 @@ public partial class LobbyManager : MonoBehaviour {
 		{
 			if (!bUnlock)
 			{
-				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localTankSlot, catalogGroup.internalType);
+				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localTankSlot, catalogGroup.id);
 				if (unlock == null)
 				{
 					int iMaxRank = PlayerInventory.inst.GetMaxRank();

@@ -442,7 +442,7 @@ public partial class LobbyManager : MonoBehaviour
 				continue;
 
 			Debug.Log(slotInfo.name);
-			slotInfo.idx = userInfo.equipSlot;
+			slotInfo.idx = userInfo.idx + 1;
 		}
 	}
 
