@@ -100,6 +100,6 @@ public class DynamicTDGridObject : MonoBehaviour {
         lastRotation = transform.rotation;
         RebuildGrid();
         if (SetTimer)
-            StartCoroutine(UpdateGridsOnTimer(0.2f));
+            StartCoroutine(UpdateGridsOnTimer(timer));
     }
 }

@@ -67,6 +67,7 @@ public class PathTests
 		Engine.Reset();
 		Pathfinder pf = Grid();
 		DynamicTDGridObject o = Obstacle(new Vector3(4, 1, 4), timer: true);
+		o.timer = 0.2f;
 		Engine.Frame(0.05f);
 		o.transform.position = new Vector3(7, 1, 2);
 		Engine.Run(3, 0.05f);
