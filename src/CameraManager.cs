@@ -17,14 +17,14 @@ public class CameraManager : MonoBehaviour {
         m_fShakeTime = 0f;
         m_fKick = 0f;
     }
-    public void AAAAAAAAAAAAAAAAnd(Transform t) {
+    public void SetTarget(Transform t) {
         m_target = t;
     }
-    public void AAAAAAAAAAAAAAAAAou(float time, float amount) {
+    public void Shake(float time, float amount) {
         m_fShakeTime = time;
         m_fShakeAmount = amount;
     }
-    public void AAAAAAAAAAAAAAAAnf(float power) {
+    public void Kick(float power) {
         m_fKick += power * 0.01f;
     }
     void LateUpdate() {

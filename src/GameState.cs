@@ -12,11 +12,11 @@ public class GameState : MonoBehaviour {
     void Awake() {
         inst = this;
     }
-    public void AAAAAAAAAAAAAAAAArb(GAMESTATE state) {
+    public void SetState(GAMESTATE state) {
         m_state = state;
         Debug.Log("GameState = " + state);
     }
-    public void AAAAAAAAAAAAAAAAAAAAqs(float seconds) {
+    public void SetRoundTime(float seconds) {
         m_fRoundTime = seconds;
     }
 }

@@ -90,7 +90,7 @@ public class LevelManager : MonoBehaviour {
         UX_Manager uxManager = null;
         uxManager = gameObject.AddComponent(typeof(UX_Manager)) as UX_Manager;
         Initialize();
-        AAAAAAAAAAAAAAAAAAzk.inst.AAAAAAAAAAAAAAAAAAAyw(AAAAAAAAAAAAAAAAAAzk.SCREENTYPE.READY);
+        LevelScreen.inst.SetScreen(LevelScreen.SCREENTYPE.READY);
         if (m_idxLevel == LEVELTYPE.ICE_01) {
             RoomManager roomManager = null;
             roomManager = gameObject.AddComponent(typeof(RoomManager)) as RoomManager;
@@ -106,7 +106,7 @@ public class LevelManager : MonoBehaviour {
         Debug.Log("LevelManager::initialize = " + m_idxLevel);
         switch (m_idxLevel) {
             case LEVELTYPE.VILLAGE:
-                AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAqp(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.NONE);
+                GameMode.inst.SetMode(GameMode.GAMEMODE.NONE);
                 // Index sceneCount - 1 is the last scene in the SceneManager list. That scene
                 // becomes the active one.
                 Scene scene = SceneManager.GetSceneAt(SceneManager.sceneCount - 1);
@@ -114,19 +114,19 @@ public class LevelManager : MonoBehaviour {
                 SceneManager.SetActiveScene(scene);
                 break;
             case LEVELTYPE.ICE_01:
-                AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAqp(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMBATTLE);
+                GameMode.inst.SetMode(GameMode.GAMEMODE.TEAMBATTLE);
                 m_strWorldName = "Ice_01";
                 AddTeamSpawn(new Vector3(100, 0.2f, -100));
                 AddBattleSpawn(new Vector3(-100, 0.2f, -100));
                 break;
             case LEVELTYPE.DARK_01:
-                AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAqp(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMBATTLE);
+                GameMode.inst.SetMode(GameMode.GAMEMODE.TEAMBATTLE);
                 m_strWorldName = "World_01";
                 AddTeamSpawn(new Vector3(98.9f, 3, -48.1f));
                 AddBattleSpawn(new Vector3(-98.9f, 3, 55.3f));
                 break;
             case LEVELTYPE.DARK_02:
-                AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAqp(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMBATTLE);
+                GameMode.inst.SetMode(GameMode.GAMEMODE.TEAMBATTLE);
                 m_strWorldName = "World_02";
                 AddTeamSpawn(new Vector3(52, 3, -16));
                 AddTeamSpawn(new Vector3(50, 3, -14));
@@ -139,13 +139,13 @@ public class LevelManager : MonoBehaviour {
                 AddBattleSpawn(new Vector3(-57, 3, 14));
                 AddBattleSpawn(new Vector3(-59, 3, 12));
                 PlayerNode player = null;
-                player = PlayerManager.inst.AAAAAAAAAAAAAAty();
+                player = PlayerManager.inst.GetUserPlayer();
                 if (player != null) {
-                    player.AAAAAAAAAAAAAAvo();
+                    player.Respawn();
                 }
                 break;
             case LEVELTYPE.DARK_03:
-                AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAqp(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMMISSION);
+                GameMode.inst.SetMode(GameMode.GAMEMODE.TEAMMISSION);
                 m_strWorldName = "World_03";
                 AddTeamSpawn(new Vector3(84, 3.5f, -27));
                 AddTeamSpawn(new Vector3(82, 3.5f, -25));
@@ -157,13 +157,13 @@ public class LevelManager : MonoBehaviour {
                 AddBattleSpawn(new Vector3(-84, 3.5f, 20));
                 AddBattleSpawn(new Vector3(-82, 3.5f, 18));
                 AddBattleSpawn(new Vector3(-84, 3.5f, 16));
-                player = PlayerManager.inst.AAAAAAAAAAAAAAty();
+                player = PlayerManager.inst.GetUserPlayer();
                 if (player != null) {
-                    player.AAAAAAAAAAAAAAvo();
+                    player.Respawn();
                 }
                 break;
             case LEVELTYPE.DARK_04:
-                AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAqp(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.SURVIVAL);
+                GameMode.inst.SetMode(GameMode.GAMEMODE.SURVIVAL);
                 m_strWorldName = "World_04";
                 AddTeamSpawn(new Vector3(-65, 2, -93));
                 AddTeamSpawn(new Vector3(68, 3, -94));
@@ -180,7 +180,7 @@ public class LevelManager : MonoBehaviour {
                 break;
         }
         // Runs for every level, including levels with no case above.
-        GameState.inst.AAAAAAAAAAAAAAAAAAAAqs(300);
+        GameState.inst.SetRoundTime(300);
     }
     /// <summary>
     /// The lists are cleared before Initialize. Without this, each reset would append a second copy
@@ -202,18 +202,18 @@ public class LevelManager : MonoBehaviour {
         GameObject respawn = GameObject.FindWithTag("Respawn");
         if (respawn != null) {
             PlayerNode player = null;
-            player = PlayerManager.inst.AAAAAAAAAAAAAAty();
+            player = PlayerManager.inst.GetUserPlayer();
             if (player != null) {
-                player.AAAAAAAAAAAAAAvo();
-                CameraManager camera = player.AAAAAAAAAAAAAAAud();
+                player.Respawn();
+                CameraManager camera = player.GetCamera();
                 if (camera != null) {
-                    camera.AAAAAAAAAAAAAAAAnd(respawn.transform);
+                    camera.SetTarget(respawn.transform);
                 }
             }
         }
     }
     public void StartPlaying() {
-        GameState.inst.AAAAAAAAAAAAAAAAArb(GameState.GAMESTATE.PLAYING);
+        GameState.inst.SetState(GameState.GAMESTATE.PLAYING);
         OnStartPlaying();
     }
     void OnStartPlaying() {
@@ -310,11 +310,11 @@ public class LevelManager : MonoBehaviour {
     }
     private void OnConnected() {
         ResetNetwork();
-        GameState.inst.AAAAAAAAAAAAAAAAArb(GameState.GAMESTATE.CONNECT);
+        GameState.inst.SetState(GameState.GAMESTATE.CONNECT);
     }
     public void OnLobby() {
         Debug.Log("OnLobby");
-        GameState.inst.AAAAAAAAAAAAAAAAArb(GameState.GAMESTATE.LOBBY);
+        GameState.inst.SetState(GameState.GAMESTATE.LOBBY);
     }
     public void OnRoomUpdate() {
     }
@@ -384,12 +384,12 @@ public class LevelManager : MonoBehaviour {
     /// Initialize adds nothing to that list.
     /// </summary>
     public Vector3 GetSpawnPosition(int playerIndex) {
-        AAAAAAAAAAAAAAAAAAAqa.GAMEMODE mode = AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb();
+        GameMode.GAMEMODE mode = GameMode.inst.GetMode();
         switch (mode) {
-            case AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMBATTLE:
-            case AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMMISSION:
-            case AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.SURVIVAL:
-                return PlayerManager.inst.AAAAAAAAAAAAAAAAqp(playerIndex) ? GetRandomTeamSpawn() : GetRandomBattleSpawn();
+            case GameMode.GAMEMODE.TEAMBATTLE:
+            case GameMode.GAMEMODE.TEAMMISSION:
+            case GameMode.GAMEMODE.SURVIVAL:
+                return PlayerManager.inst.IsOdd(playerIndex) ? GetRandomTeamSpawn() : GetRandomBattleSpawn();
             default:
                 return GetRandPosition();
         }
@@ -514,10 +514,10 @@ public class LevelManager : MonoBehaviour {
         return (int)m_idxLevel + 1;
     }
     void Update() {
-        AAAAAAAAAAAAAAAAAAzk.inst.Update();
+        LevelScreen.inst.Update();
     }
     void OnGUI() {
-        AAAAAAAAAAAAAAAAAAzk.inst.AAAAAAAAAAAAAAAAAAyk();
+        LevelScreen.inst.Draw();
     }
     static LevelManager s_instance = null;
 }

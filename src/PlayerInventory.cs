@@ -84,7 +84,7 @@ public class PlayerInventory {
 	public OwnedItem GetOwnedItem(int n) { return items.Find(o => o.idx == n); }
 
 	// melee power of a soldier: 40, +5 per class index, +2 per level
-	public float AAAAAAAAAAAAAAxv(int classIndex, int level) {
+	public float GetMeleePower(int classIndex, int level) {
 		return 40f + classIndex * 5f + level * 2f;
 	}
 }

@@ -4,12 +4,12 @@ using UnityEngine;
 // The level's soldiers: the scene's PlayerNodes, their sides and hit-point counters.
 public class PlayerManager : MonoBehaviour {
     public static PlayerManager inst;
-    private Dictionary<int, AAAAAAAAAAAAAAAAjt> m_dicCounter = new Dictionary<int, AAAAAAAAAAAAAAAAjt>();
+    private Dictionary<int, HitPointCounter> m_dicCounter = new Dictionary<int, HitPointCounter>();
     void Awake() {
         inst = this;
     }
     // the user's soldier
-    public PlayerNode AAAAAAAAAAAAAAty() {
+    public PlayerNode GetUserPlayer() {
         foreach (PlayerNode p in FindObjectsOfType<PlayerNode>()) {
             if (p.m_bUser) {
                 return p;
@@ -18,10 +18,10 @@ public class PlayerManager : MonoBehaviour {
         return null;
     }
     // nearest other living soldier within dist
-    public PlayerNode AAAAAAAAAAAAAAAAAAuj(PlayerNode self, float dist, bool enemiesOnly) {
+    public PlayerNode FindNearestPlayer(PlayerNode self, float dist, bool enemiesOnly) {
         PlayerNode near = null;
         foreach (PlayerNode p in FindObjectsOfType<PlayerNode>()) {
-            if (p == self || p.AAAAAAAAAAAAAAAuw() || (enemiesOnly && AAAAAAAAAAAAAAAAqr(self.actorNr, p.actorNr))) {
+            if (p == self || p.IsInvalidTarget() || (enemiesOnly && IsSameSide(self.actorNr, p.actorNr))) {
                 continue;
             }
             float d = Vector3.Distance(self.transform.position, p.transform.position);
@@ -33,27 +33,27 @@ public class PlayerManager : MonoBehaviour {
         return near;
     }
     // the side of a player index: odd or even
-    public bool AAAAAAAAAAAAAAAAqp(int playerIndex) {
+    public bool IsOdd(int playerIndex) {
         return LevelManager.Instance.IsOdd(playerIndex);
     }
-    public bool AAAAAAAAAAAAAAAAqr(int actorA, int actorB) {
+    public bool IsSameSide(int actorA, int actorB) {
         return LevelManager.Instance.HaveSameParity(actorA, actorB);
     }
     // the special shot: every enemy of the shooter within 3 units of its aim point takes the power
-    public void AAAAAAAAAAAAAAAAAAAAtr(int viewID, float power) {
-        PlayerNode shooter = PhotonView.AAAAAAAAAAAAAAAAAlg(viewID).GetComponent<PlayerNode>();
-        Vector3 aim = shooter.AAAAAAAAAAAAAAAAAAAAuz();
+    public void ApplySpecialShot(int viewID, float power) {
+        PlayerNode shooter = PhotonView.Find(viewID).GetComponent<PlayerNode>();
+        Vector3 aim = shooter.GetAimPoint();
         foreach (PlayerNode p in FindObjectsOfType<PlayerNode>()) {
-            if (p != shooter && !AAAAAAAAAAAAAAAAqr(shooter.actorNr, p.actorNr) && Vector3.Distance(p.AAAAAAAAAAAAAAAAAAAAAfe(), aim) <= 3f) {
-                p.AAAAAAAAAAAAAAAut(power, shooter, PlayerNode.DAMAGETYPE.WEAPON);
+            if (p != shooter && !IsSameSide(shooter.actorNr, p.actorNr) && Vector3.Distance(p.GetBodyCenter(), aim) <= 3f) {
+                p.TakeDamage(power, shooter, PlayerNode.DAMAGETYPE.WEAPON);
             }
         }
     }
     // the hit-point counter of an actor
-    public AAAAAAAAAAAAAAAAjt AAAAAAAAAAAAAAAAApe(int actorNr) {
-        AAAAAAAAAAAAAAAAjt counter;
+    public HitPointCounter GetHitPointCounter(int actorNr) {
+        HitPointCounter counter;
         if (!m_dicCounter.TryGetValue(actorNr, out counter)) {
-            counter = new AAAAAAAAAAAAAAAAjt();
+            counter = new HitPointCounter();
             m_dicCounter[actorNr] = counter;
         }
         return counter;

@@ -26,35 +26,35 @@ public partial class PlayerNode {
     public int actorNr;
     public GameObject FSM_Gun;
     public float m_fHealth = 100f;
-    public int AAAAAAAAAAAAAAAAAuq = 1;                 // special shots left
-    public WATERSTATE AAAAAAAAAAAAAAAAAAAtu;
-    private int AAAAAAAAAAAAAAAty = 1;                  // level, for the melee power
-    private GearManager AAAAAAAAAAAAAAAAsr;
-    private Animator AAAAAAAAAAAAAAAAAAho;
-    private CameraManager AAAAAAAAAAAAAAAAAAvi;
-    private SoundNode AAAAAAAAAAAAAAAAAAva;
-    private ShaderManager AAAAAAAAAAAAAAAAAAAAAup;
-    private UX_Manager AAAAAAAAAAAAAAAAAAAAAum;
-    private GameObject AAAAAAAAAAAAAAAAsw;              // under the aim
-    private Vector3 AAAAAAAAAAAAAAAAAAAAui;             // its hit point
-    private bool AAAAAAAAAAAAAAAAAuk;                   // aiming
-    private bool AAAAAAAAAAAAAAAAso;                    // guarding
-    private bool AAAAAAAAAAAAAAAAsp;                    // guard coming up
-    private float AAAAAAAAAAAAAAuw;                     // time until guarding
-    private bool AAAAAAAAAAAAAAAAAuw = true;            // no hit highlight
-    private float AAAAAAAAAAAAAAAAAux;                  // hit highlight time
-    private bool AAAAAAAAAAAAAAva;                      // swim collider
+    public int m_nSpecialShots = 1;                 // special shots left
+    public WATERSTATE m_waterState;
+    private int m_nLevel = 1;                  // level, for the melee power
+    private GearManager m_gearManager;
+    private Animator m_animator;
+    private CameraManager m_camera;
+    private SoundNode m_soundNode;
+    private ShaderManager m_shaderManager;
+    private UX_Manager m_uxManager;
+    private GameObject m_aimTarget;              // under the aim
+    private Vector3 m_vAimPoint;             // its hit point
+    private bool m_bAiming;                   // aiming
+    private bool m_bGuarding;                    // guarding
+    private bool m_bGuardPending;                    // guard coming up
+    private float m_fGuardDelay;                     // time until guarding
+    private bool m_bHighlightCleared = true;            // no hit highlight
+    private float m_fHighlightTime;                  // hit highlight time
+    private bool m_bSwimCollider;                      // swim collider
     private bool AAAAAAAAAAAAAAux, AAAAAAAAAAAAAAAAAAvd, AAAAAAAAAAAAAAAAAAAAud, AAAAAAAAAAAAAAAAAAAAAuj, AAAAAAAAAAAAAAAAsn;
     private bool AAAAAAAAAAAAAAAAst, AAAAAAAAAAAAAAAAAAvj, AAAAAAAAAAAAAAAAss, AAAAAAAAAAAAAAAAAAAAuu;
-    private AIMTYPE AAAAAAAAAAAAAAAAAAus;
+    private AIMTYPE m_aimType;
     private Vector3 AAAAAAAAAAAAAAAAAAAAAue, AAAAAAAAAAAAAAuu;
     private Vector2 m_vRecoil;
 
     void Awake() {
-        this.AAAAAAAAAAAAAAAAsr = base.GetComponent<GearManager>();
-        this.AAAAAAAAAAAAAAAAAAho = base.GetComponent<Animator>();
-        this.AAAAAAAAAAAAAAAAAAva = base.GetComponent<SoundNode>();
-        this.AAAAAAAAAAAAAAAAAAAAAup = base.GetComponent<ShaderManager>();
+        this.m_gearManager = base.GetComponent<GearManager>();
+        this.m_animator = base.GetComponent<Animator>();
+        this.m_soundNode = base.GetComponent<SoundNode>();
+        this.m_shaderManager = base.GetComponent<ShaderManager>();
     }
 
     void Start() {
@@ -63,52 +63,52 @@ public partial class PlayerNode {
             // the lobby's character slot is the class; its weapon slots hold catalog index + 1
             int slot = AppConfig.inst.LobbyCharSlot();
             this.m_idxClass = (CLASSTYPE)slot;
-            this.AAAAAAAAAAAAAAAty = PlayerInventory.inst.level;
+            this.m_nLevel = PlayerInventory.inst.level;
             gear1 = PlayerInventory.inst.GetWeaponSlot(slot, 0).idx;
             gear2 = PlayerInventory.inst.GetWeaponSlot(slot, 1).idx;
-            this.AAAAAAAAAAAAAAAAAAvi = CameraManager.instance;
-            if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAnd(base.transform);
+            this.m_camera = CameraManager.instance;
+            if (this.m_camera != null) {
+                this.m_camera.SetTarget(base.transform);
             }
         }
-        this.AAAAAAAAAAAAAAAAsr.m_idxClass = this.m_idxClass;
-        this.AAAAAAAAAAAAAAAAsr.EquipLoadout(this.m_idxClass, gear1, gear2);
+        this.m_gearManager.m_idxClass = this.m_idxClass;
+        this.m_gearManager.EquipLoadout(this.m_idxClass, gear1, gear2);
     }
 
     void Update() {
         // the aim: a ray from the body centre along the facing, turned by the recoil
         Vector3 dir = base.transform.rotation * Quaternion.Euler(-m_vRecoil.y, m_vRecoil.x, 0f) * Vector3.forward;
         RaycastHit hit;
-        if (Physics.Raycast(this.AAAAAAAAAAAAAAAAAAAAAfe(), dir, out hit, 100f)) {
+        if (Physics.Raycast(this.GetBodyCenter(), dir, out hit, 100f)) {
             // a hit on a soldier's body part (such as "soldier_1") counts as the soldier
             Transform t = hit.transform;
-            this.AAAAAAAAAAAAAAAAsw = (t.parent != null && t.parent.GetComponent<PlayerNode>() != null) ? t.parent.gameObject : t.gameObject;
-            this.AAAAAAAAAAAAAAAAAAAAui = hit.point;
+            this.m_aimTarget = (t.parent != null && t.parent.GetComponent<PlayerNode>() != null) ? t.parent.gameObject : t.gameObject;
+            this.m_vAimPoint = hit.point;
         } else {
-            this.AAAAAAAAAAAAAAAAsw = null;
-            this.AAAAAAAAAAAAAAAAAAAAui = this.AAAAAAAAAAAAAAAAAAAAAfe() + dir * 100f;
+            this.m_aimTarget = null;
+            this.m_vAimPoint = this.GetBodyCenter() + dir * 100f;
         }
         m_vRecoil *= Mathf.Clamp01(1f - Time.deltaTime * 10f);
-        if (!this.AAAAAAAAAAAAAAAAAuw) {
-            this.AAAAAAAAAAAAAAAAAux += Time.deltaTime;
-            if (this.AAAAAAAAAAAAAAAAAux >= 0.1f) {
+        if (!this.m_bHighlightCleared) {
+            this.m_fHighlightTime += Time.deltaTime;
+            if (this.m_fHighlightTime >= 0.1f) {
                 this.ClearRimHighlight();
             }
         }
-        if (this.AAAAAAAAAAAAAAAAsp) {
-            this.AAAAAAAAAAAAAAuw -= Time.deltaTime;
-            if (this.AAAAAAAAAAAAAAuw <= 0f) {
-                this.AAAAAAAAAAAAAAAui(true);
+        if (this.m_bGuardPending) {
+            this.m_fGuardDelay -= Time.deltaTime;
+            if (this.m_fGuardDelay <= 0f) {
+                this.ApplyGuard(true);
             }
         }
         if (!this.m_bUser) {
             return;
         }
-        if (this.AAAAAAAAAAAAAAAAAAAAAum == null) {
-            this.AAAAAAAAAAAAAAAAAAAAAum = FindObjectOfType<UX_Manager>();
+        if (this.m_uxManager == null) {
+            this.m_uxManager = FindObjectOfType<UX_Manager>();
         }
         if (Input.GetButton("Fire1")) {
-            GearManager.WeaponSlot gear = this.AAAAAAAAAAAAAAAAsr.GetCurrentSlot();
+            GearManager.WeaponSlot gear = this.m_gearManager.GetCurrentSlot();
             int ammo = gear.clipAmmo;
             this.TryFire(true);
             if (gear.clipAmmo != ammo) {
@@ -122,45 +122,45 @@ public partial class PlayerNode {
             this.TryMeleeAttack();
         }
         if (Input.GetButtonDown("Weapon")) {
-            this.AAAAAAAAAAAAAAAAsr.SwapGear();
+            this.m_gearManager.SwapGear();
         }
     }
 
     // the reload ends after its time (longer for shotguns and snipers) through GearManager.SetAiming(false)
     public void StartReload() {
-        GearManager.WeaponSlot gear = this.AAAAAAAAAAAAAAAAsr.GetCurrentSlot();
+        GearManager.WeaponSlot gear = this.m_gearManager.GetCurrentSlot();
         Debug.Log("Reload start = " + gear.clipAmmo + " / " + gear.reserveAmmo);
         base.StartCoroutine(this.Reloading(1.5f + gear.reloadDuration));
     }
 
     IEnumerator Reloading(float time) {
         yield return new WaitForSeconds(time);
-        this.AAAAAAAAAAAAAAAAsr.SetAiming(false);
-        GearManager.WeaponSlot gear = this.AAAAAAAAAAAAAAAAsr.GetCurrentSlot();
+        this.m_gearManager.SetAiming(false);
+        GearManager.WeaponSlot gear = this.m_gearManager.GetCurrentSlot();
         Debug.Log("Reload end = " + gear.clipAmmo + " / " + gear.reserveAmmo);
     }
 
     // body centre
-    public Vector3 AAAAAAAAAAAAAAAAAAAAAfe() {
+    public Vector3 GetBodyCenter() {
         return base.transform.position + new Vector3(0f, 0.85f, 0f);
     }
 
     // aim point
-    public Vector3 AAAAAAAAAAAAAAAAAAAAuz() {
-        return this.AAAAAAAAAAAAAAAAAAAAui;
+    public Vector3 GetAimPoint() {
+        return this.m_vAimPoint;
     }
 
-    public Transform AAAAAAAAAAAAAAAAtp() {
+    public Transform GetTransform() {
         return base.transform;
     }
 
-    public CameraManager AAAAAAAAAAAAAAAud() {
-        return this.AAAAAAAAAAAAAAAAAAvi;
+    public CameraManager GetCamera() {
+        return this.m_camera;
     }
 
     // takes damage
-    public void AAAAAAAAAAAAAAAut(float fPower, PlayerNode attacker, DAMAGETYPE type) {
-        if (this.AAAAAAAAAAAAAAvs()) {
+    public void TakeDamage(float fPower, PlayerNode attacker, DAMAGETYPE type) {
+        if (this.IsDead()) {
             return;
         }
         this.m_fHealth = Mathf.Max(0f, this.m_fHealth - fPower);
@@ -168,68 +168,68 @@ public partial class PlayerNode {
     }
 
     // hit reaction
-    public void AAAAAAAAAAAAAAAAAAAuy(Vector3 from, float fPower) {
-        this.AAAAAAAAAAAAAAAAAAho.SetTrigger("Hit");
+    public void PlayHitReaction(Vector3 from, float fPower) {
+        this.m_animator.SetTrigger("Hit");
     }
 
     // hit highlight on the target, cleared by its ClearRimHighlight
-    public void AAAAAAAAAAAAAAAAAAAAvw(PlayerNode target) {
-        if (target.AAAAAAAAAAAAAAAAAAAAAup != null) {
-            target.AAAAAAAAAAAAAAAAAAAAAup.AAAAAAAAAAAAAAAAAAAAtj(ShaderManager.SHADERTYPE.RIM, true);
+    public void ShowHitHighlight(PlayerNode target) {
+        if (target.m_shaderManager != null) {
+            target.m_shaderManager.SetShader(ShaderManager.SHADERTYPE.RIM, true);
         }
-        target.AAAAAAAAAAAAAAAAAuw = false;
-        target.AAAAAAAAAAAAAAAAAux = 0f;
+        target.m_bHighlightCleared = false;
+        target.m_fHighlightTime = 0f;
     }
 
     // shot effect: the shooter's gun sound
-    public void AAAAAAAAAAAAAAAAAAAAvx(PlayerNode shooter, bool bAI) {
+    public void PlayShotEffect(PlayerNode shooter, bool bAI) {
         shooter.SetSoundPlaying(true);
     }
 
     // recoil on the aim, in degrees (x sideways, y up)
-    public void AAAAAAAAAAAAAAAAAAAAAtc(Vector2 recoil) {
+    public void AddRecoil(Vector2 recoil) {
         m_vRecoil += recoil;
     }
 
     // aim at pos (the shooter's aim point as its shot tells it)
-    public void AAAAAAAAAAAAAAAAtd(Vector3 pos) {
-        this.AAAAAAAAAAAAAAAAAAAAui = pos;
+    public void SetAimPoint(Vector3 pos) {
+        this.m_vAimPoint = pos;
     }
 
     // special-shot effect
-    public void AAAAAAAAAAAAAAAAAAAui() {
-        if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-            this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAAou(0.3f, 0.2f);
+    public void PlaySpecialShotEffect() {
+        if (this.m_camera != null) {
+            this.m_camera.Shake(0.3f, 0.2f);
         }
     }
 
-    public void AAAAAAAAAAAAAAAuk(bool bAim, bool bInstant) {
-        this.AAAAAAAAAAAAAAAAAuk = bAim;
-        this.AAAAAAAAAAAAAAAAAAho.SetBool("IsAim", bAim);
+    public void SetAiming(bool bAim, bool bInstant) {
+        this.m_bAiming = bAim;
+        this.m_animator.SetBool("IsAim", bAim);
     }
 
-    public void AAAAAAAAAAAAAAAui(bool bGuard) {
-        this.AAAAAAAAAAAAAAAAso = bGuard;
-        this.AAAAAAAAAAAAAAAAsp = false;
-        this.AAAAAAAAAAAAAAAAAAho.SetBool("IsGuard", bGuard);
+    public void ApplyGuard(bool bGuard) {
+        this.m_bGuarding = bGuard;
+        this.m_bGuardPending = false;
+        this.m_animator.SetBool("IsGuard", bGuard);
     }
 
     // dead
-    public bool AAAAAAAAAAAAAAvs() {
+    public bool IsDead() {
         return this.m_fHealth <= 0f;
     }
 
     // the gun can fire: ready, loaded and not reloading
-    public bool AAAAAAAAAAAAAAAAAAvo() {
-        return this.AAAAAAAAAAAAAAAAsr.CanFire() && !this.AAAAAAAAAAAAAAAAsr.IsAimReady();
+    public bool CanFire() {
+        return this.m_gearManager.CanFire() && !this.m_gearManager.IsAimReady();
     }
 
     // not a valid target
-    public bool AAAAAAAAAAAAAAAuw() {
-        return this.AAAAAAAAAAAAAAvs();
+    public bool IsInvalidTarget() {
+        return this.IsDead();
     }
 
-    public void AAAAAAAAAAAAAAvo() {
+    public void Respawn() {
         base.transform.position = LevelManager.Instance.GetSpawnPosition(this.actorNr);
     }
 }

@@ -3,38 +3,38 @@ using UnityEngine;
 public partial class PlayerNode : Photon.MonoBehaviour {
     public void TryMeleeAttack() {
         this.AAAAAAAAAAAAAAAAAAvd = false;
-        PlayerNode pNearPlayer = PlayerManager.inst.AAAAAAAAAAAAAAAAAAuj(this, 2.2f, true);
+        PlayerNode pNearPlayer = PlayerManager.inst.FindNearestPlayer(this, 2.2f, true);
         Debug.Log(string.Concat(new object[]{"pNearPlayer = ", pNearPlayer}));
         if (pNearPlayer != null) {
             Vector3 origin = base.transform.position;
             Vector3 backRight = origin + base.transform.right + new Vector3(0f, 1f, 0f);
             Vector3 backLeft = origin - base.transform.right + new Vector3(0f, 1f, 0f);
             Plane pPlaneBack = new Plane(origin, backRight, backLeft);
-            if (!pPlaneBack.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe())) {
+            if (!pPlaneBack.GetSide(pNearPlayer.GetBodyCenter())) {
                 return;
             }
             Vector3 pivot = origin;
             Vector3 leftEdge = pivot + base.transform.forward * 1f - base.transform.right * 1.5f;
             Vector3 leftEdgeUp = leftEdge + new Vector3(0f, 1f, 0f);
             Plane pPlane = new Plane(pivot, leftEdge, leftEdgeUp);
-            if (pPlane.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe())) {
+            if (pPlane.GetSide(pNearPlayer.GetBodyCenter())) {
                 return;
             }
             Vector3 rightEdge = leftEdge + base.transform.right * 3f;
             Vector3 rightEdgeUp = rightEdge + new Vector3(0f, 1f, 0f);
             Plane pPlaneLeft = new Plane(pivot, rightEdge, rightEdgeUp);
-            if (!pPlaneLeft.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe())) {
+            if (!pPlaneLeft.GetSide(pNearPlayer.GetBodyCenter())) {
                 return;
             }
-            this.AAAAAAAAAAAAAAAAAAAAvw(pNearPlayer);
-            pNearPlayer.AAAAAAAAAAAAAAAAAAAuy(this.AAAAAAAAAAAAAAAAAAAAAfe(), 50f);
+            this.ShowHitHighlight(pNearPlayer);
+            pNearPlayer.PlayHitReaction(this.GetBodyCenter(), 50f);
             PhotonView view = pNearPlayer.gameObject.GetComponent<PhotonView>();
             if (base.photonView.isMine) {
-                float fPower = PlayerInventory.inst.AAAAAAAAAAAAAAxv((int)this.m_idxClass, this.AAAAAAAAAAAAAAAty);
+                float fPower = PlayerInventory.inst.GetMeleePower((int)this.m_idxClass, this.m_nLevel);
                 Debug.Log("Melee Power = " + fPower);
-                base.photonView.AAAAAAAAAAAAAAAks("OnMeleeRPC", PhotonTargets.Others, new object[]{base.photonView.viewID, view.viewID, fPower});
-                if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                    this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAnf(40f);
+                base.photonView.RPC("OnMeleeRPC", PhotonTargets.Others, new object[]{base.photonView.viewID, view.viewID, fPower});
+                if (this.m_camera != null) {
+                    this.m_camera.Kick(40f);
                 }
             }
         }
@@ -46,41 +46,41 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             return;
         }
         Debug.Log("OnMeleeRPC = " + viewID + " / " + targetID);
-        GameObject targetPView = PhotonView.AAAAAAAAAAAAAAAAAlg(viewID).gameObject;
-        if (targetPView == null) {
+        GameObject shooterObj = PhotonView.Find(viewID).gameObject;
+        if (shooterObj == null) {
             return;
         }
-        PlayerNode targetPlayer = targetPView.GetComponent<PlayerNode>();
-        if (targetPlayer == null) {
+        PlayerNode shooter = shooterObj.GetComponent<PlayerNode>();
+        if (shooter == null) {
             return;
         }
         if (targetID < 0) {
             return;
         }
-        PhotonView sPView = PhotonView.AAAAAAAAAAAAAAAAAlg(targetID);
-        if (sPView == null) {
+        PhotonView targetView = PhotonView.Find(targetID);
+        if (targetView == null) {
             return;
         }
-        GameObject sObj = sPView.gameObject;
-        if (sObj == null) {
+        GameObject targetObj = targetView.gameObject;
+        if (targetObj == null) {
             return;
         }
-        PlayerNode sPlayer = sObj.GetComponent<PlayerNode>();
-        if (sPlayer == null) {
+        PlayerNode target = targetObj.GetComponent<PlayerNode>();
+        if (target == null) {
             return;
         }
-        sPlayer.AAAAAAAAAAAAAAAut(fPower, targetPlayer, PlayerNode.DAMAGETYPE.MELEE);
-        this.AAAAAAAAAAAAAAAAAAAAvw(sPlayer);
-        sPlayer.AAAAAAAAAAAAAAAAAAAuy(targetPlayer.AAAAAAAAAAAAAAAAAAAAAfe(), fPower);
+        target.TakeDamage(fPower, shooter, PlayerNode.DAMAGETYPE.MELEE);
+        this.ShowHitHighlight(target);
+        target.PlayHitReaction(shooter.GetBodyCenter(), fPower);
     }
 
     public bool TryShotgunAttack(float fPower, PlayerNode target, string hitName) {
         float fDist = 10f;
-        PlayerNode pNearPlayer = PlayerManager.inst.AAAAAAAAAAAAAAAAAAuj(this, fDist, true);
+        PlayerNode pNearPlayer = PlayerManager.inst.FindNearestPlayer(this, fDist, true);
         if (pNearPlayer != null) {
             if (hitName == "CoverBox") {
-                float distGun1Cam = Vector3.Distance(this.FSM_Gun.transform.position, this.AAAAAAAAAAAAAAAAAAAAuz());
-                float distGun2Pn = Vector3.Distance(this.FSM_Gun.transform.position, pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe());
+                float distGun1Cam = Vector3.Distance(this.FSM_Gun.transform.position, this.GetAimPoint());
+                float distGun2Pn = Vector3.Distance(this.FSM_Gun.transform.position, pNearPlayer.GetBodyCenter());
                 if (distGun1Cam < distGun2Pn) {
                     return false;
                 }
@@ -91,24 +91,24 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             Vector3 elemGun2 = elemGun + t.right + new Vector3(0f, 1f, 0f);
             Vector3 elemGun3 = elemGun - t.right + new Vector3(0f, 1f, 0f);
             Plane pPlaneBack = new Plane(elemGun, elemGun2, elemGun3);
-            if (pPlaneBack.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe())) {
+            if (pPlaneBack.GetSide(pNearPlayer.GetBodyCenter())) {
                 Debug.Log("OnShotgunAttack2 = " + fPower);
                 Vector3 pivot = elemGun;
                 Vector3 leftEdge = pivot + t.forward * 2f - this.FSM_Gun.transform.right * 2f;
                 Vector3 leftEdgeUp = leftEdge + new Vector3(0f, 1f, 0f);
                 Plane pPlaneLeft = new Plane(pivot, leftEdge, leftEdgeUp);
-                if (!pPlaneLeft.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe())) {
+                if (!pPlaneLeft.GetSide(pNearPlayer.GetBodyCenter())) {
                     Vector3 rightEdge = leftEdge + t.right * 4f;
                     Vector3 rightEdgeUp = rightEdge + new Vector3(0f, 1f, 0f);
                     Plane pPlaneRight = new Plane(pivot, rightEdge, rightEdgeUp);
                     Debug.Log("OnShotgunAttack3 = " + fPower);
-                    if (pPlaneRight.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe())) {
+                    if (pPlaneRight.GetSide(pNearPlayer.GetBodyCenter())) {
                         Debug.Log("OnShotgunAttack4 = " + fPower);
-                        float distTarget = (pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe() - elemGun).magnitude;
+                        float distTarget = (pNearPlayer.GetBodyCenter() - elemGun).magnitude;
                         Vector3 front = elemGun + t.forward + t.up;
                         Vector3 front2 = elemGun + t.forward - t.up;
                         Plane pPlaneFront = new Plane(elemGun, front, front2);
-                        bool fside = pPlaneFront.GetSide(pNearPlayer.AAAAAAAAAAAAAAAAAAAAAfe());
+                        bool fside = pPlaneFront.GetSide(pNearPlayer.GetBodyCenter());
                         Debug.Log("pPlaneFront= " + fside);
                         Vector3 rayOrigin = t.position + t.forward * 0.5f + t.up * 0.4f;
                         bool isHit = false;
@@ -165,11 +165,11 @@ public partial class PlayerNode : Photon.MonoBehaviour {
                         Debug.Log(string.Concat(new object[]{"OnShotgunAttack5 = ", fPower, "/", target}));
                         int targetViewID = -1;
                         if (pNearPlayer != null) {
-                            PhotonView sPView = pNearPlayer.gameObject.GetComponent<PhotonView>();
-                            targetViewID = sPView.viewID;
+                            PhotonView targetView = pNearPlayer.gameObject.GetComponent<PhotonView>();
+                            targetViewID = targetView.viewID;
                         }
                         if (base.photonView.isMine) {
-                            base.photonView.AAAAAAAAAAAAAAAks("OnShootRPC", PhotonTargets.All, new object[]{base.photonView.viewID, targetViewID, fPower, false, this.AAAAAAAAAAAAAAAAAAAAuz()});
+                            base.photonView.RPC("OnShootRPC", PhotonTargets.All, new object[]{base.photonView.viewID, targetViewID, fPower, false, this.GetAimPoint()});
                         }
                         return true;
                     }
@@ -185,40 +185,40 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             return;
         }
         Debug.Log("OnShotgunRPC = " + viewID + " / " + targetID);
-        GameObject targetPView = PhotonView.AAAAAAAAAAAAAAAAAlg(viewID).gameObject;
-        if (targetPView == null) {
+        GameObject shooterObj = PhotonView.Find(viewID).gameObject;
+        if (shooterObj == null) {
             return;
         }
-        PlayerNode targetPlayer = targetPView.GetComponent<PlayerNode>();
-        if (targetPlayer == null) {
+        PlayerNode shooter = shooterObj.GetComponent<PlayerNode>();
+        if (shooter == null) {
             return;
         }
         if (targetID < 0) {
             return;
         }
-        PhotonView sPView = PhotonView.AAAAAAAAAAAAAAAAAlg(targetID);
-        if (sPView == null) {
+        PhotonView targetView = PhotonView.Find(targetID);
+        if (targetView == null) {
             return;
         }
-        GameObject sObj = sPView.gameObject;
-        if (sObj == null) {
+        GameObject targetObj = targetView.gameObject;
+        if (targetObj == null) {
             return;
         }
-        PlayerNode sPlayer = sObj.GetComponent<PlayerNode>();
-        if (sPlayer == null) {
+        PlayerNode target = targetObj.GetComponent<PlayerNode>();
+        if (target == null) {
             return;
         }
-        sPlayer.AAAAAAAAAAAAAAAut(fPower, targetPlayer, PlayerNode.DAMAGETYPE.WEAPON);
+        target.TakeDamage(fPower, shooter, PlayerNode.DAMAGETYPE.WEAPON);
         if (fPower > 0f) {
-            this.AAAAAAAAAAAAAAAAAAAAvw(sPlayer);
+            this.ShowHitHighlight(target);
         }
     }
 
     private void ClearRimHighlight() {
-        this.AAAAAAAAAAAAAAAAAuw = true;
-        this.AAAAAAAAAAAAAAAAAux = 0f;
-        if (this.AAAAAAAAAAAAAAAAAAAAAup != null) {
-            this.AAAAAAAAAAAAAAAAAAAAAup.AAAAAAAAAAAAAAAAAAAAtj(ShaderManager.SHADERTYPE.RIM, false);
+        this.m_bHighlightCleared = true;
+        this.m_fHighlightTime = 0f;
+        if (this.m_shaderManager != null) {
+            this.m_shaderManager.SetShader(ShaderManager.SHADERTYPE.RIM, false);
         }
     }
 
@@ -258,7 +258,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
     }
 
     private void SetSwimCollider(bool bSwim = true) {
-        if (this.AAAAAAAAAAAAAAva == bSwim) {
+        if (this.m_bSwimCollider == bSwim) {
             return;
         }
         CapsuleCollider collied = base.gameObject.GetComponent<CapsuleCollider>();
@@ -276,12 +276,12 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             collied.height = 1.7f;
         }
         collied.center = center;
-        this.AAAAAAAAAAAAAAva = bSwim;
+        this.m_bSwimCollider = bSwim;
     }
 
     private Vector2 GetBodyDamage(PlayerNode target, float fPower) {
-        Vector3 targetPos = this.AAAAAAAAAAAAAAAAAAAAui;
-        float diffY = targetPos.y - target.AAAAAAAAAAAAAAAAtp().position.y;
+        Vector3 targetPos = this.m_vAimPoint;
+        float diffY = targetPos.y - target.GetTransform().position.y;
         Debug.Log("GetBodyDamage = " + diffY);
         bool isMotionHit = false;
         float addAim = 0f;
@@ -344,34 +344,34 @@ public partial class PlayerNode : Photon.MonoBehaviour {
     }
 
     public void TryFire(bool bTrigger, bool bSpecial = false) {
-        if ((int)this.AAAAAAAAAAAAAAAAAAAtu >= 2) {
+        if ((int)this.m_waterState >= 2) {
             return;
         }
         if (!this.m_bUser) {
-            this.AAAAAAAAAAAAAAAAsr.FireWeapon(-1, 0f, false, false);
-            this.AAAAAAAAAAAAAAAAAAAAvx(this, true);
+            this.m_gearManager.FireWeapon(-1, 0f, false, false);
+            this.PlayShotEffect(this, true);
             return;
         }
-        if (this.AAAAAAAAAAAAAAvs()) {
+        if (this.IsDead()) {
             return;
         }
         if (bSpecial) {
-            if (this.AAAAAAAAAAAAAAAAAuq <= 0) {
+            if (this.m_nSpecialShots <= 0) {
                 return;
             }
-            if (this.AAAAAAAAAAAAAAAAAAAAud && this.AAAAAAAAAAAAAAAAAAus != PlayerNode.AIMTYPE.TOP) {
+            if (this.AAAAAAAAAAAAAAAAAAAAud && this.m_aimType != PlayerNode.AIMTYPE.TOP) {
                 return;
             }
-        } else if (!this.AAAAAAAAAAAAAAAAAAvo()) {
+        } else if (!this.CanFire()) {
             return;
         }
         if (this.AAAAAAAAAAAAAAAAAAAAAuj || this.AAAAAAAAAAAAAAAAsn) {
             return;
         }
-        if (this.AAAAAAAAAAAAAAAAso) {
+        if (this.m_bGuarding) {
             return;
         }
-        if (this.AAAAAAAAAAAAAAAAAAAAud && !this.AAAAAAAAAAAAAAAAAuk) {
+        if (this.AAAAAAAAAAAAAAAAAAAAud && !this.m_bAiming) {
             return;
         }
         if (this.AAAAAAAAAAAAAAAAst) {
@@ -393,15 +393,15 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             case -825361010:
                 return;
         }
-        float fPower = this.AAAAAAAAAAAAAAAAsr.GetCurrentRecoil();
-        float fBulletDistance = this.AAAAAAAAAAAAAAAAsr.GetRandomSpread();
+        float fPower = this.m_gearManager.GetCurrentRecoil();
+        float fBulletDistance = this.m_gearManager.GetRandomSpread();
         fPower *= fBulletDistance * 0.01f;
         PlayerNode rayPlayer = null;
         string hName = string.Empty;
-        if (this.AAAAAAAAAAAAAAAAsw != null) {
-            hName = this.AAAAAAAAAAAAAAAAsw.name;
-            rayPlayer = this.AAAAAAAAAAAAAAAAsw.GetComponent<PlayerNode>();
-            if (rayPlayer != null && rayPlayer.AAAAAAAAAAAAAAAuw()) {
+        if (this.m_aimTarget != null) {
+            hName = this.m_aimTarget.name;
+            rayPlayer = this.m_aimTarget.GetComponent<PlayerNode>();
+            if (rayPlayer != null && rayPlayer.IsInvalidTarget()) {
                 rayPlayer = null;
             }
         }
@@ -417,57 +417,57 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             fPower = p.x;
         }
         bool bShotgun = false;
-        switch (this.AAAAAAAAAAAAAAAAsr.GetCurrentType()) {
+        switch (this.m_gearManager.GetCurrentType()) {
             case GearManager.GEARTYPE.SHOTGUN:
                 if (bSpecial) {
-                    if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                        this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAAou(0.05f, 0.005f);
+                    if (this.m_camera != null) {
+                        this.m_camera.Shake(0.05f, 0.005f);
                     }
                 } else {
                     bShotgun = this.TryShotgunAttack(fPower, rayPlayer, hName);
                     fPower = 0f;
-                    if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                        this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAAou(0.1f, 0.1f);
+                    if (this.m_camera != null) {
+                        this.m_camera.Shake(0.1f, 0.1f);
                     }
                 }
                 break;
             case GearManager.GEARTYPE.SNIPER:
-                if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                    this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAAou(0.15f, 0.1f);
+                if (this.m_camera != null) {
+                    this.m_camera.Shake(0.15f, 0.1f);
                 }
                 break;
             default:
-                if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                    this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAAou(0.1f, 0.01f);
+                if (this.m_camera != null) {
+                    this.m_camera.Shake(0.1f, 0.01f);
                 }
                 break;
         }
-        if (this.AAAAAAAAAAAAAAAAsr.GetCurrentType() == GearManager.GEARTYPE.SNIPER && this.AAAAAAAAAAAAAAAAAuk) {
-            this.AAAAAAAAAAAAAAAuk(false, false);
+        if (this.m_gearManager.GetCurrentType() == GearManager.GEARTYPE.SNIPER && this.m_bAiming) {
+            this.SetAiming(false, false);
         }
         int targetViewID = -1;
         if (rayPlayer != null) {
-            PhotonView sPView = rayPlayer.gameObject.GetComponent<PhotonView>();
-            targetViewID = sPView.viewID;
+            PhotonView targetView = rayPlayer.gameObject.GetComponent<PhotonView>();
+            targetViewID = targetView.viewID;
         }
         if (bSpecial == false) {
-            this.AAAAAAAAAAAAAAAAsr.FireWeapon(targetViewID, fPower, isHeadShot, bShotgun);
+            this.m_gearManager.FireWeapon(targetViewID, fPower, isHeadShot, bShotgun);
         } else {
-            this.AAAAAAAAAAAAAAAAAuq -= 1;
-            if (this.AAAAAAAAAAAAAAAAAuq <= 0) {
-                this.AAAAAAAAAAAAAAAAAuq = 0;
+            this.m_nSpecialShots -= 1;
+            if (this.m_nSpecialShots <= 0) {
+                this.m_nSpecialShots = 0;
             }
             this.BroadcastShoot(targetViewID, 500f, isHeadShot);
             return;
         }
-        this.AAAAAAAAAAAAAAAAAAho.SetBool("IsShoot", true);
-        this.AAAAAAAAAAAAAAAAsr.HeatUp(600f);
-        float amount = this.AAAAAAAAAAAAAAAAsr.GetDamage() * 0.1f;
-        this.AAAAAAAAAAAAAAAAAAAAAtc(new Vector2(Random.Range(-amount, amount), Random.Range(0f, amount + 1f)));
-        if (this.AAAAAAAAAAAAAAAAsr.IsTargetFree() == false) {
-            this.AAAAAAAAAAAAAAAAAAAAvx(this, false);
+        this.m_animator.SetBool("IsShoot", true);
+        this.m_gearManager.HeatUp(600f);
+        float amount = this.m_gearManager.GetDamage() * 0.1f;
+        this.AddRecoil(new Vector2(Random.Range(-amount, amount), Random.Range(0f, amount + 1f)));
+        if (this.m_gearManager.IsTargetFree() == false) {
+            this.PlayShotEffect(this, false);
         }
-        switch (this.AAAAAAAAAAAAAAAAsr.GetCurrentType()) {
+        switch (this.m_gearManager.GetCurrentType()) {
             case GearManager.GEARTYPE.SHOTGUN:
             case GearManager.GEARTYPE.SNIPER:
                 this.FinishShooting();
@@ -477,7 +477,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
 
     public void BroadcastShoot(int targetViewID, float fPower, bool bHeadShot) {
         if (base.photonView.isMine) {
-            base.photonView.AAAAAAAAAAAAAAAks("OnShootRPC", PhotonTargets.All, new object[]{base.photonView.viewID, targetViewID, fPower, bHeadShot, this.AAAAAAAAAAAAAAAAAAAAuz()});
+            base.photonView.RPC("OnShootRPC", PhotonTargets.All, new object[]{base.photonView.viewID, targetViewID, fPower, bHeadShot, this.GetAimPoint()});
             Debug.Log(string.Concat(new object[]{"OnSendShoot = ", targetViewID, "/", fPower, "/", bHeadShot}));
         }
     }
@@ -487,64 +487,64 @@ public partial class PlayerNode : Photon.MonoBehaviour {
         if (viewID < 0) {
             return;
         }
-        if (this.AAAAAAAAAAAAAAAAsr == null) {
+        if (this.m_gearManager == null) {
             return;
         }
         Debug.Log(string.Concat(new object[]{"PunRPC = ", viewID, " / ", targetID, " / ", fPower}));
-        GameObject targetPView = PhotonView.AAAAAAAAAAAAAAAAAlg(viewID).gameObject;
-        if (targetPView == null) {
+        GameObject shooterObj = PhotonView.Find(viewID).gameObject;
+        if (shooterObj == null) {
             return;
         }
-        PlayerNode targetPlayer = targetPView.GetComponent<PlayerNode>();
-        if (targetPlayer == null) {
+        PlayerNode shooter = shooterObj.GetComponent<PlayerNode>();
+        if (shooter == null) {
             return;
         }
-        targetPlayer.AAAAAAAAAAAAAAAAtd(aimPosition);
+        shooter.SetAimPoint(aimPosition);
         if (fPower >= 500f) {
-            targetPlayer.AAAAAAAAAAAAAAAAAAAui();
-            PlayerManager.inst.AAAAAAAAAAAAAAAAAAAAtr(viewID, fPower);
+            shooter.PlaySpecialShotEffect();
+            PlayerManager.inst.ApplySpecialShot(viewID, fPower);
             return;
         }
-        this.AAAAAAAAAAAAAAAAAAAAvx(targetPlayer, false);
+        this.PlayShotEffect(shooter, false);
         if (targetID < 0) {
             return;
         }
-        PhotonView sPView = PhotonView.AAAAAAAAAAAAAAAAAlg(targetID);
-        if (sPView == null) {
+        PhotonView targetView = PhotonView.Find(targetID);
+        if (targetView == null) {
             return;
         }
-        GameObject sObj = sPView.gameObject;
-        if (sObj == null) {
+        GameObject targetObj = targetView.gameObject;
+        if (targetObj == null) {
             return;
         }
-        PlayerNode sPlayer = sObj.GetComponent<PlayerNode>();
-        if (sPlayer == null) {
+        PlayerNode target = targetObj.GetComponent<PlayerNode>();
+        if (target == null) {
             return;
         }
-        if (targetPlayer == this) {
-            switch (this.AAAAAAAAAAAAAAAAsr.GetCurrentType()) {
+        if (shooter == this) {
+            switch (this.m_gearManager.GetCurrentType()) {
                 case GearManager.GEARTYPE.SHOTGUN:
-                    if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                        this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAnf(fPower);
+                    if (this.m_camera != null) {
+                        this.m_camera.Kick(fPower);
                     }
                     break;
                 case GearManager.GEARTYPE.SNIPER:
-                    if (this.AAAAAAAAAAAAAAAAAAvi != null) {
-                        this.AAAAAAAAAAAAAAAAAAvi.AAAAAAAAAAAAAAAAnf(fPower * 0.3f);
+                    if (this.m_camera != null) {
+                        this.m_camera.Kick(fPower * 0.3f);
                     }
                     break;
             }
         }
-        if (PlayerManager.inst.AAAAAAAAAAAAAAAAqr(targetPlayer.actorNr, sPlayer.actorNr) == false) {
-            sPlayer.AAAAAAAAAAAAAAAut(fPower, targetPlayer, ((!bHeadShot) ? PlayerNode.DAMAGETYPE.WEAPON : PlayerNode.DAMAGETYPE.HEADSHOT));
+        if (PlayerManager.inst.IsSameSide(shooter.actorNr, target.actorNr) == false) {
+            target.TakeDamage(fPower, shooter, ((!bHeadShot) ? PlayerNode.DAMAGETYPE.WEAPON : PlayerNode.DAMAGETYPE.HEADSHOT));
             if (fPower > 0f) {
-                this.AAAAAAAAAAAAAAAAAAAAvw(sPlayer);
+                this.ShowHitHighlight(target);
             }
-            AAAAAAAAAAAAAAAAjt crosshair = PlayerManager.inst.AAAAAAAAAAAAAAAAApe(targetPlayer.actorNr);
-            if (crosshair != null) {
+            HitPointCounter counter = PlayerManager.inst.GetHitPointCounter(shooter.actorNr);
+            if (counter != null) {
                 int point = (int)(fPower * 0.1f);
                 if (point > 0) {
-                    AAAAAAAAAAAAAAAAAAAAmq.AAAAAAAAAAAAAAAAAmn(crosshair, point);
+                    HitPoints.AddPoints(counter, point);
                 }
             }
         }
@@ -554,9 +554,9 @@ public partial class PlayerNode : Photon.MonoBehaviour {
         if (this.m_bUser == false) {
             return;
         }
-        this.AAAAAAAAAAAAAAAAAAho.SetBool("IsShoot", false);
-        if (this.AAAAAAAAAAAAAAAAAAAAAum != null && this.AAAAAAAAAAAAAAAAAAAAAum.AAAAAAAAAAAAAAAxu() != 0) {
-            this.AAAAAAAAAAAAAAAAsr.ResetCurrentBurst();
+        this.m_animator.SetBool("IsShoot", false);
+        if (this.m_uxManager != null && this.m_uxManager.GetFireButton() != 0) {
+            this.m_gearManager.ResetCurrentBurst();
         }
     }
 
@@ -564,30 +564,30 @@ public partial class PlayerNode : Photon.MonoBehaviour {
         if (this.m_bUser == false) {
             return;
         }
-        this.AAAAAAAAAAAAAAAAAAho.SetBool("IsShoot", false);
+        this.m_animator.SetBool("IsShoot", false);
     }
 
     public void SetSoundPlaying(bool bPlay) {
-        if (this.AAAAAAAAAAAAAAAAAAva != null) {
+        if (this.m_soundNode != null) {
             if (bPlay) {
-                this.AAAAAAAAAAAAAAAAAAva.AAAAAAAAAAAAAAAAAAAAwu(0);
+                this.m_soundNode.PlaySound(0);
             } else {
-                this.AAAAAAAAAAAAAAAAAAva.AAAAAAAAAAAAAAAAAwz(0);
+                this.m_soundNode.StopSound(0);
             }
         }
     }
 
     public void SetUnderwater(bool bUnder) {
-        if ((int)this.AAAAAAAAAAAAAAAAAAAtu <= 1) {
+        if ((int)this.m_waterState <= 1) {
             return;
         }
-        bool isUnder = this.AAAAAAAAAAAAAAAAAAho.GetBool("IsUnderWater");
+        bool isUnder = this.m_animator.GetBool("IsUnderWater");
         if (bUnder) {
             if (isUnder == false) {
-                this.AAAAAAAAAAAAAAAAAAho.SetBool("IsSwim", false);
+                this.m_animator.SetBool("IsSwim", false);
                 this.SetSwimCollider(false);
-                this.AAAAAAAAAAAAAAAAAAAtu = PlayerNode.WATERSTATE.WATERUNDER;
-                this.AAAAAAAAAAAAAAAAAAho.SetBool("IsUnderWater", true);
+                this.m_waterState = PlayerNode.WATERSTATE.WATERUNDER;
+                this.m_animator.SetBool("IsUnderWater", true);
                 if (!this.AAAAAAAAAAAAAAAAAAAAuu) {
                     this.AAAAAAAAAAAAAAAAAAAAAue = new Vector3(0f, 0f, 0.2f);
                     this.AAAAAAAAAAAAAAuu = this.AAAAAAAAAAAAAAAAAAAAAue + new Vector3(0f, -1f, 0.2f);
@@ -597,8 +597,8 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             this.SetLyingCollider(true);
         } else {
             if (isUnder) {
-                this.AAAAAAAAAAAAAAAAAAAtu = PlayerNode.WATERSTATE.WATER;
-                this.AAAAAAAAAAAAAAAAAAho.SetBool("IsUnderWater", false);
+                this.m_waterState = PlayerNode.WATERSTATE.WATER;
+                this.m_animator.SetBool("IsUnderWater", false);
                 if (!this.AAAAAAAAAAAAAAAAAAAAuu) {
                     this.AAAAAAAAAAAAAAAAAAAAuu = true;
                 }
@@ -612,12 +612,12 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             return;
         }
         if (bGuard) {
-            if (!this.AAAAAAAAAAAAAAAAso) {
-                this.AAAAAAAAAAAAAAAAsp = true;
-                this.AAAAAAAAAAAAAAuw = 1f;
+            if (!this.m_bGuarding) {
+                this.m_bGuardPending = true;
+                this.m_fGuardDelay = 1f;
             }
-        } else if (this.AAAAAAAAAAAAAAAAso) {
-            this.AAAAAAAAAAAAAAAui(false);
+        } else if (this.m_bGuarding) {
+            this.ApplyGuard(false);
         }
     }
 }

@@ -5,6 +5,6 @@ public class ShaderManager : MonoBehaviour {
     public enum SHADERTYPE {
         RIM = 0
     }
-    public void AAAAAAAAAAAAAAAAAAAAtj(SHADERTYPE type, bool on) {
+    public void SetShader(SHADERTYPE type, bool on) {
     }
 }

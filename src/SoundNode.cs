@@ -6,12 +6,12 @@ public class SoundNode : MonoBehaviour {
     void Awake() {
         m_listSound = GetComponentsInChildren<AudioSource>();
     }
-    public void AAAAAAAAAAAAAAAAAAAAwu(int i) {
+    public void PlaySound(int i) {
         if (i < m_listSound.Length) {
             m_listSound[i].Play();
         }
     }
-    public void AAAAAAAAAAAAAAAAAwz(int i) {
+    public void StopSound(int i) {
         if (i < m_listSound.Length) {
             m_listSound[i].Stop();
         }

@@ -47,7 +47,7 @@ public class LevelTests
 		Engine.Frame();
 		Assert.NotNull(level.GetComponent<UX_Manager>());
 		Assert.Null(level.GetComponent<RoomManager>());
-		Assert.Equal(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.TEAMBATTLE, AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb());
+		Assert.Equal(GameMode.GAMEMODE.TEAMBATTLE, GameMode.inst.GetMode());
 		Assert.Equal(300f, GameState.inst.m_fRoundTime);
 		Assert.Contains("LevelManager::initialize = DARK_02", Debug.Lines);
 		// actor 1 is odd: a DARK_02 team spawn
@@ -81,7 +81,7 @@ public class LevelTests
 		Assert.Null(village.GetComponent<PlayerManager>());
 		Engine.Frame();
 		Assert.Contains("Setting scene Village", Debug.Lines);
-		Assert.Equal(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.NONE, AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb());
+		Assert.Equal(GameMode.GAMEMODE.NONE, GameMode.inst.GetMode());
 
 		Engine.Reset();
 		LevelManager ice = Level(L.ICE_01);
@@ -106,7 +106,7 @@ public class LevelTests
 		Assert.Same(respawn.transform, cam.m_target);
 		// SURVIVAL, like TEAMBATTLE: actor 1 takes a DARK_04 team spawn
 		Assert.Contains(user.transform.position, new[] { V(-65, 2, -93), V(68, 3, -94), V(69, 3, 4), V(11, 1, -73), V(-66, 2, -94) });
-		Assert.Equal(AAAAAAAAAAAAAAAAAAAqa.GAMEMODE.SURVIVAL, AAAAAAAAAAAAAAAAAAAqa.inst.AAAAAAAAAAAAAAAAAAAqb());
+		Assert.Equal(GameMode.GAMEMODE.SURVIVAL, GameMode.inst.GetMode());
 	}
 
 	[Fact]

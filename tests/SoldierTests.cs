@@ -170,7 +170,7 @@ public class SoldierTests
 			Assert.InRange(damage, min, max);
 			Assert.Contains(Debug.Lines, l => l.StartsWith("Damage = ") && l.Contains(type));
 			Assert.Contains("Ammo = 29 / 120", Debug.Lines);
-			Assert.Equal((int)(damage * 0.1f), PlayerManager.inst.AAAAAAAAAAAAAAAAApe(1).m_nPoint);
+			Assert.Equal((int)(damage * 0.1f), PlayerManager.inst.GetHitPointCounter(1).m_nPoint);
 		}
 
 		// same side (odd actor numbers): no damage
@@ -198,7 +198,7 @@ public class SoldierTests
 		Assert.Equal(100f, enemy.m_fHealth);
 
 		user = Level(out enemy);
-		user.AAAAAAAAAAAAAAAAAAAtu = PlayerNode.WATERSTATE.WATER;
+		user.m_waterState = PlayerNode.WATERSTATE.WATER;
 		Press("Fire1");
 		Assert.Equal(100f, enemy.m_fHealth);
 
@@ -233,7 +233,7 @@ public class SoldierTests
 	public void SniperShotEndsAiming()
 	{
 		PlayerNode user = Level(out PlayerNode enemy, gear1: 16);
-		user.AAAAAAAAAAAAAAAuk(true, false);
+		user.SetAiming(true, false);
 		Press("Fire1");
 		Assert.False(user.GetComponent<Animator>().GetBool("IsAim"));
 		Assert.True(enemy.m_fHealth < 100f);
@@ -246,7 +246,7 @@ public class SoldierTests
 		PlayerNode friend = Soldier("Friend", new Vector3(1f, 0f, 5f), 180f, false, 3, 3);
 		Engine.Frame();
 		Press("Fire2");
-		Assert.Equal(0, user.AAAAAAAAAAAAAAAAAuq);
+		Assert.Equal(0, user.m_nSpecialShots);
 		Assert.Equal(0f, enemy.m_fHealth);
 		Assert.Equal(100f, friend.m_fHealth);
 		Assert.Contains("OnSendShoot = -1/500/False", Debug.Lines);
@@ -284,11 +284,11 @@ public class SoldierTests
 		PlayerNode user = Level(out _);
 		Animator anim = user.GetComponent<Animator>();
 		CapsuleCollider body = user.GetComponent<CapsuleCollider>();
-		user.AAAAAAAAAAAAAAAAAAAtu = PlayerNode.WATERSTATE.WATER;
+		user.m_waterState = PlayerNode.WATERSTATE.WATER;
 		user.SetUnderwater(true);
-		Assert.Equal((PlayerNode.WATERSTATE.WATERUNDER, true, 2, 0.25f), (user.AAAAAAAAAAAAAAAAAAAtu, anim.GetBool("IsUnderWater"), body.direction, body.center.y));
+		Assert.Equal((PlayerNode.WATERSTATE.WATERUNDER, true, 2, 0.25f), (user.m_waterState, anim.GetBool("IsUnderWater"), body.direction, body.center.y));
 		user.SetUnderwater(false);
-		Assert.Equal((PlayerNode.WATERSTATE.WATER, false, 1, 0.85f), (user.AAAAAAAAAAAAAAAAAAAtu, anim.GetBool("IsUnderWater"), body.direction, body.center.y));
+		Assert.Equal((PlayerNode.WATERSTATE.WATER, false, 1, 0.85f), (user.m_waterState, anim.GetBool("IsUnderWater"), body.direction, body.center.y));
 
 		user.SetGuarding(true);
 		Engine.Run(49);

@@ -14,18 +14,18 @@ public class PhotonView : MonoBehaviour {
         public int viewID;
         public string method;
         public object[] args;
-        public void Deliver() { PhotonView.AAAAAAAAAAAAAAAAAlg(viewID).RunRPC(method, args); }
+        public void Deliver() { PhotonView.Find(viewID).RunRPC(method, args); }
     }
     public static List<SentCall> Sent = new List<SentCall>();
 
     public int viewID;
     public bool isMine;
 
-    public static PhotonView AAAAAAAAAAAAAAAAAlg(int viewID) {
+    public static PhotonView Find(int viewID) {
         return System.Array.Find(FindObjectsOfType<PhotonView>(), v => v.viewID == viewID);
     }
 
-    public void AAAAAAAAAAAAAAAks(string method, PhotonTargets target, params object[] args) {
+    public void RPC(string method, PhotonTargets target, params object[] args) {
         if (target == PhotonTargets.All) {
             RunRPC(method, args);
         } else {

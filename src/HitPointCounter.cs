@@ -1,4 +1,4 @@
 // A soldier's hit-point counter.
-public class AAAAAAAAAAAAAAAAjt {
+public class HitPointCounter {
     public int m_nPoint;
 }

@@ -1,17 +1,17 @@
 // The level's game mode.
-public class AAAAAAAAAAAAAAAAAAAqa {
+public class GameMode {
     public enum GAMEMODE {
         NONE = 0,
         TEAMBATTLE,
         TEAMMISSION,
         SURVIVAL
     }
-    public static AAAAAAAAAAAAAAAAAAAqa inst = new AAAAAAAAAAAAAAAAAAAqa();
+    public static GameMode inst = new GameMode();
     private GAMEMODE m_mode;
-    public void AAAAAAAAAAAAAAqp(GAMEMODE mode) {
+    public void SetMode(GAMEMODE mode) {
         m_mode = mode;
     }
-    public GAMEMODE AAAAAAAAAAAAAAAAAAAqb() {
+    public GAMEMODE GetMode() {
         return m_mode;
     }
 }

@@ -1,19 +1,19 @@
 using UnityEngine;
 
 // The level's screens, drawn from LevelManager.OnGUI.
-public class AAAAAAAAAAAAAAAAAAzk {
+public class LevelScreen {
     public enum SCREENTYPE {
         NONE = 0,
         READY
     }
-    public static AAAAAAAAAAAAAAAAAAzk inst = new AAAAAAAAAAAAAAAAAAzk();
+    public static LevelScreen inst = new LevelScreen();
     private SCREENTYPE m_screen;
-    public void AAAAAAAAAAAAAAAAAAAyw(SCREENTYPE type) {
+    public void SetScreen(SCREENTYPE type) {
         m_screen = type;
     }
     public void Update() {
     }
-    public void AAAAAAAAAAAAAAAAAAyk() {
+    public void Draw() {
         if (m_screen != SCREENTYPE.READY) {
             return;
         }
