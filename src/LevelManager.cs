@@ -70,16 +70,13 @@ public class LevelManager : MonoBehaviour {
     /// The GameState and UX_Result components are added for every level.
     /// </summary>
     private void Awake() {
-        GameState gameState = null;
-        gameState = gameObject.AddComponent(typeof(GameState)) as GameState;
+        gameObject.AddComponent(typeof(GameState));
         // PlayerManager is added for every level except VILLAGE (value 0). Initialize reads
         // PlayerManager.inst only in the DARK_02, DARK_03 and DARK_04 branches.
         if (m_idxLevel > 0) {
-            PlayerManager playerManager = null;
-            playerManager = gameObject.AddComponent(typeof(PlayerManager)) as PlayerManager;
+            gameObject.AddComponent(typeof(PlayerManager));
         }
-        UX_Result result = null;
-        result = gameObject.AddComponent(typeof(UX_Result)) as UX_Result;
+        gameObject.AddComponent(typeof(UX_Result));
     }
     private bool m_bActive = true;
     /// <summary>
@@ -87,13 +84,11 @@ public class LevelManager : MonoBehaviour {
     /// Initialize, and RoomManager is added only for ICE_01, after the level is set up.
     /// </summary>
     private void Start() {
-        UX_Manager uxManager = null;
-        uxManager = gameObject.AddComponent(typeof(UX_Manager)) as UX_Manager;
+        gameObject.AddComponent(typeof(UX_Manager));
         Initialize();
         LevelScreen.inst.SetScreen(LevelScreen.SCREENTYPE.READY);
         if (m_idxLevel == LEVELTYPE.ICE_01) {
-            RoomManager roomManager = null;
-            roomManager = gameObject.AddComponent(typeof(RoomManager)) as RoomManager;
+            gameObject.AddComponent(typeof(RoomManager));
         }
     }
     private string m_strWorldName = "Workd_01";
@@ -138,8 +133,7 @@ public class LevelManager : MonoBehaviour {
                 AddBattleSpawn(new Vector3(-59, 3, 16));
                 AddBattleSpawn(new Vector3(-57, 3, 14));
                 AddBattleSpawn(new Vector3(-59, 3, 12));
-                PlayerNode player = null;
-                player = PlayerManager.inst.GetUserPlayer();
+                PlayerNode player = PlayerManager.inst.GetUserPlayer();
                 if (player != null) {
                     player.Respawn();
                 }
@@ -201,8 +195,7 @@ public class LevelManager : MonoBehaviour {
         yield return new WaitForSeconds(1.0f);
         GameObject respawn = GameObject.FindWithTag("Respawn");
         if (respawn != null) {
-            PlayerNode player = null;
-            player = PlayerManager.inst.GetUserPlayer();
+            PlayerNode player = PlayerManager.inst.GetUserPlayer();
             if (player != null) {
                 player.Respawn();
                 CameraManager camera = player.GetCamera();
@@ -330,7 +323,7 @@ public class LevelManager : MonoBehaviour {
     /// A negative odd value gives a remainder of -1, which is nonzero, so -3 counts as odd.
     /// </summary>
     public bool IsOdd(int value) {
-        return value % 2 == 0 ? false : true;
+        return value % 2 != 0;
     }
     /// <summary>
     /// Negative odd values still map to 1. For example, -3 % 2 is -1, which is not 0, so the result

@@ -4,7 +4,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
     public void TryMeleeAttack() {
         this.AAAAAAAAAAAAAAAAAAvd = false;
         PlayerNode pNearPlayer = PlayerManager.inst.FindNearestPlayer(this, 2.2f, true);
-        Debug.Log(string.Concat(new object[]{"pNearPlayer = ", pNearPlayer}));
+        Debug.Log("pNearPlayer = " + pNearPlayer);
         if (pNearPlayer != null) {
             Vector3 origin = base.transform.position;
             Vector3 backRight = origin + base.transform.right + new Vector3(0f, 1f, 0f);
@@ -116,9 +116,9 @@ public partial class PlayerNode : Photon.MonoBehaviour {
                             RaycastHit rayHit;
                             Vector3 dir = t.forward;
                             if (fside) {
-                                dir += this.FSM_Gun.transform.right * 0.12f * (float)i;
+                                dir += this.FSM_Gun.transform.right * 0.12f * i;
                             } else {
-                                dir -= this.FSM_Gun.transform.right * 0.12f * (float)i;
+                                dir -= this.FSM_Gun.transform.right * 0.12f * i;
                             }
                             dir.Normalize();
                             if (Physics.Raycast(rayOrigin, dir, out rayHit, 100f)) {
@@ -133,7 +133,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
                                 break;
                             }
                             Vector3 rayOrigin2 = rayOrigin - t.up * 0.2f;
-                            dir += this.FSM_Gun.transform.up * 0.15f * (float)i;
+                            dir += this.FSM_Gun.transform.up * 0.15f * i;
                             dir.Normalize();
                             if (Physics.Raycast(rayOrigin2, dir, out rayHit, 100f)) {
                                 GameObject hitObj2 = rayHit.collider.gameObject;
@@ -162,7 +162,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
                                 fPower = 200f;
                             }
                         }
-                        Debug.Log(string.Concat(new object[]{"OnShotgunAttack5 = ", fPower, "/", target}));
+                        Debug.Log("OnShotgunAttack5 = " + fPower + "/" + target);
                         int targetViewID = -1;
                         if (pNearPlayer != null) {
                             PhotonView targetView = pNearPlayer.gameObject.GetComponent<PhotonView>();
@@ -339,12 +339,11 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             }
         }
         fPower += addAim;
-        Vector2 result = new Vector2(fPower, ((!isHeadShot) ? 0 : 1));
-        return result;
+        return new Vector2(fPower, isHeadShot ? 1 : 0);
     }
 
     public void TryFire(bool bTrigger, bool bSpecial = false) {
-        if ((int)this.m_waterState >= 2) {
+        if (this.m_waterState >= PlayerNode.WATERSTATE.WATER) {
             return;
         }
         if (!this.m_bUser) {
@@ -478,7 +477,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
     public void BroadcastShoot(int targetViewID, float fPower, bool bHeadShot) {
         if (base.photonView.isMine) {
             base.photonView.RPC("OnShootRPC", PhotonTargets.All, new object[]{base.photonView.viewID, targetViewID, fPower, bHeadShot, this.GetAimPoint()});
-            Debug.Log(string.Concat(new object[]{"OnSendShoot = ", targetViewID, "/", fPower, "/", bHeadShot}));
+            Debug.Log("OnSendShoot = " + targetViewID + "/" + fPower + "/" + bHeadShot);
         }
     }
 
@@ -490,7 +489,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
         if (this.m_gearManager == null) {
             return;
         }
-        Debug.Log(string.Concat(new object[]{"PunRPC = ", viewID, " / ", targetID, " / ", fPower}));
+        Debug.Log("PunRPC = " + viewID + " / " + targetID + " / " + fPower);
         GameObject shooterObj = PhotonView.Find(viewID).gameObject;
         if (shooterObj == null) {
             return;
@@ -536,7 +535,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             }
         }
         if (PlayerManager.inst.IsSameSide(shooter.actorNr, target.actorNr) == false) {
-            target.TakeDamage(fPower, shooter, ((!bHeadShot) ? PlayerNode.DAMAGETYPE.WEAPON : PlayerNode.DAMAGETYPE.HEADSHOT));
+            target.TakeDamage(fPower, shooter, (bHeadShot ? PlayerNode.DAMAGETYPE.HEADSHOT : PlayerNode.DAMAGETYPE.WEAPON));
             if (fPower > 0f) {
                 this.ShowHitHighlight(target);
             }
@@ -578,7 +577,7 @@ public partial class PlayerNode : Photon.MonoBehaviour {
     }
 
     public void SetUnderwater(bool bUnder) {
-        if ((int)this.m_waterState <= 1) {
+        if (this.m_waterState < PlayerNode.WATERSTATE.WATER) {
             return;
         }
         bool isUnder = this.m_animator.GetBool("IsUnderWater");
