@@ -42,7 +42,7 @@ public class DynamicTDGridObject : MonoBehaviour {
         list = GetPointsInBounds(cldrBnds.min.x, cldrBnds.max.x, cldrBnds.min.z, cldrBnds.max.z, cldrBnds, unrdMeshBnds);
         // The affected cells come back through SetAffectedGrids, and they are freed the next time
         // the object moves and when it is destroyed.
-        Pathfinder.Instance.AAAAAAAAAAAAAAAha(list, SetAffectedGrids);
+        Pathfinder.Instance.BlockCellsUnder(list, SetAffectedGrids);
     }
     /// <summary>
     /// Clears the previously affected grids.
@@ -50,7 +50,7 @@ public class DynamicTDGridObject : MonoBehaviour {
     public void UnregisterGrid () {
         // Only null is checked here, so an empty list still reaches the Pathfinder.
         if (affectedGrids != null) //Clear the previously affected indices if they exist
-            Pathfinder.Instance.AAAAAAAAAAAAAAAAAAAho(affectedGrids);
+            Pathfinder.Instance.FreeCells(affectedGrids);
     }
     private void SetAffectedGrids (List<Vector2> grids) {
         affectedGrids = grids;

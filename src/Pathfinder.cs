@@ -115,7 +115,7 @@ public class Pathfinder : MonoBehaviour {
     /// <summary>
     /// Marks the cell under each point as not walkable and hands the distinct cells to done.
     /// </summary>
-    public void AAAAAAAAAAAAAAAha(List<Vector3> points, System.Action<List<Vector2>> done) {
+    public void BlockCellsUnder(List<Vector3> points, System.Action<List<Vector2>> done) {
         List<Vector2> cells = new List<Vector2>();
         foreach (Vector3 p in points) {
             int x = Mathf.FloorToInt((p.x - MapStartPosition.x) / Tilesize);
@@ -130,7 +130,7 @@ public class Pathfinder : MonoBehaviour {
     /// <summary>
     /// Marks the given cells walkable again.
     /// </summary>
-    public void AAAAAAAAAAAAAAAAAAAho(List<Vector2> cells) {
+    public void FreeCells(List<Vector2> cells) {
         foreach (Vector2 c in cells)
             Map[(int)c.x, (int)c.y].isWalkable = true;
     }
