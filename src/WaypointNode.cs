@@ -11,25 +11,25 @@ public class WaypointNode : MonoBehaviour {
 }
 
 /// <summary>
-/// A waypoint during one search: distanceFromA is the estimate to the end, distanceFromB the cost from the start,
-/// indexTranslater its slot in the open list's heap.
+/// A waypoint during one search: estimateToEnd is the estimate to the end, costFromStart the cost from the start,
+/// heapSlot its slot in the open list's heap.
 /// </summary>
 public class PathNode {
     public Vector3 position;
     public int ID;
     public PathNode parent;
     public List<WaypointNode> neighbors;
-    public float distanceFromA;
-    public float distanceFromB;
+    public float estimateToEnd;
+    public float costFromStart;
     public float totalCost;
-    public int indexTranslater;
-    public PathNode(Vector3 position, int ID, PathNode parent, List<WaypointNode> neighbors, float distanceFromA, float distanceFromB, float totalCost) {
+    public int heapSlot;
+    public PathNode(Vector3 position, int ID, PathNode parent, List<WaypointNode> neighbors, float estimateToEnd, float costFromStart, float totalCost) {
         this.position = position;
         this.ID = ID;
         this.parent = parent;
         this.neighbors = neighbors;
-        this.distanceFromA = distanceFromA;
-        this.distanceFromB = distanceFromB;
+        this.estimateToEnd = estimateToEnd;
+        this.costFromStart = costFromStart;
         this.totalCost = totalCost;
     }
 }

@@ -206,11 +206,11 @@ public class WaypointPathfinder : MonoBehaviour
                     /*If not in open list*/
                     if (!(openListCheck(i.ID))){
                         PathNode temp = new PathNode(i.position,i.ID,current,i.neighbors,0,0,0);
-                        temp.distanceFromA = EstimateDistance(endNode.position,i.position);
-                        // distanceFromB adds up the travelled cost from the start through current,
-                        // while distanceFromA holds the straight-line estimate to the end.
-                        temp.distanceFromB = CalculateDistance(current.position, i.position) + current.distanceFromB;
-                        temp.totalCost = temp.distanceFromA + temp.distanceFromB;
+                        temp.estimateToEnd = EstimateDistance(endNode.position,i.position);
+                        // costFromStart adds up the travelled cost from the start through current,
+                        // while estimateToEnd holds the straight-line estimate to the end.
+                        temp.costFromStart = CalculateDistance(current.position, i.position) + current.costFromStart;
+                        temp.totalCost = temp.estimateToEnd + temp.costFromStart;
                         openListArray[temp.ID] = temp;
                         openListInsert(new PriorityNode(temp.ID,temp.totalCost));
                         continue;
@@ -219,11 +219,11 @@ public class WaypointPathfinder : MonoBehaviour
                         PathNode temp = getNav(i.ID);
                         // Reparents only when the route through current is strictly shorter. Equal
                         // costs keep the existing parent.
-                        if(current.distanceFromB + CalculateDistance(current.position, i.position) < openListArray[i.ID].distanceFromB){
+                        if(current.costFromStart + CalculateDistance(current.position, i.position) < openListArray[i.ID].costFromStart){
                             temp.parent = current;
                             
-                            temp.distanceFromB = current.distanceFromB + CalculateDistance(current.position, i.position);
-                            temp.totalCost = temp.distanceFromB + temp.distanceFromA;
+                            temp.costFromStart = current.costFromStart + CalculateDistance(current.position, i.position);
+                            temp.totalCost = temp.costFromStart + temp.estimateToEnd;
                             openListDecrease(temp.ID,temp.totalCost);
                         }
                     }
@@ -242,20 +242,20 @@ public class WaypointPathfinder : MonoBehaviour
     }
     /// <summary>
     /// This can only move the entry up, so it holds only when newValue is not larger than the old
-    /// weight. indexTranslater must already point to the node's slot in the heap.
+    /// weight. heapSlot must already point to the node's slot in the heap.
     /// </summary>
     private void openListDecrease(int id, float newValue){
         /*Finds the corresponding PathNode which the id refrences
          * And Updates the cost and Heap*/
         bool keepSorting = true;// using a bool instead of a break statement so that other options can be explored easily if needed.
-        int rootIndex = openListArray[id].indexTranslater;
+        int rootIndex = openListArray[id].heapSlot;
         
         openList[rootIndex].Weight = newValue;
         while(keepSorting){
             int parent = Mathf.FloorToInt((rootIndex - 1) / 2);
             if(rootIndex == 0)
             {
-                openListArray[openList[rootIndex].ID].indexTranslater = 0;
+                openListArray[openList[rootIndex].ID].heapSlot = 0;
                 keepSorting = false;
             }
             else if(openList[rootIndex].Weight < openList[parent].Weight){
@@ -263,8 +263,8 @@ public class WaypointPathfinder : MonoBehaviour
                 openList[parent] = openList[rootIndex];
                 openList[rootIndex] = temp;
                 
-                openListArray[openList[rootIndex].ID].indexTranslater = rootIndex;
-                openListArray[openList[parent].ID].indexTranslater = parent;
+                openListArray[openList[rootIndex].ID].heapSlot = rootIndex;
+                openListArray[openList[parent].ID].heapSlot = parent;
                 rootIndex = parent;
             }
             else{
@@ -274,28 +274,28 @@ public class WaypointPathfinder : MonoBehaviour
     }
     /// <summary>
     /// openList is a binary min-heap on Weight with the parent of slot i at (i - 1) / 2. Every move
-    /// has to update indexTranslater in openListArray, or openListDecrease will change the wrong
+    /// has to update heapSlot in openListArray, or openListDecrease will change the wrong
     /// slot.
     /// </summary>
     private void openListInsert(PriorityNode item){
-        /*Inserts an item into the Open list specifically into the heap and checks it's translater */
+        /*Inserts an item into the Open list specifically into the heap and sets its heapSlot */
         
         /*If the Heap doesn't have anything in it, insert and skip the algorithm*/
         if(openList.Count == 0){
             openList.Add(item);
-            openListArray[item.ID].indexTranslater = 0;
+            openListArray[item.ID].heapSlot = 0;
             return;
         }
         /*Adding the new item into the array and translation variable*/
         openList.Add(item);
         bool keepSorting = true;
         int index = openList.Count - 1;
-        openListArray[item.ID].indexTranslater = index;
+        openListArray[item.ID].heapSlot = index;
         
         while(keepSorting){
             int parent = Mathf.FloorToInt((index - 1)/2);
             if(index == 0){
-                openListArray[openList[index].ID].indexTranslater = 0;
+                openListArray[openList[index].ID].heapSlot = 0;
                 keepSorting = false;
             }
             else if(openList[index].Weight < openList[parent].Weight){
@@ -304,8 +304,8 @@ public class WaypointPathfinder : MonoBehaviour
                 openList[parent] = openList[index];
                 openList[index] = temp;
                 
-                openListArray[openList[index].ID].indexTranslater = index;
-                openListArray[openList[parent].ID].indexTranslater = parent;
+                openListArray[openList[index].ID].heapSlot = index;
+                openListArray[openList[parent].ID].heapSlot = parent;
                 index = parent;
             }
             else{
@@ -328,7 +328,7 @@ public class WaypointPathfinder : MonoBehaviour
             int temp = openList[0].ID;
             openList[0] = openList[openList.Count - 1];
             openList.RemoveAt(openList.Count - 1);
-            openListArray[openList[0].ID].indexTranslater = 0;
+            openListArray[openList[0].ID].heapSlot = 0;
             int rootIndex = 0;
             bool keepSorting = true;
             while(keepSorting){
@@ -349,8 +349,8 @@ public class WaypointPathfinder : MonoBehaviour
                     openList[rootIndex] = openList[minIndex];
                     openList[minIndex] = temporary;
                     
-                    openListArray[openList[rootIndex].ID].indexTranslater = rootIndex;
-                    openListArray[openList[minIndex].ID].indexTranslater = minIndex;
+                    openListArray[openList[rootIndex].ID].heapSlot = rootIndex;
+                    openListArray[openList[minIndex].ID].heapSlot = minIndex;
                     rootIndex = minIndex;
                 }
                 else{
