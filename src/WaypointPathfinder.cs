@@ -80,8 +80,7 @@ public class WaypointPathfinder : MonoBehaviour
         }
     }
     public void RequestPath(Vector3 startPos, Vector3 endPos, System.Action<List<Vector3>> callback){
-        PathRequest request = new PathRequest(startPos,endPos,callback);
-        requestQueue.Add(request);
+        requestQueue.Add(new PathRequest(startPos,endPos,callback));
     }
     public List<Vector3> FindPath(Vector3 start, Vector3 End){
         List<Vector3> path = new List<Vector3>();
@@ -179,8 +178,6 @@ public class WaypointPathfinder : MonoBehaviour
         endNode = GetNode(End);
     }
     private PathNode GetNode(Vector3 pos){//Moved code into a subfunction for cleaner code
-        Stopwatch sw = new Stopwatch();
-        sw.Start();
         int index = -1;
         float Distance = Mathf.Infinity;
         foreach(WaypointNode i in Map){
@@ -193,8 +190,7 @@ public class WaypointPathfinder : MonoBehaviour
         if(index > -1){
             // Returns a fresh node with zero costs and no parent. Ties keep the first waypoint
             // found in Map.
-            PathNode result = new PathNode(Map[index].position, Map[index].ID, null, Map[index].neighbors, 0,0,0);
-            return result;
+            return new PathNode(Map[index].position, Map[index].ID, null, Map[index].neighbors, 0,0,0);
         }else{
             return null;
         }
@@ -252,7 +248,7 @@ public class WaypointPathfinder : MonoBehaviour
         
         openList[rootIndex].Weight = newValue;
         while(keepSorting){
-            int parent = Mathf.FloorToInt((rootIndex - 1) / 2);
+            int parent = (rootIndex - 1) / 2;
             if(rootIndex == 0)
             {
                 openListArray[openList[rootIndex].ID].heapSlot = 0;
@@ -293,7 +289,7 @@ public class WaypointPathfinder : MonoBehaviour
         openListArray[item.ID].heapSlot = index;
         
         while(keepSorting){
-            int parent = Mathf.FloorToInt((index - 1)/2);
+            int parent = (index - 1)/2;
             if(index == 0){
                 openListArray[openList[index].ID].heapSlot = 0;
                 keepSorting = false;
@@ -363,8 +359,8 @@ public class WaypointPathfinder : MonoBehaviour
     }
     #endregion
     #region checkfunctions
-    private bool openListCheck(int ID){return openListArray[ID] != null ? true : false;}
-    private bool closedListCheck(int ID){return closedListArray[ID] != null ? true : false;}
+    private bool openListCheck(int ID){return openListArray[ID] != null;}
+    private bool closedListCheck(int ID){return closedListArray[ID] != null;}
     private float EstimateDistance(Vector3 a, Vector3 b){
         return Vector3.Distance(a,b);
     }
@@ -373,7 +369,7 @@ public class WaypointPathfinder : MonoBehaviour
     }
     #endregion
     private PathNode getNav(int ID){
-        return openListArray[ID] != null ? openListArray[ID] : null;
+        return openListArray[ID];
     }
     #endregion
 }
