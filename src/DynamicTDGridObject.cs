@@ -35,7 +35,7 @@ public class DynamicTDGridObject : MonoBehaviour {
     /// Gets the affected grids at the current location of the obstacle.
     /// </summary>
     public void RebuildGrid () {
-        List<Vector3> list = new List<Vector3>(); //Hold all points that are contained within the object's collider, its bounds
+        List<Vector3> list; //Hold all points that are contained within the object's collider, its bounds
         Bounds cldrBnds = GetComponent<Renderer>().bounds;   //Get the object's world-space bounds, which we will use to get all the points contained within this object
         Bounds unrdMeshBnds = gameObject.GetComponent<MeshFilter>().mesh.bounds;
         //Get the affected points with their original height within
