@@ -46,26 +46,26 @@ public class WaypointPathfinder : MonoBehaviour
     List<PathRequest> requestQueue = new List<PathRequest>();
     //Request Handling
     float
-        resetRateTime = 1f,                //How often is the request count per second reset
+        resetRateTime = 1f,                //How often is the frame count per second reset
         resetRateCounter = 1f;
     int
-        RequestCounter = 0,
-        RequestsPerSecond = 60;
+        FrameCounter = 0,
+        FramesPerSecond = 60;
     /// <summary>
-    /// RequestCounter goes up once per frame, so RequestsPerSecond ends up holding the number of
+    /// FrameCounter goes up once per frame, so FramesPerSecond ends up holding the number of
     /// frames in the last second, never less than 1.
     /// </summary>
     void Update(){
         resetRateCounter -= Time.deltaTime;
-        RequestCounter ++;
+        FrameCounter ++;
         if(resetRateCounter <= 0){
-            RequestsPerSecond = RequestCounter;
+            FramesPerSecond = FrameCounter;
             resetRateCounter = resetRateTime;
-            RequestCounter = 0;
+            FrameCounter = 0;
         }
         float
             time = 0,
-            timeLim = 1000 / RequestsPerSecond;
+            timeLim = 1000 / FramesPerSecond;
         while(requestQueue.Count > 0 && time < timeLim){
             Stopwatch sw = new Stopwatch();
             sw.Start();
