@@ -36,10 +36,10 @@ public class DynamicTDGridObject : MonoBehaviour {
     /// </summary>
     public void RebuildGrid () {
         List<Vector3> list; //Hold all points that are contained within the object's collider, its bounds
-        Bounds cldrBnds = GetComponent<Renderer>().bounds;   //Get the object's world-space bounds, which we will use to get all the points contained within this object
+        Bounds rendererBounds = GetComponent<Renderer>().bounds;   //Get the object's world-space bounds, which we will use to get all the points contained within this object
         Bounds unrdMeshBnds = gameObject.GetComponent<MeshFilter>().mesh.bounds;
         //Get the affected points with their original height within
-        list = GetPointsInBounds(cldrBnds.min.x, cldrBnds.max.x, cldrBnds.min.z, cldrBnds.max.z, cldrBnds, unrdMeshBnds);
+        list = GetPointsInBounds(rendererBounds.min.x, rendererBounds.max.x, rendererBounds.min.z, rendererBounds.max.z, rendererBounds, unrdMeshBnds);
         // The affected cells come back through SetAffectedGrids, and they are freed the next time
         // the object moves and when it is destroyed.
         Pathfinder.Instance.BlockCellsUnder(list, SetAffectedGrids);
