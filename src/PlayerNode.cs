@@ -16,14 +16,14 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             Vector3 pivot = origin;
             Vector3 leftEdge = pivot + base.transform.forward * 1f - base.transform.right * 1.5f;
             Vector3 leftEdgeUp = leftEdge + new Vector3(0f, 1f, 0f);
-            Plane pPlane = new Plane(pivot, leftEdge, leftEdgeUp);
-            if (pPlane.GetSide(pNearPlayer.GetBodyCenter())) {
+            Plane pPlaneLeft = new Plane(pivot, leftEdge, leftEdgeUp);
+            if (pPlaneLeft.GetSide(pNearPlayer.GetBodyCenter())) {
                 return;
             }
             Vector3 rightEdge = leftEdge + base.transform.right * 3f;
             Vector3 rightEdgeUp = rightEdge + new Vector3(0f, 1f, 0f);
-            Plane pPlaneLeft = new Plane(pivot, rightEdge, rightEdgeUp);
-            if (!pPlaneLeft.GetSide(pNearPlayer.GetBodyCenter())) {
+            Plane pPlaneRight = new Plane(pivot, rightEdge, rightEdgeUp);
+            if (!pPlaneRight.GetSide(pNearPlayer.GetBodyCenter())) {
                 return;
             }
             this.ShowHitHighlight(pNearPlayer);
