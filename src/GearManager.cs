@@ -770,8 +770,8 @@ public class GearManager : MonoBehaviour {
 	/// <summary>
 	/// 발사 처리 함수
 	/// </summary>
-	/// <param name="recoilValue">반동 값.</param>
-	public void FireWeapon(int recoilValue, float timeScale, bool isPlayer = false, bool isAI = false) {
+	/// <param name="targetViewId">View id of the soldier hit, or -1 for none.</param>
+	public void FireWeapon(int targetViewId, float power, bool isHeadShot = false, bool isShotgunHit = false) {
 
 		if(m_idx >= m_list.Count) {
 			return;
@@ -799,12 +799,12 @@ public class GearManager : MonoBehaviour {
 		}
 
 		// AI에 반동 주지 않음
-		if(isAI) {
+		if(isShotgunHit) {
 			return;
 		}
 
 		if(m_list[m_idx].weaponType != GEARTYPE.RIFLE) {
-			playerNode.BroadcastShoot(recoilValue, timeScale, isPlayer);
+			playerNode.BroadcastShoot(targetViewId, power, isHeadShot);
 			return;
 		}
 
@@ -812,34 +812,34 @@ public class GearManager : MonoBehaviour {
 		m_list[m_idx].isTargetFree = false;
 
 		// 에러
-		if(recoilValue < 0) {
+		if(targetViewId < 0) {
 			return;
 		}
 
 		// 다른 발사의 경우 반동 플레이
-		if(m_list[m_idx].lastTargetId != recoilValue) {
-			playerNode.BroadcastShoot(recoilValue, timeScale, isPlayer);
-			m_list[m_idx].lastTargetId = recoilValue;
+		if(m_list[m_idx].lastTargetId != targetViewId) {
+			playerNode.BroadcastShoot(targetViewId, power, isHeadShot);
+			m_list[m_idx].lastTargetId = targetViewId;
 			return;
 		}
 
 		// 무기 반동 1은 패스
 		m_list[m_idx].burstCount++;
 		if(m_list[m_idx].burstCount == 2) {
-			m_list[m_idx].accumulatedDamage += timeScale;
+			m_list[m_idx].accumulatedDamage += power;
 		}
 
 		// 무기 반동 2 이상인 경우 추가 반동 처리
 		if(m_list[m_idx].burstCount > 2) {
-			m_list[m_idx].accumulatedDamage += timeScale;
-			playerNode.BroadcastShoot(recoilValue, m_list[m_idx].accumulatedDamage, isPlayer);
+			m_list[m_idx].accumulatedDamage += power;
+			playerNode.BroadcastShoot(targetViewId, m_list[m_idx].accumulatedDamage, isHeadShot);
 			m_list[m_idx].accumulatedDamage = 0.0f;
 			m_list[m_idx].burstCount = 0;
 			m_list[m_idx].isTargetFree = true;
 		}
 
 		// 반동 값 저장
-		m_list[m_idx].lastTargetId = recoilValue;
+		m_list[m_idx].lastTargetId = targetViewId;
 	}
 
 	//---------------------------------------
