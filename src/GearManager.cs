@@ -173,7 +173,7 @@ public class GearManager : MonoBehaviour {
 
 		// 추가 반동 리셋
 		gear.isTargetFree = true;
-		// -2 marks "no previous recoil value" and matches ResetCurrentBurst. FireWeapon returns
+		// -2 marks "no previous target" and matches ResetCurrentBurst. FireWeapon returns
 		// before comparing when the value is negative, so this can never equal a real value.
 		gear.lastTargetId = -2;
 		gear.burstCount = 0;
@@ -755,11 +755,11 @@ public class GearManager : MonoBehaviour {
 	/// <summary>
 	/// 해당 무기 탄퍼짐 상승
 	/// </summary>
-	/// <param name="timeScale">시간 스케일.</param>
-	public void HeatUp(float timeScale = 120.0f) {
+	/// <param name="heatPerSecond">초당 탄퍼짐 상승량.</param>
+	public void HeatUp(float heatPerSecond = 120.0f) {
 		m_isSetRecoil = true;
 		// 탄퍼짐 상승
-		m_accExtraShooting += Time.deltaTime * timeScale;
+		m_accExtraShooting += Time.deltaTime * heatPerSecond;
 
 		// 30까지 상승
 		if(m_accExtraShooting >= 30.0f) {
