@@ -76,9 +76,9 @@ public class GearManager : MonoBehaviour {
 	private List<WeaponSlot>	m_list = new List<WeaponSlot>();	// 가지고 있는 무기 리스트
 	private int		m_idx = 0;								// 현재 쓰고 있는 무기 인덱스
 	public PlayerNode.CLASSTYPE	m_idxClass;				// 플레이어 대원 종류
-	bool			m_isSetRecoil = false;					// 반동 셋팅
+	bool			m_isHeated = false;					// 반동 셋팅
 	bool			m_useTotalAmmo = true;					// 전체 총알 수에 제한 둘건지 여부
-	float			m_accExtraShooting = 0;					// 추가 탄퍼짐 수치
+	float			m_heat = 0;					// 추가 탄퍼짐 수치
 
 
 	void Start() {
@@ -757,13 +757,13 @@ public class GearManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="heatPerSecond">초당 탄퍼짐 상승량.</param>
 	public void HeatUp(float heatPerSecond = 120.0f) {
-		m_isSetRecoil = true;
+		m_isHeated = true;
 		// 탄퍼짐 상승
-		m_accExtraShooting += Time.deltaTime * heatPerSecond;
+		m_heat += Time.deltaTime * heatPerSecond;
 
 		// 30까지 상승
-		if(m_accExtraShooting >= 30.0f) {
-			m_accExtraShooting = 30.0f;
+		if(m_heat >= 30.0f) {
+			m_heat = 30.0f;
 		}
 	}
 
@@ -1035,16 +1035,16 @@ public class GearManager : MonoBehaviour {
 		}
 		// Spread recovery runs only while HeatUp has raised heat. At 100 per second a full heat of
 		// 30 drains in 0.3 seconds.
-		if(m_isSetRecoil) {
-			m_accExtraShooting -= Time.deltaTime * 100f;	// 1초에 100 감소
-			if(m_accExtraShooting <= 0f) {
-				m_accExtraShooting = 0f;
-				m_isSetRecoil = false;
+		if(m_isHeated) {
+			m_heat -= Time.deltaTime * 100f;	// 1초에 100 감소
+			if(m_heat <= 0f) {
+				m_heat = 0f;
+				m_isHeated = false;
 			}
 			// Heat lowers currentSpread below baseSpread. Example: baseSpread 80 with heat 30
 			// gives 50, which widens the range GetRandomSpread draws from (50..100 instead of
 			// 80..100).
-			m_list[m_idx].currentSpread = m_list[m_idx].baseSpread - m_accExtraShooting;
+			m_list[m_idx].currentSpread = m_list[m_idx].baseSpread - m_heat;
 		}
 	}
 
