@@ -199,17 +199,17 @@ public class GearManager : MonoBehaviour {
 	/// 보유 무기 추가
 	/// </summary>
 	/// <param name="idxClass">플레이어 대원 종류.</param>
-	/// <param name="strGear1">무기 인덱스 + 1.</param>
-	/// <param name="strGear2">무기 인덱스 + 1.</param>
-	public void EquipLoadout(PlayerNode.CLASSTYPE idxClass, int strGear1 = 0, int strGear2 = 0) {
+	/// <param name="gear1">무기 인덱스 + 1.</param>
+	/// <param name="gear2">무기 인덱스 + 1.</param>
+	public void EquipLoadout(PlayerNode.CLASSTYPE idxClass, int gear1 = 0, int gear2 = 0) {
 
 		int arrayCount = 0;
 		
 		// 첫번째 무기가 있으면
-		if(strGear1 > 0) {
+		if(gear1 > 0) {
 		
 			// 클래스에 기본 무기를 넣어줌
-			ItemCatalog.CatalogItem weapon1 = ItemCatalog.inst.GetItem(strGear1-1);
+			ItemCatalog.CatalogItem weapon1 = ItemCatalog.inst.GetItem(gear1-1);
 
 			// 무기 추가
 			AddPlayerWeaponRegister(weapon1);
@@ -217,10 +217,10 @@ public class GearManager : MonoBehaviour {
 		}
 
 		// 두번째 무기가 있으면
-		if(strGear2 > 0) {
+		if(gear2 > 0) {
 		
 			// 클래스에 기본 무기를 넣어줌
-			ItemCatalog.CatalogItem weapon2 = ItemCatalog.inst.GetItem(strGear2-1);
+			ItemCatalog.CatalogItem weapon2 = ItemCatalog.inst.GetItem(gear2-1);
 
 			// 무기 추가
 			AddPlayerWeaponRegister(weapon2);
