@@ -142,8 +142,8 @@ public class GearManager : MonoBehaviour {
 	/// <param name="spread">정탄.</param>
 	/// <param name="damage">공격력.</param>
 	/// <param name="reloadTime">무기별 추가 시간 값.</param>
-	/// <param name="fireRate">발사 간격(밀리초).</param>
-	public WeaponSlot AddWeapon(GEARTYPE type, int model, int ammo, int totalAmmo, float recoil, float spread, float damage, float reloadTime, float fireRate) {
+	/// <param name="fireDelay">발사 간격(밀리초).</param>
+	public WeaponSlot AddWeapon(GEARTYPE type, int model, int ammo, int totalAmmo, float recoil, float spread, float damage, float reloadTime, float fireDelay) {
 
 		Debug.Log("AddWeapon = " + model);
 
@@ -166,8 +166,8 @@ public class GearManager : MonoBehaviour {
 		gear.currentSpread = spread;							// 현재 정탄 정확도
 		gear.damage = damage;									// 공격력
 		gear.fireTimer = 0.0f;									// 발사 타이머
-		// fireRate is in milliseconds and fireInterval in seconds. Example: 100 becomes 0.1.
-		gear.fireInterval = fireRate * 0.001f;					// 발사 간격
+		// fireDelay is in milliseconds and fireInterval in seconds. Example: 100 becomes 0.1.
+		gear.fireInterval = fireDelay * 0.001f;					// 발사 간격
 		gear.reloadDuration = reloadTime;						// 무기별 추가 시간 값
 		gear.hideTimer = 0.0f;									// 숨김 타이머
 
