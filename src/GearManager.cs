@@ -51,7 +51,7 @@ public class GearManager : MonoBehaviour {
 		public int		modelId;							// 모델
 		public GameObject	weaponObject;					// 무기 게임 오브젝트
 		public bool		isReady;							// 발사 가능 여부
-		public bool		reloadPending;						// 발사 종료 알림 대기
+		public bool		finishShootingPending;						// 발사 종료 알림 대기
 		public bool		isAiming;							// 재장전 중
 		public bool		isHidden;							// 총 렌더러 숨김 여부
 		public int		clipAmmo;							// 활성화 탄
@@ -152,7 +152,7 @@ public class GearManager : MonoBehaviour {
 		gear.weaponType = type;									// 종류
 		gear.modelId = model;									// 모델
 		gear.isReady = true;									// 발사 가능 여부
-		gear.reloadPending = true;								// 발사 종료 알림 대기
+		gear.finishShootingPending = true;								// 발사 종료 알림 대기
 		gear.isAiming = false;									// 재장전 중
 		gear.isHidden = false;									// 숨김 여부
 		gear.clipAmmo = ammo;									// 활성화 탄
@@ -1002,8 +1002,8 @@ public class GearManager : MonoBehaviour {
 			m_list[m_idx].fireTimer += Time.deltaTime;
 
 			// 타이머가 기준 이상인 경우
-			if(m_list[m_idx].reloadPending && m_list[m_idx].fireTimer >= m_list[m_idx].fireInterval) {
-				m_list[m_idx].reloadPending = false;
+			if(m_list[m_idx].finishShootingPending && m_list[m_idx].fireTimer >= m_list[m_idx].fireInterval) {
+				m_list[m_idx].finishShootingPending = false;
 
 				// 플레이어에 발사 종료 알림
 				PlayerNode player = GetComponent<PlayerNode>();
@@ -1017,7 +1017,7 @@ public class GearManager : MonoBehaviour {
 			// carrying the overshoot, so long frames stretch the effective interval.
 			if(m_list[m_idx].fireTimer >= m_list[m_idx].fireInterval) {	
 				m_list[m_idx].isReady = true;
-				m_list[m_idx].reloadPending = true;
+				m_list[m_idx].finishShootingPending = true;
 				m_list[m_idx].fireTimer = 0.0f;			
 			}
 		}
