@@ -248,11 +248,11 @@ public class GearManager : MonoBehaviour {
 				// weaponAmmo the total, weaponMAXRANGE the recoil, weaponRPM the spread, weaponACC
 				// the damage and weaponFireDelay the interval in milliseconds. Shotguns and
 				// snipers pass 0.5 as reloadDuration.
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, (float)weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
+				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
 				break;
 			case 2:
 				type = GEARTYPE.SHOTGUN;
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, (float)weapon.weaponACC, 0.5f, weapon.weaponFireDelay);
+				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.5f, weapon.weaponFireDelay);
 				break;
 			case 3:
 				type = GEARTYPE.SNIPER;
@@ -262,10 +262,10 @@ public class GearManager : MonoBehaviour {
 				if(m_idxClass == PlayerNode.CLASSTYPE.RECON) {
 					accBase += 5.0f;
 				}
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, accBase, (float)weapon.weaponACC, 0.5f, weapon.weaponFireDelay);	
+				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, accBase, weapon.weaponACC, 0.5f, weapon.weaponFireDelay);	
 				break;
 			default:
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, (float)weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
+				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
 				break;
 		}
 	}
