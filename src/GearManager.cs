@@ -242,7 +242,7 @@ public class GearManager : MonoBehaviour {
 	void AddPlayerWeaponRegister(ItemCatalog.CatalogItem weapon) {
 		GEARTYPE type = GEARTYPE.RIFLE;
 		switch(weapon.weaponType) {
-			case 1:
+			case (int)GEARTYPE.SMG:
 				type = GEARTYPE.SMG;
 				// Catalog fields are mapped to AddWeapon in this order: weaponOUT is the magazine,
 				// weaponAmmo the total, weaponMAXRANGE the recoil, weaponRPM the spread, weaponACC
@@ -250,11 +250,11 @@ public class GearManager : MonoBehaviour {
 				// snipers pass 0.5 as reloadDuration.
 				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
 				break;
-			case 2:
+			case (int)GEARTYPE.SHOTGUN:
 				type = GEARTYPE.SHOTGUN;
 				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.5f, weapon.weaponFireDelay);
 				break;
-			case 3:
+			case (int)GEARTYPE.SNIPER:
 				type = GEARTYPE.SNIPER;
 				float accBase = weapon.weaponRPM;
 
