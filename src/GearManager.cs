@@ -634,8 +634,7 @@ public class GearManager : MonoBehaviour {
 	public void SwapGear() {
 
 		// Toggles between 0 and 1; any other index switches to 1.
-		int nowGearIndex = m_idx;
-		switch(nowGearIndex) {
+		switch(m_idx) {
 			case 1:
 				SetGearByIndex(0);
 				break;
