@@ -69,29 +69,29 @@ public class WeaponManager : MonoBehaviour {
     {
         // A weapon slot's idx is stored as gun index + 1, so 0 means nothing is equipped. For example,
         // idx 3 puts gun 2 in the slot.
-        PlayerInventory.WeaponSlot skillNode = PlayerInventory.inst.GetWeaponSlot(
+        PlayerInventory.WeaponSlot firstSlot = PlayerInventory.inst.GetWeaponSlot(
             AppConfig.inst.LobbyCharSlot(), 
             0);
 
         int cnt = 0;
 
-        if (skillNode != null && skillNode.idx > 0)
+        if (firstSlot != null && firstSlot.idx > 0)
         {
-            SetSlotValue(0, skillNode.idx - 1);
+            SetSlotValue(0, firstSlot.idx - 1);
             cnt++;
         }
 
-        PlayerInventory.WeaponSlot skillNode_1 = PlayerInventory.inst.GetWeaponSlot(
+        PlayerInventory.WeaponSlot secondSlot = PlayerInventory.inst.GetWeaponSlot(
             AppConfig.inst.LobbyCharSlot(),
             1);
 
         // If the inventory has no node for slot 1, the slot keeps its current value instead of
         // being cleared.
-        if (skillNode_1 != null)
+        if (secondSlot != null)
         {
-            if (skillNode_1.idx > 0)
+            if (secondSlot.idx > 0)
             {
-                SetSlotValue(1, skillNode_1.idx - 1);
+                SetSlotValue(1, secondSlot.idx - 1);
                 cnt++;
             }
             else
@@ -240,13 +240,13 @@ public class WeaponManager : MonoBehaviour {
 		equipNode = stage.GetComponent<EquipNode> ();
 	}
     
-    void setWeaponAppearance(int playerId, bool enable)
+    void setWeaponAppearance(int gunIndex, bool enable)
     {
         // The index is into weapons. Out-of-range values are ignored.
-        if (playerId >= weapons.Count)
+        if (gunIndex >= weapons.Count)
             return;
 
-        Renderer[] pRenderers = weapons[playerId].GetComponentsInChildren<Renderer>();
+        Renderer[] pRenderers = weapons[gunIndex].GetComponentsInChildren<Renderer>();
 
         foreach (Renderer r in pRenderers)
         {
@@ -254,14 +254,14 @@ public class WeaponManager : MonoBehaviour {
         }
     }
 
-	public void SetSlotValue(int itemIndex, int gunIndex)
+	public void SetSlotValue(int slotIndex, int gunIndex)
 	{
 		// Slot indices past the two slots are ignored. gunIndex is not range-checked here;
 		// RefreshWeapons skips bad values later.
-		if (itemIndex >= equips.Count)
+		if (slotIndex >= equips.Count)
 			return;
 
-		equips[itemIndex] = gunIndex;
+		equips[slotIndex] = gunIndex;
 	}
 
 	public void RefreshWeapons()
@@ -308,7 +308,7 @@ public class WeaponManager : MonoBehaviour {
         }
 	}
 
-    public void AttachWeapon(int playerId, int gunIndex)
+    public void AttachWeapon(int slotIndex, int gunIndex)
     {
         // Nothing is attached until SetEquipNode has supplied a mount source.
         if (equipNode == null)
@@ -318,7 +318,7 @@ public class WeaponManager : MonoBehaviour {
         	return;
 
         setWeaponAppearance(gunIndex, true);
-        setPlayerWeaponByProp(weapons[gunIndex], playerId, gunIndex);
+        setPlayerWeaponByProp(weapons[gunIndex], slotIndex, gunIndex);
     }
 
     void makeWeapon(int gunIndex)
