@@ -232,12 +232,12 @@ public class WeaponManager : MonoBehaviour {
 		}
 	}
 
-	public void SetEquipNode(GameObject stage)
+	public void SetEquipNode(GameObject character)
 	{
-		if (stage == null)
+		if (character == null)
 			return;
 
-		equipNode = stage.GetComponent<EquipNode> ();
+		equipNode = character.GetComponent<EquipNode> ();
 	}
     
     void setWeaponAppearance(int gunIndex, bool enable)
