@@ -158,16 +158,16 @@ public class WeaponNode : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// nSlot here is a weapon type index, not an equip slot.
+	/// nType here is a weapon type index, not an equip slot.
 	/// </summary>
-	void UpdateWeaponVisible( int nSlot, bool bVisible )
+	void UpdateWeaponVisible( int nType, bool bVisible )
 	{
-		if ( nSlot >= m_goWeapons.Count )
+		if ( nType >= m_goWeapons.Count )
 		{
 			return;
 		}
 
-		Renderer[] renders = m_goWeapons[nSlot].GetComponentsInChildren<Renderer>();
+		Renderer[] renders = m_goWeapons[nType].GetComponentsInChildren<Renderer>();
 
 		foreach (Renderer ren in renders)
 		{
