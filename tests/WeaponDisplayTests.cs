@@ -88,7 +88,7 @@ public class WeaponDisplayTests
 		LoadAccount("slot|0|3|3\n");
 		var node = Character(out Transform m0, out Transform m1);
 		var wm = new GameObject("lobby").AddComponent<WeaponManager>();
-		var wn = new GameObject("stage").AddComponent<WeaponNode>();
+		new GameObject("stage").AddComponent<WeaponNode>();
 		Engine.Frame();
 		Assert.Empty(m0.Cast<Transform>().Concat(m1.Cast<Transform>()));
 		Assert.DoesNotContain(Engine.Objects, g => g.name.StartsWith("pref") && g.GetComponent<Renderer>().enabled);
