@@ -52,7 +52,7 @@ public class GearManager : MonoBehaviour {
 		public GameObject	weaponObject;					// 무기 게임 오브젝트
 		public bool		isReady;							// 발사 가능 여부
 		public bool		finishShootingPending;						// 발사 종료 알림 대기
-		public bool		isAiming;							// 재장전 중
+		public bool		isReloading;							// 재장전 중
 		public bool		isHidden;							// 총 렌더러 숨김 여부
 		public int		clipAmmo;							// 활성화 탄
 		public int		clipSize;							// 최대 장탄수
@@ -153,7 +153,7 @@ public class GearManager : MonoBehaviour {
 		gear.modelId = model;									// 모델
 		gear.isReady = true;									// 발사 가능 여부
 		gear.finishShootingPending = true;								// 발사 종료 알림 대기
-		gear.isAiming = false;									// 재장전 중
+		gear.isReloading = false;									// 재장전 중
 		gear.isHidden = false;									// 숨김 여부
 		gear.clipAmmo = ammo;									// 활성화 탄
 		gear.clipSize = ammo;									// 최대 장탄수
@@ -797,7 +797,7 @@ public class GearManager : MonoBehaviour {
 			TriggerReload();
 		}
 
-		// AI에 반동 주지 않음
+		// a shotgun hit was already sent by TryShotgunAttack
 		if(isShotgunHit) {
 			return;
 		}
@@ -924,13 +924,13 @@ public class GearManager : MonoBehaviour {
 	/// <summary>
 	/// 무기의 재장전 중 체크
 	/// </summary>
-	public void SetAiming(bool set) {
+	public void SetReloading(bool set) {
 
 		if(m_idx >= m_list.Count) {
 			return;
 		}
 
-		m_list[m_idx].isAiming = set;
+		m_list[m_idx].isReloading = set;
 
 		// 장전 끝났음
 		if(!set) {
@@ -940,10 +940,10 @@ public class GearManager : MonoBehaviour {
 	}
 
 	// 탄이 남아 있고 재장전 중인지 여부
-	public bool IsAimReady() {
+	public bool IsReloading() {
 		// Has no index check, so it needs at least one weapon and m_idx within the list.
 		if(m_list[m_idx].clipAmmo > 0) {
-			return m_list[m_idx].isAiming;
+			return m_list[m_idx].isReloading;
 		}
 		return false;
 	}
@@ -967,7 +967,7 @@ public class GearManager : MonoBehaviour {
 				return;
 			}
 
-			m_list[m_idx].isAiming = true;
+			m_list[m_idx].isReloading = true;
 			playerNode.StartReload();
 
 			// 총 렌더러 숨김

@@ -126,7 +126,7 @@ public partial class PlayerNode {
         }
     }
 
-    // the reload ends after its time (longer for shotguns and snipers) through GearManager.SetAiming(false)
+    // the reload ends after its time (longer for shotguns and snipers) through GearManager.SetReloading(false)
     public void StartReload() {
         GearManager.WeaponSlot gear = this.m_gearManager.GetCurrentSlot();
         Debug.Log("Reload start = " + gear.clipAmmo + " / " + gear.reserveAmmo);
@@ -135,7 +135,7 @@ public partial class PlayerNode {
 
     IEnumerator Reloading(float time) {
         yield return new WaitForSeconds(time);
-        this.m_gearManager.SetAiming(false);
+        this.m_gearManager.SetReloading(false);
         GearManager.WeaponSlot gear = this.m_gearManager.GetCurrentSlot();
         Debug.Log("Reload end = " + gear.clipAmmo + " / " + gear.reserveAmmo);
     }
@@ -221,7 +221,7 @@ public partial class PlayerNode {
 
     // the gun can fire: ready, loaded and not reloading
     public bool CanFire() {
-        return this.m_gearManager.CanFire() && !this.m_gearManager.IsAimReady();
+        return this.m_gearManager.CanFire() && !this.m_gearManager.IsReloading();
     }
 
     // not a valid target

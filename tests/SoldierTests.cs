@@ -126,7 +126,7 @@ public class SoldierTests
 			Assert.Equal((clip, reserve), (s.clipAmmo, s.reserveAmmo));
 			Engine.Run(3);
 			Assert.Equal((clipAfter, reserveAfter), (s.clipAmmo, s.reserveAmmo));
-			Assert.False(s.isAiming);
+			Assert.False(s.isReloading);
 		}
 		Assert.Equal(4, Count("Reload end"));
 	}
