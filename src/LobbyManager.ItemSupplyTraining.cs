@@ -250,7 +250,7 @@ public partial class LobbyManager : MonoBehaviour
 				// The Equip button is hidden once the entry is equipped.
 				if (entry.equipSlot == 0 && PushButton(buttonRect, buttonText, Color.white, true))
 				{
-					EquipItem(pendingRequestCount, entry);
+					EquipItem(selectedTab, entry);
 				}
 				break;
 			}
@@ -284,17 +284,16 @@ public partial class LobbyManager : MonoBehaviour
 			}
 
 			Rect tabButtonRect = new Rect(tabRect.x, tabRect.y + i*1.05f*tabRect.height, tabRect.width, tabRect.height);
-			// pendingRequestCount doubles as the selected tab index; switching tabs resets the
-			// item selection to the first row.
-			GUI.color = i == pendingRequestCount ? new Color(0.6f, 0.5f, 0.3f, 0.9f) : new Color(0, 0, 0, 0.3f);
+			// Switching tabs resets the item selection to the first row.
+			GUI.color = i == selectedTab ? new Color(0.6f, 0.5f, 0.3f, 0.9f) : new Color(0, 0, 0, 0.3f);
 			GUI.DrawTexture(tabButtonRect, m_imgList[1]);
 
-			if (i == pendingRequestCount) GUI.color = new Color(0, 0, 0, 1);
-			GUI.color = i == pendingRequestCount ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.8f);
+			if (i == selectedTab) GUI.color = new Color(0, 0, 0, 1);
+			GUI.color = i == selectedTab ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.8f);
 			GUI.Label(tabButtonRect, label, ScreenLayout.inst.GetSkin().GetStyle("Text16"));	
 			if (GUI.Button(tabButtonRect, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 			{
-				pendingRequestCount = i;
+				selectedTab = i;
 				selectedItem = 0;
 			}
 		}
@@ -304,7 +303,7 @@ public partial class LobbyManager : MonoBehaviour
 		// at least 11 textures. Names for 8 and 9 are never reached with 8 rows.
 		for (int i = 0; i < 8; i++)
 		{
-			if (pendingRequestCount == 2)
+			if (selectedTab == 2)
 			{
 				if (i > 5)	continue;
 			}
@@ -481,11 +480,11 @@ public partial class LobbyManager : MonoBehaviour
 			Rect rr = new Rect(rect.x, rect.y + i*1.05f*rect.height, rect.width, rect.height);
 			rr.y += rect.height*0.6f;
 
-			if (i == pendingRequestCount)	FillRect(rr, new Color(1, 0.5f, 0, 0.8f));
+			if (i == selectedTab)	FillRect(rr, new Color(1, 0.5f, 0, 0.8f));
 			else FillRect(rr, new Color(0, 0, 0, 0.3f));
 
-			if (i == pendingRequestCount) GUI.color = new Color(0, 0, 0, 1);
-			GUI.color = i == pendingRequestCount ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.8f);
+			if (i == selectedTab) GUI.color = new Color(0, 0, 0, 1);
+			GUI.color = i == selectedTab ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.8f);
 
 			Rect iconRect = new Rect(rr.x + rr.width*0.25f, rr.y, rr.width*0.5f, rr.height*1f);
 			GUI.DrawTexture(iconRect, m_imgCustom[i]);
@@ -493,7 +492,7 @@ public partial class LobbyManager : MonoBehaviour
 			GUI.Label(new Rect(rr.x + rr.width * 0.05f, rr.y - rr.height*0.4f, rr.width, rr.height), category, ScreenLayout.inst.GetSkin().GetStyle("Text8"));	
 			if (GUI.Button(rr, string.Empty, ScreenLayout.inst.GetSkin().GetStyle("Text16")))
 			{
-				pendingRequestCount = i;
+				selectedTab = i;
 				selectedItem = 0;
 			}
 		}

@@ -27,7 +27,7 @@ public partial class LobbyManager : MonoBehaviour
 			if (PushButton(rc, menuNames[i], i == (int)currentMenu ? new Color(1, 0.5f, 0, 1) : Color.white, true))
 			{
 				currentMenu = (MAINMENU)i;
-				pendingRequestCount = 0;
+				selectedTab = 0;
 				selectedItem = 0;
 			}
 		}
@@ -138,7 +138,7 @@ public partial class LobbyManager : MonoBehaviour
 
 	void SelectWeapon(int idx)
 	{
-		WeaponManager.inst.SetSlotValue(pendingRequestCount, idx);
+		WeaponManager.inst.SetSlotValue(selectedTab, idx);
 		WeaponManager.inst.RefreshWeapons();
 	}
 
@@ -238,7 +238,7 @@ public partial class LobbyManager : MonoBehaviour
 
 	void UpdateWeaponSlot()
 	{
-		pendingRequestCount = 0;
+		selectedTab = 0;
 		selectedItem = 0;
 	}
 }

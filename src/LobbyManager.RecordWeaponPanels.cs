@@ -212,11 +212,11 @@ public partial class LobbyManager : MonoBehaviour {
 			Rect rc2 = new Rect(rc.x, rc.y+i*1.05f*rc.height, rc.width, rc.height);
 			rc2.y += rc.height*0.6f;
 			
-			GUI.color = ( i == pendingRequestCount) ? new Color ( 0.6f, 0.5f, 0.3f, 0.9f ) : new Color ( 0,0,0,0.3f);
+			GUI.color = ( i == selectedTab) ? new Color ( 0.6f, 0.5f, 0.3f, 0.9f ) : new Color ( 0,0,0,0.3f);
 			
 			GUI.DrawTexture(rc2, m_imgList[1]);
 			
-			if (i == pendingRequestCount)
+			if (i == selectedTab)
 			{
 				FillRect (rc2, new Color(1, 0.5f, 0,0.8f));
 			}
@@ -224,11 +224,11 @@ public partial class LobbyManager : MonoBehaviour {
 				FillRect (rc2, new Color (0,0,0,0.3f));
 			}
 			
-			if (i == pendingRequestCount) {
+			if (i == selectedTab) {
 				GUI.color = new Color ( 0f, 0f, 0f, 1f);
 			}
 
-			GUI.color = (i == pendingRequestCount) ? new Color (1,1,1,1f) : new Color(1,1,1,0.8f);
+			GUI.color = (i == selectedTab) ? new Color (1,1,1,1f) : new Color(1,1,1,0.8f);
 			GUI.Label(new Rect(rc2.x+rc2.width*0.05f, rc2.y-rc2.height*0.4f, rc2.width, rc2.height), text02, ScreenLayout.inst.GetSkin().GetStyle( "Text8"));
 			
 			PlayerInventory.WeaponSlot record = PlayerInventory.inst.GetWeaponSlot(localTankSlot, i);
@@ -254,20 +254,19 @@ public partial class LobbyManager : MonoBehaviour {
 			// An invisible button over the whole tab; switching tabs resets the list selection to
 			// the first item.
 			if ( GUI.Button (rc2, string.Empty,ScreenLayout.inst.GetSkin().GetStyle( "Text16" ))){
-				pendingRequestCount = i;
+				selectedTab = i;
 				selectedItem = 0;
 				WeaponManager.inst.UpdateSlotsFromInventory();
 			}
 		}
 		
 		scrollArea = new Rect(rc.x + rc.width*1.0f, rc.y, rc.width*1.6f, rc.height*0.6f*10);
-		// dragStartPosition holds the size of the scroll view.
-		dragStartPosition = new Vector2( scrollArea.width, scrollArea.height );
+		scrollViewSize = new Vector2( scrollArea.width, scrollArea.height );
 		
 		rowSize.x = rc.width*1.8f;
 		rowSize.y = rc.height*0.6f;
 		
-		Rect viewRect = new Rect (scrollArea.x, scrollArea.y, dragStartPosition.x, dragStartPosition.y);
+		Rect viewRect = new Rect (scrollArea.x, scrollArea.y, scrollViewSize.x, scrollViewSize.y);
 		// Content height uses numRows from the previous pass; it is refreshed from the catalog
 		// just below.
 		Rect contentSize = new Rect ( 0, 0, rowSize.x, numRows * rowSize.y);

@@ -17,7 +17,7 @@ public partial class LobbyManager : MonoBehaviour
 	public SkillNode m_SkillNode;
 	private Rect topButtonRect;
 	private MAINMENU currentMenu;
-	private int pendingRequestCount;
+	private int selectedTab;
 	private int selectedItem;
 	private int selectedDuration;
 	private int localTankSlot;
@@ -62,7 +62,7 @@ public partial class LobbyManager : MonoBehaviour
 	private float scrollVelocity;
 	private float inertiaTimer;
 	private Rect scrollArea;
-	private Vector2 dragStartPosition;
+	private Vector2 scrollViewSize;
 	private int countryCode;
 	private bool isSupplyOpen;
 	private float selectionTimer;
