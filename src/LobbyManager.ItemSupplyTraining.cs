@@ -515,7 +515,7 @@ public partial class LobbyManager : MonoBehaviour
 				// The selected skill is stored while drawing so DrawSkillInfo below gets the
 				// current row. If no row matches selectedItem, the value from an earlier frame is
 				// kept.
-				selectedCatalogItem = data;
+				selectedSkill = data;
 				GUI.color = new Color(0, 0, 0, 1);
 			}
 			GUI.color = i == selectedItem ? new Color(1, 1, 1, 1) : new Color(1, 1, 1, 0.8f);
@@ -557,6 +557,6 @@ public partial class LobbyManager : MonoBehaviour
 
 		GUI.color = temp;
 
-		DrawSkillInfo(selectedCatalogItem, selectedSlot, isLocked);
+		DrawSkillInfo(selectedSkill, selectedSlot, isLocked);
 	}
 }

@@ -221,7 +221,7 @@ public partial class LobbyManager : MonoBehaviour
 
 	void UpdateTraining()
 	{
-		selectedCatalogItem = null;
+		selectedSkill = null;
 	}
 
 	void UpdatePopup()

@@ -298,7 +298,7 @@ public partial class LobbyManager : MonoBehaviour {
 				
 				if ( i == selectedItem ) {
 					// The selected item is remembered so its item panel can be drawn after the list.
-					catalogGroup = weapon;
+					selectedWeapon = weapon;
 					GUI.color = new Color ( 0f, 0f, 0f, 1f);
 				}
 
@@ -350,21 +350,21 @@ public partial class LobbyManager : MonoBehaviour {
 		GUI.color = old_color;
 		// bUnlock is only set inside the loop when the selected row was visible, so it is worked
 		// out again here for a selection that has scrolled out of view.
-		if (catalogGroup != null)
+		if (selectedWeapon != null)
 		{
 			if (!bUnlock)
 			{
-				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localTankSlot, catalogGroup.id);
+				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localTankSlot, selectedWeapon.id);
 				if (unlock == null)
 				{
 					int iMaxRank = PlayerInventory.inst.GetMaxRank();
-					if (iMaxRank+1 < catalogGroup.level)
+					if (iMaxRank+1 < selectedWeapon.level)
 					{
 						bUnlock = true;
 					}
 				}
 			}
-			DrawItemInfo(catalogGroup, bUnlock);
+			DrawItemInfo(selectedWeapon, bUnlock);
 		}
 	}
 }

@@ -23,8 +23,8 @@ public partial class LobbyManager : MonoBehaviour
 	private int localTankSlot;
 	private int lastMatchResult;
 	private int maxRoomSize;
-	private ItemCatalog.CatalogItem catalogGroup;
-	private ItemCatalog.SkillEntry selectedCatalogItem;
+	private ItemCatalog.CatalogItem selectedWeapon;
+	private ItemCatalog.SkillEntry selectedSkill;
 	private float menuTimer;
 	public GameObject[] m_listTank;
 	private Rect popupRect;
