@@ -42,12 +42,12 @@ static class LobbyScene
 		lm.m_PlatformRender = platform.AddComponent<MeshRenderer>();
 
 		// one character per slot, each with its two weapon mounts (hand and back)
-		lm.m_listTank = new GameObject[3];
+		lm.m_listChar = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject tank = Make("Character" + i, player.transform);
-			tank.AddComponent<EquipNode>().m_transNode = new[] { Make("Mount0", tank.transform).transform, Make("Mount1", tank.transform).transform };
-			lm.m_listTank[i] = tank;
+			GameObject character = Make("Character" + i, player.transform);
+			character.AddComponent<EquipNode>().m_transNode = new[] { Make("Mount0", character.transform).transform, Make("Mount1", character.transform).transform };
+			lm.m_listChar[i] = character;
 		}
 
 		foreach (GameObject g in made)

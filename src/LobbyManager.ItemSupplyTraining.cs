@@ -77,7 +77,7 @@ public partial class LobbyManager : MonoBehaviour
 				GUI.Label(lRect2, value.ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text8"));
 				// For slot 1 with class 3, accuracy gets a "+5" bonus drawn as an orange extension
 				// of 0.05 (5 of 100) after the white bar.
-				if (localTankSlot == 1 && item.classIndex == 3 && j == 1)
+				if (localCharSlot == 1 && item.classIndex == 3 && j == 1)
 				{
 					nextraw = 0.05f;
 					GUI.color = new Color(1, 0.5f, 0, 1);
@@ -117,7 +117,7 @@ public partial class LobbyManager : MonoBehaviour
 		// expiry line. Both owned states offer Equip.
 		int state = 0;
 		string buttonText = "Buy";
-		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localTankSlot, item.id);
+		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localCharSlot, item.id);
 		if (entry != null)
 		{
 			state = entry.state;
@@ -165,7 +165,7 @@ public partial class LobbyManager : MonoBehaviour
 				// The purchase request runs as a coroutine while the local balance is reduced and
 				// the item marked purchased right away, so the screen reflects the buy before the
 				// server replies.
-				StartCoroutine(MatchmakingService.inst.BuyItem(localTankSlot, item.id, 86400));
+				StartCoroutine(MatchmakingService.inst.BuyItem(localCharSlot, item.id, 86400));
 				SpendCurrency(1, price);
 				MarkPurchased(item);
 			}
@@ -238,7 +238,7 @@ public partial class LobbyManager : MonoBehaviour
 				}
 				if (DrawShopButton(buttonRect, price.ToString(), priceType, Color.white, possible))
 				{
-					StartCoroutine(MatchmakingService.inst.BuyItem(localTankSlot, item.id, dButton));
+					StartCoroutine(MatchmakingService.inst.BuyItem(localCharSlot, item.id, dButton));
 					SpendCurrency(priceType, price);
 				}
 				break;
@@ -534,7 +534,7 @@ public partial class LobbyManager : MonoBehaviour
 			//check skill
 			Rect lockRect = new Rect(itemRect.x + itemRect.width*0.65f, itemRect.y, itemRect.height, itemRect.height);
 
-			PlayerInventory.SkillSlot slot = PlayerInventory.inst.GetSkillSlot(localTankSlot, i);
+			PlayerInventory.SkillSlot slot = PlayerInventory.inst.GetSkillSlot(localCharSlot, i);
 			if (slot != null)
 			{
 				if (i == selectedItem)

@@ -110,7 +110,7 @@ public partial class LobbyManager : MonoBehaviour
 	void UnlockWeapon(int type, int price)
 	{
 		SpendCurrency(type, price);
-		PlayerInventory.CharSlot slot = PlayerInventory.inst.slots[localTankSlot];
+		PlayerInventory.CharSlot slot = PlayerInventory.inst.slots[localCharSlot];
 		if (slot.record == null)
 			slot.record = new PlayerInventory.PlayerRecord();
 	}
@@ -118,21 +118,21 @@ public partial class LobbyManager : MonoBehaviour
 	// the level unlock buys one day
 	void MarkPurchased(ItemCatalog.CatalogItem item)
 	{
-		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localTankSlot, item.id);
+		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localCharSlot, item.id);
 		if (entry == null)
-			PlayerInventory.inst.slots[localTankSlot].entries[item.id] = entry = new PlayerInventory.InventoryEntry { idx = item.id, EndDate = 86400 };
+			PlayerInventory.inst.slots[localCharSlot].entries[item.id] = entry = new PlayerInventory.InventoryEntry { idx = item.id, EndDate = 86400 };
 		entry.state = 1;
 	}
 
 	void EquipItem(int tab, PlayerInventory.InventoryEntry entry)
 	{
-		foreach (PlayerInventory.InventoryEntry e in PlayerInventory.inst.GetEventDataInfo(localTankSlot).Values)
+		foreach (PlayerInventory.InventoryEntry e in PlayerInventory.inst.GetEventDataInfo(localCharSlot).Values)
 		{
 			if (e != null && e.equipSlot == tab + 1)
 				e.equipSlot = 0;
 		}
 		entry.equipSlot = tab + 1;
-		PlayerInventory.inst.GetWeaponSlot(localTankSlot, tab).idx = entry.idx + 1;
+		PlayerInventory.inst.GetWeaponSlot(localCharSlot, tab).idx = entry.idx + 1;
 		WeaponManager.inst.UpdateSlotsFromInventory();
 	}
 
@@ -194,9 +194,9 @@ public partial class LobbyManager : MonoBehaviour
 	// Shows only the chosen slot's character.
 	void UpdateCharSlot(int slot, bool show)
 	{
-		localTankSlot = slot;
-		for (int i = 0; i < m_listTank.Length; i++)
-			m_listTank[i].SetActive(show && i == slot);
+		localCharSlot = slot;
+		for (int i = 0; i < m_listChar.Length; i++)
+			m_listChar[i].SetActive(show && i == slot);
 	}
 
 	void ChangeCameraType(CAMERATYPE type)

@@ -4,7 +4,7 @@ public partial class LobbyManager : MonoBehaviour {
 
 	void DrawRecordPanel()
 	{
-		ItemCatalog.ItemProperty weapon = ItemCatalog.inst.GetItemProperty(localTankSlot);
+		ItemCatalog.ItemProperty weapon = ItemCatalog.inst.GetItemProperty(localCharSlot);
 		if (weapon == null)
 			return;
 		
@@ -24,7 +24,7 @@ public partial class LobbyManager : MonoBehaviour {
 		GUI.color = new Color (1, 1, 1, 0.9f);
 		Rect rc5 = new Rect(rc.x+rc.width*0.18f, rc.y+rc.height*0.20f, rc.width*0.8f, rc.height*0.08f);
 		
-		PlayerInventory.PlayerRecord record = PlayerInventory.inst.GetWeaponRecord(localTankSlot);
+		PlayerInventory.PlayerRecord record = PlayerInventory.inst.GetWeaponRecord(localCharSlot);
 		
 		if (record != null)
 		{
@@ -149,7 +149,7 @@ public partial class LobbyManager : MonoBehaviour {
 			{
 				// The equip request runs as a coroutine; the unlock and the save happen at once,
 				// without waiting for it to finish.
-				StartCoroutine (MatchmakingService.inst.AddMyEquip(localTankSlot));
+				StartCoroutine (MatchmakingService.inst.AddMyEquip(localCharSlot));
 				UnlockWeapon(iType, iValue);
 				
 				SettingSave();
@@ -231,7 +231,7 @@ public partial class LobbyManager : MonoBehaviour {
 			GUI.color = (i == selectedTab) ? new Color (1,1,1,1f) : new Color(1,1,1,0.8f);
 			GUI.Label(new Rect(rc2.x+rc2.width*0.05f, rc2.y-rc2.height*0.4f, rc2.width, rc2.height), text02, ScreenLayout.inst.GetSkin().GetStyle( "Text8"));
 			
-			PlayerInventory.WeaponSlot record = PlayerInventory.inst.GetWeaponSlot(localTankSlot, i);
+			PlayerInventory.WeaponSlot record = PlayerInventory.inst.GetWeaponSlot(localCharSlot, i);
 			
 			if (record != null && record.idx > 0)
 			{
@@ -239,8 +239,8 @@ public partial class LobbyManager : MonoBehaviour {
 				int iRank = record.idx -1;
 				GUI.Label(rc2, record.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
 				
-				PlayerInventory.InventoryEntry rank = PlayerInventory.inst.GetGischaUnlock(localTankSlot, iRank);
-				rank = PlayerInventory.inst.GetGischaUnlock(localTankSlot, iRank);
+				PlayerInventory.InventoryEntry rank = PlayerInventory.inst.GetGischaUnlock(localCharSlot, iRank);
+				rank = PlayerInventory.inst.GetGischaUnlock(localCharSlot, iRank);
 				
 				if (rank != null)
 				{
@@ -306,7 +306,7 @@ public partial class LobbyManager : MonoBehaviour {
 				GUI.DrawTexture( new Rect( rc3.x + rc3.width*0.05f, rc3.y, rc3.width*0.25f, rc3.height), weapon.refTextureSource);
 				GUI.Label( new Rect( rc3.x + rc3.width*0.35f, rc3.y, rc3.width, rc3.height), weapon.name, ScreenLayout.inst.GetSkin().GetStyle( "Text8"));
 				Rect rc4 = new Rect( rc3.x + rc3.width*0.65f, rc3.y, rc3.height, rc3.height);
-				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localTankSlot, i);
+				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localCharSlot, i);
 				if (unlock != null )
 				{
 					characterSlot = unlock;
@@ -354,7 +354,7 @@ public partial class LobbyManager : MonoBehaviour {
 		{
 			if (!bUnlock)
 			{
-				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localTankSlot, selectedWeapon.id);
+				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localCharSlot, selectedWeapon.id);
 				if (unlock == null)
 				{
 					int iMaxRank = PlayerInventory.inst.GetMaxRank();

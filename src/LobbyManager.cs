@@ -20,13 +20,13 @@ public partial class LobbyManager : MonoBehaviour
 	private int selectedTab;
 	private int selectedItem;
 	private int selectedDuration;
-	private int localTankSlot;
+	private int localCharSlot;
 	private int lastMatchResult;
 	private int maxRoomSize;
 	private ItemCatalog.CatalogItem selectedWeapon;
 	private ItemCatalog.SkillEntry selectedSkill;
 	private float menuTimer;
-	public GameObject[] m_listTank;
+	public GameObject[] m_listChar;
 	private Rect popupRect;
 	private POPUPSTATE popupState;
 	private POPUPTYPE popupType;
@@ -224,8 +224,8 @@ public partial class LobbyManager : MonoBehaviour
 
 		// The stored lobby slot must be read before any of the refresh calls below, because they
 		// all look up inventory data by this index.
-		localTankSlot = AppConfig.inst.LobbyCharSlot();
-		UpdateCharSlot(localTankSlot, true);
+		localCharSlot = AppConfig.inst.LobbyCharSlot();
+		UpdateCharSlot(localCharSlot, true);
 
 		// The popup is 45% of the screen width and half its height, centred; at 1920x1080 that is
 		// an 864x540 rect starting at (528, 270).
@@ -252,7 +252,7 @@ public partial class LobbyManager : MonoBehaviour
 		UpdateGameButton(GAMEBUTTON.GRENADE, "Fire2");
 		UpdateGameButton(GAMEBUTTON.MELEE, "Fire3");
 
-		// These run after the slot and menu setup, since they read inventory for the selected tank
+		// These run after the slot and menu setup, since they read inventory for the selected character
 		// slot and may start server requests.
 		RefreshRoomStates();
 		RefreshTimedItems();
@@ -311,7 +311,7 @@ public partial class LobbyManager : MonoBehaviour
 	/// </summary>
 	void RefreshRoomStates()
 	{
-		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetEventDataInfo(localTankSlot);
+		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetEventDataInfo(localCharSlot);
 		if (listData == null)
 			return;
 
@@ -332,13 +332,13 @@ public partial class LobbyManager : MonoBehaviour
 			// After the reset above this only fires for entries with time left or entries that
 			// were already in state 1.
 			if (listData[idx].state == 1 || listData[idx].EndDate > 0)
-				StartCoroutine(MatchmakingService.inst.UpdateContractInfo(localTankSlot, listData[idx].idx));
+				StartCoroutine(MatchmakingService.inst.UpdateContractInfo(localCharSlot, listData[idx].idx));
 		}
 	}
 
 	void RefreshTimedItems()
 	{
-		Dictionary<int, PlayerInventory.SkillSlot> listData = PlayerInventory.inst.GetQuestDataInfo(localTankSlot);
+		Dictionary<int, PlayerInventory.SkillSlot> listData = PlayerInventory.inst.GetQuestDataInfo(localCharSlot);
 		if (listData == null)
 			return;
 
@@ -350,7 +350,7 @@ public partial class LobbyManager : MonoBehaviour
 			// One server update is started per entry that is active or has time left; a null
 			// dictionary or null entry is skipped without error.
 			if (listData[idx].state == 1 || listData[idx].EndDate > 0)
-				StartCoroutine(MatchmakingService.inst.UpdateShareInfo(localTankSlot, listData[idx].idx));
+				StartCoroutine(MatchmakingService.inst.UpdateShareInfo(localCharSlot, listData[idx].idx));
 		}
 	}
 
@@ -367,14 +367,14 @@ public partial class LobbyManager : MonoBehaviour
 			if (storeItem == null)
 				continue;
 
-			PlayerInventory.SkillSlot itemInfo = PlayerInventory.inst.GetItemInfo(localTankSlot, idx);
+			PlayerInventory.SkillSlot itemInfo = PlayerInventory.inst.GetItemInfo(localCharSlot, idx);
 			if (itemInfo == null)
 			{
 				// Level is compared with >=, so an item requiring level 5 is granted at exactly
 				// level 5.
 				int userLvl = PlayerInventory.inst.GetChlevel();
 				if (userLvl >= storeItem.level)
-					StartCoroutine(MatchmakingService.inst.AddItemInfo(localTankSlot, storeItem.idx, 0, 0));
+					StartCoroutine(MatchmakingService.inst.AddItemInfo(localCharSlot, storeItem.idx, 0, 0));
 			}
 		}
 	}
@@ -385,7 +385,7 @@ public partial class LobbyManager : MonoBehaviour
 	/// </summary>
 	void AssignSupplyCounts()
 	{
-		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetEventDataInfo(localTankSlot);
+		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetEventDataInfo(localCharSlot);
 		if (listData == null)
 			return;
 
@@ -413,22 +413,22 @@ public partial class LobbyManager : MonoBehaviour
 		}
 
 		// Both weapon slots are always written, so a slot with no equipped entry is cleared to 0.
-		PlayerInventory.WeaponSlot first = PlayerInventory.inst.GetWeaponSlot(localTankSlot, 0);
+		PlayerInventory.WeaponSlot first = PlayerInventory.inst.GetWeaponSlot(localCharSlot, 0);
 		if (first != null)
 			first.idx = firstSlot;
 
-		PlayerInventory.WeaponSlot second = PlayerInventory.inst.GetWeaponSlot(localTankSlot, 1);
+		PlayerInventory.WeaponSlot second = PlayerInventory.inst.GetWeaponSlot(localCharSlot, 1);
 		if (second != null)
 			second.idx = secondSlot;
 	}
 
 	void UpdateCharSlots()
 	{
-		int maxCharSlot = PlayerInventory.inst.GetMaxApk(localTankSlot);
+		int maxCharSlot = PlayerInventory.inst.GetMaxApk(localCharSlot);
 		Debug.Log("UpdateCharSlot = " + maxCharSlot);
 		for (int idx = 0; idx < maxCharSlot; idx++)
 		{
-			PlayerInventory.InventoryEntry userInfo = PlayerInventory.inst.GetItemInfoSlot(localTankSlot, idx);
+			PlayerInventory.InventoryEntry userInfo = PlayerInventory.inst.GetItemInfoSlot(localCharSlot, idx);
 			if (userInfo == null)
 				continue;
 
@@ -437,7 +437,7 @@ public partial class LobbyManager : MonoBehaviour
 			if (userInfo.equipSlot <= 0)
 				continue;
 
-			PlayerInventory.WeaponSlot slotInfo = PlayerInventory.inst.GetWeaponSlot(localTankSlot, userInfo.equipSlot - 1);
+			PlayerInventory.WeaponSlot slotInfo = PlayerInventory.inst.GetWeaponSlot(localCharSlot, userInfo.equipSlot - 1);
 			if (slotInfo == null)
 				continue;
 
@@ -448,10 +448,10 @@ public partial class LobbyManager : MonoBehaviour
 
 	void AttachWeaponManager()
 	{
-		// The component is added first so WeaponManager.inst exists for the next line; m_listTank
-		// must have an entry at localTankSlot or the index throws.
+		// The component is added first so WeaponManager.inst exists for the next line; m_listChar
+		// must have an entry at localCharSlot or the index throws.
 		WeaponManager weaponManager = gameObject.AddComponent(typeof(WeaponManager)) as WeaponManager;
-		WeaponManager.inst.SetEquipNode(m_listTank[localTankSlot]);
+		WeaponManager.inst.SetEquipNode(m_listChar[localCharSlot]);
 	}
 	#endregion
 
@@ -470,7 +470,7 @@ public partial class LobbyManager : MonoBehaviour
 				positionX = 0.355f;
 
 			videoNode.CreateVideoObject(new Vector3(positionX, 0.08f, 0.89f), new Vector3(0.37f, 0.1f, 1f), m_mainCamera.transform);
-			VideoManager.inst.LoadYoutube(localTankSlot);
+			VideoManager.inst.LoadYoutube(localCharSlot);
 		}
 	}
 

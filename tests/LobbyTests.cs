@@ -42,8 +42,8 @@ public class LobbyTests
 		Engine.Run(2);
 	}
 
-	static string ShownOn(LobbyManager lm, int tank, int mount) =>
-		lm.m_listTank[tank].GetComponent<EquipNode>().getTargetTransform(mount).GetComponentsInChildren<Renderer>()
+	static string ShownOn(LobbyManager lm, int character, int mount) =>
+		lm.m_listChar[character].GetComponent<EquipNode>().getTargetTransform(mount).GetComponentsInChildren<Renderer>()
 			.Where(r => r.enabled).Select(r => r.gameObject.name).SingleOrDefault();
 
 	[Fact]
@@ -54,8 +54,8 @@ public class LobbyTests
 		Assert.Equal("127.0.0.9", NetworkClient.PhotonServerSettings.ServerAddress);
 		Assert.Equal(ClientState.JoinedLobby, NetworkClient.connectionStateDetailed);
 		Assert.Equal("Tester", NetworkClient.playerName);
-		Assert.True(lm.m_listTank[0].activeSelf);
-		Assert.False(lm.m_listTank[1].activeSelf);
+		Assert.True(lm.m_listChar[0].activeSelf);
+		Assert.False(lm.m_listChar[1].activeSelf);
 		Assert.Equal("lobby_char_0", lm.GetComponent<VideoNode>().clip);
 		// the expired entry is reset and leaves the second slot; the running one stays in the first
 		Assert.Equal(0, Inv.GetGischaUnlock(0, 7).state);
