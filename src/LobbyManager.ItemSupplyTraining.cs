@@ -117,7 +117,7 @@ public partial class LobbyManager : MonoBehaviour
 		// expiry line. Both owned states offer Equip.
 		int state = 0;
 		string buttonText = "Buy";
-		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localCharSlot, item.id);
+		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetWeaponEntry(localCharSlot, item.id);
 		if (entry != null)
 		{
 			state = entry.state;

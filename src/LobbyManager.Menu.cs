@@ -118,7 +118,7 @@ public partial class LobbyManager : MonoBehaviour
 	// the level unlock buys one day
 	void MarkPurchased(ItemCatalog.CatalogItem item)
 	{
-		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetGischaUnlock(localCharSlot, item.id);
+		PlayerInventory.InventoryEntry entry = PlayerInventory.inst.GetWeaponEntry(localCharSlot, item.id);
 		if (entry == null)
 			PlayerInventory.inst.slots[localCharSlot].entries[item.id] = entry = new PlayerInventory.InventoryEntry { idx = item.id, EndDate = 86400 };
 		entry.state = 1;
@@ -126,7 +126,7 @@ public partial class LobbyManager : MonoBehaviour
 
 	void EquipItem(int tab, PlayerInventory.InventoryEntry entry)
 	{
-		foreach (PlayerInventory.InventoryEntry e in PlayerInventory.inst.GetEventDataInfo(localCharSlot).Values)
+		foreach (PlayerInventory.InventoryEntry e in PlayerInventory.inst.GetWeaponEntries(localCharSlot).Values)
 		{
 			if (e != null && e.equipSlot == tab + 1)
 				e.equipSlot = 0;

@@ -239,8 +239,8 @@ public partial class LobbyManager : MonoBehaviour {
 				int iRank = record.idx -1;
 				GUI.Label(rc2, record.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
 				
-				PlayerInventory.InventoryEntry rank = PlayerInventory.inst.GetGischaUnlock(localCharSlot, iRank);
-				rank = PlayerInventory.inst.GetGischaUnlock(localCharSlot, iRank);
+				PlayerInventory.InventoryEntry rank = PlayerInventory.inst.GetWeaponEntry(localCharSlot, iRank);
+				rank = PlayerInventory.inst.GetWeaponEntry(localCharSlot, iRank);
 				
 				if (rank != null)
 				{
@@ -306,7 +306,7 @@ public partial class LobbyManager : MonoBehaviour {
 				GUI.DrawTexture( new Rect( rc3.x + rc3.width*0.05f, rc3.y, rc3.width*0.25f, rc3.height), weapon.refTextureSource);
 				GUI.Label( new Rect( rc3.x + rc3.width*0.35f, rc3.y, rc3.width, rc3.height), weapon.name, ScreenLayout.inst.GetSkin().GetStyle( "Text8"));
 				Rect rc4 = new Rect( rc3.x + rc3.width*0.65f, rc3.y, rc3.height, rc3.height);
-				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localCharSlot, i);
+				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetWeaponEntry(localCharSlot, i);
 				if (unlock != null )
 				{
 					characterSlot = unlock;
@@ -354,7 +354,7 @@ public partial class LobbyManager : MonoBehaviour {
 		{
 			if (!bUnlock)
 			{
-				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetGischaUnlock(localCharSlot, selectedWeapon.id);
+				PlayerInventory.InventoryEntry unlock = PlayerInventory.inst.GetWeaponEntry(localCharSlot, selectedWeapon.id);
 				if (unlock == null)
 				{
 					int iMaxRank = PlayerInventory.inst.GetMaxRank();

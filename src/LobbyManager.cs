@@ -311,7 +311,7 @@ public partial class LobbyManager : MonoBehaviour
 	/// </summary>
 	void RefreshRoomStates()
 	{
-		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetEventDataInfo(localCharSlot);
+		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetWeaponEntries(localCharSlot);
 		if (listData == null)
 			return;
 
@@ -385,7 +385,7 @@ public partial class LobbyManager : MonoBehaviour
 	/// </summary>
 	void AssignSupplyCounts()
 	{
-		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetEventDataInfo(localCharSlot);
+		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetWeaponEntries(localCharSlot);
 		if (listData == null)
 			return;
 
@@ -424,25 +424,25 @@ public partial class LobbyManager : MonoBehaviour
 
 	void UpdateCharSlots()
 	{
-		int maxCharSlot = PlayerInventory.inst.GetMaxApk(localCharSlot);
-		Debug.Log("UpdateCharSlot = " + maxCharSlot);
-		for (int idx = 0; idx < maxCharSlot; idx++)
+		int entryCount = PlayerInventory.inst.GetWeaponEntryCount(localCharSlot);
+		Debug.Log("UpdateCharSlot = " + entryCount);
+		for (int idx = 0; idx < entryCount; idx++)
 		{
-			PlayerInventory.InventoryEntry userInfo = PlayerInventory.inst.GetItemInfoSlot(localCharSlot, idx);
-			if (userInfo == null)
+			PlayerInventory.InventoryEntry weaponEntry = PlayerInventory.inst.GetWeaponEntryAt(localCharSlot, idx);
+			if (weaponEntry == null)
 				continue;
 
 			// equipSlot is one-based; a value of 1 maps to weapon slot 0, and 0 or less means
 			// nothing equipped.
-			if (userInfo.equipSlot <= 0)
+			if (weaponEntry.equipSlot <= 0)
 				continue;
 
-			PlayerInventory.WeaponSlot slotInfo = PlayerInventory.inst.GetWeaponSlot(localCharSlot, userInfo.equipSlot - 1);
+			PlayerInventory.WeaponSlot slotInfo = PlayerInventory.inst.GetWeaponSlot(localCharSlot, weaponEntry.equipSlot - 1);
 			if (slotInfo == null)
 				continue;
 
 			Debug.Log(slotInfo.name);
-			slotInfo.idx = userInfo.idx + 1;
+			slotInfo.idx = weaponEntry.idx + 1;
 		}
 	}
 

@@ -64,14 +64,14 @@ public class PlayerInventory {
 	public WeaponSlot GetWeaponSlot(int slot, int i) { return i >= 0 && i < 2 ? slots[slot].weapons[i] : null; }
 	public PlayerRecord GetWeaponRecord(int slot) { return slots[slot].record; }
 
-	public Dictionary<int, InventoryEntry> GetEventDataInfo(int slot) { return slots[slot].entries; }
-	public InventoryEntry GetGischaUnlock(int slot, int item) {
+	public Dictionary<int, InventoryEntry> GetWeaponEntries(int slot) { return slots[slot].entries; }
+	public InventoryEntry GetWeaponEntry(int slot, int item) {
 		InventoryEntry e;
 		slots[slot].entries.TryGetValue(item, out e);
 		return e;
 	}
-	public int GetMaxApk(int slot) { return slots[slot].entries.Count; }
-	public InventoryEntry GetItemInfoSlot(int slot, int n) { return slots[slot].entries.Values.ElementAt(n); }
+	public int GetWeaponEntryCount(int slot) { return slots[slot].entries.Count; }
+	public InventoryEntry GetWeaponEntryAt(int slot, int n) { return slots[slot].entries.Values.ElementAt(n); }
 
 	public Dictionary<int, SkillSlot> GetQuestDataInfo(int slot) { return slots[slot].skills; }
 	public SkillSlot GetSkillSlot(int slot, int skill) {

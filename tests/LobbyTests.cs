@@ -58,7 +58,7 @@ public class LobbyTests
 		Assert.False(lm.m_listChar[1].activeSelf);
 		Assert.Equal("lobby_char_0", lm.GetComponent<VideoNode>().clip);
 		// the expired entry is reset and leaves the second slot; the running one stays in the first
-		Assert.Equal(0, Inv.GetGischaUnlock(0, 7).state);
+		Assert.Equal(0, Inv.GetWeaponEntry(0, 7).state);
 		Assert.Equal(4, Inv.GetWeaponSlot(0, 0).idx);
 		Assert.Equal(0, Inv.GetWeaponSlot(0, 1).idx);
 		Assert.Equal("prefKA74U(Clone)", ShownOn(lm, 0, 0));
@@ -193,7 +193,7 @@ public class LobbyTests
 		Assert.True(Shows("Required Level: 8") && Shows("80", "Button") && Shows(gem >= 80 ? "ui_lobby_gem" : "ui_lobby_gem_disable"));
 		Click("80", "Button");
 		Assert.Equal(gem >= 80 ? gem - 80 : gem, Inv.gem);
-		Assert.Equal(gem >= 80, Inv.GetGischaUnlock(0, 4) != null);
+		Assert.Equal(gem >= 80, Inv.GetWeaponEntry(0, 4) != null);
 	}
 
 	[Theory]

@@ -57,7 +57,7 @@ public class MatchmakingService {
 	}
 
 	public IEnumerator BuyItem(int slot, int itemId, int seconds) {
-		PlayerInventory.InventoryEntry e = PlayerInventory.inst.GetGischaUnlock(slot, itemId);
+		PlayerInventory.InventoryEntry e = PlayerInventory.inst.GetWeaponEntry(slot, itemId);
 		if (e == null)
 			PlayerInventory.inst.slots[slot].entries[itemId] = e = new PlayerInventory.InventoryEntry { idx = itemId };
 		e.state = 1;
@@ -79,7 +79,7 @@ public class MatchmakingService {
 
 	// a timed entry whose time is up expires
 	public IEnumerator UpdateContractInfo(int slot, int idx) {
-		PlayerInventory.InventoryEntry e = PlayerInventory.inst.GetGischaUnlock(slot, idx);
+		PlayerInventory.InventoryEntry e = PlayerInventory.inst.GetWeaponEntry(slot, idx);
 		if (e != null && e.state == 1 && e.EndDate <= 0) {
 			e.state = 0;
 			e.equipSlot = 0;
