@@ -231,20 +231,20 @@ public partial class LobbyManager : MonoBehaviour {
 			GUI.color = (i == selectedTab) ? new Color (1,1,1,1f) : new Color(1,1,1,0.8f);
 			GUI.Label(new Rect(rc2.x+rc2.width*0.05f, rc2.y-rc2.height*0.4f, rc2.width, rc2.height), text02, ScreenLayout.inst.GetSkin().GetStyle( "Text8"));
 			
-			PlayerInventory.WeaponSlot record = PlayerInventory.inst.GetWeaponSlot(localCharSlot, i);
+			PlayerInventory.WeaponSlot weaponSlot = PlayerInventory.inst.GetWeaponSlot(localCharSlot, i);
 			
-			if (record != null && record.idx > 0)
+			if (weaponSlot != null && weaponSlot.idx > 0)
 			{
 				// The slot's idx is catalog index + 1, so idx 1 maps to item 0; the branch only runs for idx above zero.
-				int iRank = record.idx -1;
-				GUI.Label(rc2, record.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
+				int equippedIndex = weaponSlot.idx -1;
+				GUI.Label(rc2, weaponSlot.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
 				
-				PlayerInventory.InventoryEntry rank = PlayerInventory.inst.GetWeaponEntry(localCharSlot, iRank);
-				rank = PlayerInventory.inst.GetWeaponEntry(localCharSlot, iRank);
+				PlayerInventory.InventoryEntry equippedEntry = PlayerInventory.inst.GetWeaponEntry(localCharSlot, equippedIndex);
+				equippedEntry = PlayerInventory.inst.GetWeaponEntry(localCharSlot, equippedIndex);
 				
-				if (rank != null)
+				if (equippedEntry != null)
 				{
-					ItemCatalog.CatalogItem info = ItemCatalog.inst.GetItem(rank.idx);
+					ItemCatalog.CatalogItem info = ItemCatalog.inst.GetItem(equippedEntry.idx);
 					Texture2D tex = info.refTextureSource;
 					Rect rc6 = new Rect(rc2.x + rc2.width*0.1f, rc2.y, rc2.width*0.8f, rc2.height);
 					GUI.DrawTexture(rc6, tex);

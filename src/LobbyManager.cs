@@ -257,7 +257,7 @@ public partial class LobbyManager : MonoBehaviour
 		RefreshRoomStates();
 		RefreshTimedItems();
 		RequestUnlockedItems();
-		AssignSupplyCounts();
+		AssignWeaponSlots();
 		AttachWeaponManager();
 
 		UpdateWait();
@@ -383,7 +383,7 @@ public partial class LobbyManager : MonoBehaviour
 	/// Only equip slots 1 and 2 are read. Each weapon slot stores the item index plus one, so 0
 	/// means empty; an item with index 4 in slot 1 gives first slot value 5.
 	/// </summary>
-	void AssignSupplyCounts()
+	void AssignWeaponSlots()
 	{
 		Dictionary<int, PlayerInventory.InventoryEntry> listData = PlayerInventory.inst.GetWeaponEntries(localCharSlot);
 		if (listData == null)
