@@ -39,8 +39,7 @@ public partial class LobbyManager : MonoBehaviour {
 			// title, and each column sits 26% of the panel width to the right of the previous one.
 			for (int i = 0; i < 3; i ++)
 			{
-				int iWert = win;
-				string strWert = iWert.ToString();
+				string strWert = win.ToString();
 				switch(i)
 				{
 				case 1:
@@ -50,8 +49,7 @@ public partial class LobbyManager : MonoBehaviour {
 					// Float division, so a zero loss count yields Infinity (or NaN at 0/0); the
 					// checks below replace those results. Example: 7 wins and 2 losses show
 					// "3.50".
-					float kr = (float)((float)win/(float)lose);
-					strWert = string.Format("{0:F2}", kr);
+					strWert = string.Format("{0:F2}", (float)win/lose);
 					// Win is checked first so that 0 wins and 0 losses show "0" rather than "INF".
 					if (win == 0)
 						strWert = "0";
@@ -83,8 +81,7 @@ public partial class LobbyManager : MonoBehaviour {
 			
 			for (int i = 0; i < 3; i ++)
 			{
-				int iWert = kill;
-				string strWert = iWert.ToString();
+				string strWert = kill.ToString();
 				switch(i)
 				{
 				case 1:
@@ -240,7 +237,6 @@ public partial class LobbyManager : MonoBehaviour {
 				GUI.Label(rc2, weaponSlot.idx.ToString(), ScreenLayout.inst.GetSkin().GetStyle ("Text18Italic"));
 				
 				PlayerInventory.InventoryEntry equippedEntry = PlayerInventory.inst.GetWeaponEntry(localCharSlot, equippedIndex);
-				equippedEntry = PlayerInventory.inst.GetWeaponEntry(localCharSlot, equippedIndex);
 				
 				if (equippedEntry != null)
 				{

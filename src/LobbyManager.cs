@@ -450,7 +450,7 @@ public partial class LobbyManager : MonoBehaviour
 	{
 		// The component is added first so WeaponManager.inst exists for the next line; m_listChar
 		// must have an entry at localCharSlot or the index throws.
-		WeaponManager weaponManager = gameObject.AddComponent(typeof(WeaponManager)) as WeaponManager;
+		gameObject.AddComponent<WeaponManager>();
 		WeaponManager.inst.SetEquipNode(m_listChar[localCharSlot]);
 	}
 	#endregion
