@@ -75,9 +75,9 @@ public partial class LobbyManager : MonoBehaviour
 			if (j < 5)
 			{
 				GUI.Label(lRect2, value.ToString(), ScreenLayout.inst.GetSkin().GetStyle("Text8"));
-				// For slot 1 with class 3, accuracy gets a "+5" bonus drawn as an orange extension
+				// For a Recon with a sniper, accuracy gets a "+5" bonus drawn as an orange extension
 				// of 0.05 (5 of 100) after the white bar.
-				if (localCharSlot == 1 && item.classIndex == 3 && j == 1)
+				if (localCharSlot == (int)PlayerNode.CLASSTYPE.RECON && item.classIndex == (int)GearManager.GEARTYPE.SNIPER && j == 1)
 				{
 					nextraw = 0.05f;
 					GUI.color = new Color(1, 0.5f, 0, 1);

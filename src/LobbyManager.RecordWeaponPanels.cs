@@ -285,8 +285,8 @@ public partial class LobbyManager : MonoBehaviour {
 				GUI.color = ( i == selectedItem) ? new Color ( 0.6f, 0.5f, 0.3f, 0.9f ) : new Color ( 0,0,0,0.3f);
 				GUI.DrawTexture(rc3,  m_imgList[1]);
 				
-				// These four types get a white line across the top of their row.
-				if( weapon.internalType == 0 || weapon.internalType == 7 || weapon.internalType == 11 || weapon.internalType == 15)
+				// The first model of each weapon type gets a white line across the top of its row.
+				if( weapon.internalType == (int)GearManager.GEARMODEL.M4A1 || weapon.internalType == (int)GearManager.GEARMODEL.UMP9 || weapon.internalType == (int)GearManager.GEARMODEL.M37 || weapon.internalType == (int)GearManager.GEARMODEL.M21)
 				{
 					GUI.color = Color.white;
 					GUI.DrawTexture(new Rect(rc3.x, rc3.y, rc3.width*0.7f,2),  m_imgList[1]);
