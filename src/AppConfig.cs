@@ -16,5 +16,5 @@ public class AppConfig {
 
 	// the last match outcome: 1 kicked, 2 matching failed, 3 match already started
 	public int GetMatchFail() { return PlayerPrefs.GetInt("MatchFail", 0); }
-	public void Check_FailKick(int value) { PlayerPrefs.SetInt("MatchFail", value); }
+	public void SetMatchFail(int value) { PlayerPrefs.SetInt("MatchFail", value); }
 }

@@ -156,13 +156,13 @@ public partial class LobbyManager : MonoBehaviour {
 		// Start Battle appears only when the slot has a record and no popup is open.
 		if (record != null && popupType == POPUPTYPE.NONE)
 		{
-			Color oldcolor = Color.white;
+			Color pulseColor = Color.white;
 			// PingPong runs from 0 to 1 and back once per second at this speed, so alpha pulses
 			// between 0.3 and 1.3.
-			oldcolor.a = 0.3f + Mathf.PingPong( Time.time*2.0f,1.0f);
+			pulseColor.a = 0.3f + Mathf.PingPong( Time.time*2.0f,1.0f);
 			
 			Rect rc3 = new Rect(Screen.width*0.5f-rc.width*0.5f, Screen.height-rc.height*0.4f, rc.width, rc.height*0.14f);
-			if (PushButton(rc3, "Start Battle", oldcolor, true))
+			if (PushButton(rc3, "Start Battle", pulseColor, true))
 			{
 				if (!isSupplyOpen)
 					QuickJoin ();

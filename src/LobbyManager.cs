@@ -287,7 +287,7 @@ public partial class LobbyManager : MonoBehaviour
 		switch (AppConfig.inst.GetMatchFail())
 		{
 			case 1:
-				AppConfig.inst.Check_FailKick(0);
+				AppConfig.inst.SetMatchFail(0);
 				break;
 			case 2:
 				ShowPopUp(POPUPTYPE.OK, "Matching failed");
