@@ -96,7 +96,7 @@ public partial class LobbyManager : MonoBehaviour
 
 	void QuickJoin()
 	{
-		NetworkClient.JoinRandomRoom();
+		PhotonNetwork.JoinRandomRoom();
 	}
 
 	void SpendCurrency(int type, int price)

@@ -103,21 +103,21 @@ public partial class LobbyManager : MonoBehaviour
 	void Awake()
 	{
 		Debug.Log(AppConfig.inst.ServerAddress);
-		NetworkClient.PhotonServerSettings.ServerAddress = AppConfig.inst.ServerAddress;
-		NetworkClient.automaticallySyncScene = true;
+		PhotonNetwork.PhotonServerSettings.ServerAddress = AppConfig.inst.ServerAddress;
+		PhotonNetwork.automaticallySyncScene = true;
 
 		// Connect only while the client is still in its freshly created state, so returning to the
 		// lobby with a live connection does not reconnect.
-		if (NetworkClient.connectionStateDetailed == ClientState.PeerCreated)
+		if (PhotonNetwork.connectionStateDetailed == ClientState.PeerCreated)
 		{
-			NetworkClient.ConnectUsingSettings("0.9");
+			PhotonNetwork.ConnectUsingSettings("0.9");
 		}
 
 		// A client with no name gets a random label such as "Guest4821"; Start overwrites it with
 		// the stored nickname anyway.
-		if (string.IsNullOrEmpty(NetworkClient.playerName))
+		if (string.IsNullOrEmpty(PhotonNetwork.playerName))
 		{
-			NetworkClient.playerName = "Guest" + UnityEngine.Random.Range(1, 9999);
+			PhotonNetwork.playerName = "Guest" + UnityEngine.Random.Range(1, 9999);
 		}
 	}
 
@@ -234,7 +234,7 @@ public partial class LobbyManager : MonoBehaviour
 
 		ChangeCameraType(CAMERATYPE.MAIN);
 
-		NetworkClient.playerName = AppConfig.inst.Nickname();
+		PhotonNetwork.playerName = AppConfig.inst.Nickname();
 		playerNameCache = AppConfig.inst.Nickname();
 
 		UpdateCharSlots();

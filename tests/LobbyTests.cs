@@ -19,8 +19,8 @@ public class LobbyTests
 		File.WriteAllText(path, account);
 		File.WriteAllText(PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "lobby-tests.prefs"),
 			"AccountFile=" + path + "\nServerAddress=127.0.0.9\nNickname=Tester\nLobbyCharSlot=" + slot + "\nMatchFail=" + matchFail);
-		NetworkClient.connectionStateDetailed = ClientState.PeerCreated;
-		NetworkClient.playerName = null;
+		PhotonNetwork.connectionStateDetailed = ClientState.PeerCreated;
+		PhotonNetwork.playerName = null;
 		MatchmakingService.inst = new MatchmakingService();
 		LobbyScene.Build(new string[0]);
 		LobbyManager lm = Object.FindObjectOfType<LobbyManager>();
@@ -51,9 +51,9 @@ public class LobbyTests
 	{
 		LobbyManager lm = Lobby(matchFail: 2);
 
-		Assert.Equal("127.0.0.9", NetworkClient.PhotonServerSettings.ServerAddress);
-		Assert.Equal(ClientState.JoinedLobby, NetworkClient.connectionStateDetailed);
-		Assert.Equal("Tester", NetworkClient.playerName);
+		Assert.Equal("127.0.0.9", PhotonNetwork.PhotonServerSettings.ServerAddress);
+		Assert.Equal(ClientState.JoinedLobby, PhotonNetwork.connectionStateDetailed);
+		Assert.Equal("Tester", PhotonNetwork.playerName);
 		Assert.True(lm.m_listChar[0].activeSelf);
 		Assert.False(lm.m_listChar[1].activeSelf);
 		Assert.Equal("lobby_char_0", lm.GetComponent<VideoNode>().clip);
@@ -88,7 +88,7 @@ public class LobbyTests
 		foreach (string s in new[] { "WIN", "7", "LOSE", "2", "W/L", "3.50", "KILL", "40", "HEAD", "12", "SURVIVE", "5" })
 			Assert.True(Shows(s), s);
 		Click("Start Battle");
-		Assert.Equal(ClientState.Joined, NetworkClient.connectionStateDetailed);
+		Assert.Equal(ClientState.Joined, PhotonNetwork.connectionStateDetailed);
 	}
 
 	[Theory]

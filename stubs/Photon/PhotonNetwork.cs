@@ -7,7 +7,7 @@ public enum ClientState
 	Joined,
 }
 
-public static class NetworkClient
+public static class PhotonNetwork
 {
 	public class ServerSettings
 	{
