@@ -244,28 +244,26 @@ public class GearManager : MonoBehaviour {
 		switch(weapon.weaponType) {
 			case (int)GEARTYPE.SMG:
 				type = GEARTYPE.SMG;
-				// Catalog fields are mapped to AddWeapon in this order: weaponOUT is the magazine,
-				// weaponAmmo the total, weaponMAXRANGE the recoil, weaponRPM the spread, weaponACC
-				// the damage and weaponFireDelay the interval in milliseconds. Shotguns and
-				// snipers pass 0.5 as reloadDuration.
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
+				// weaponAmmo is the total ammo and weaponFireDelay the interval in milliseconds.
+				// Shotguns and snipers pass 0.5 as reloadDuration.
+				AddWeapon(type, weapon.weaponNum, weapon.weaponMagazine, weapon.weaponAmmo, weapon.weaponRecoil, weapon.weaponSpread, weapon.weaponDamage, 0.0f, weapon.weaponFireDelay);	
 				break;
 			case (int)GEARTYPE.SHOTGUN:
 				type = GEARTYPE.SHOTGUN;
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.5f, weapon.weaponFireDelay);
+				AddWeapon(type, weapon.weaponNum, weapon.weaponMagazine, weapon.weaponAmmo, weapon.weaponRecoil, weapon.weaponSpread, weapon.weaponDamage, 0.5f, weapon.weaponFireDelay);
 				break;
 			case (int)GEARTYPE.SNIPER:
 				type = GEARTYPE.SNIPER;
-				float accBase = weapon.weaponRPM;
+				float accBase = weapon.weaponSpread;
 
 				// 리콘인 경우 정탄 보정 + 5
 				if(m_idxClass == PlayerNode.CLASSTYPE.RECON) {
 					accBase += 5.0f;
 				}
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, accBase, weapon.weaponACC, 0.5f, weapon.weaponFireDelay);	
+				AddWeapon(type, weapon.weaponNum, weapon.weaponMagazine, weapon.weaponAmmo, weapon.weaponRecoil, accBase, weapon.weaponDamage, 0.5f, weapon.weaponFireDelay);	
 				break;
 			default:
-				AddWeapon(type, weapon.weaponNum, weapon.weaponOUT, weapon.weaponAmmo, weapon.weaponMAXRANGE, weapon.weaponRPM, weapon.weaponACC, 0.0f, weapon.weaponFireDelay);	
+				AddWeapon(type, weapon.weaponNum, weapon.weaponMagazine, weapon.weaponAmmo, weapon.weaponRecoil, weapon.weaponSpread, weapon.weaponDamage, 0.0f, weapon.weaponFireDelay);	
 				break;
 		}
 	}
@@ -880,8 +878,8 @@ public class GearManager : MonoBehaviour {
 			if(weapon == null) {
 				continue;
 			}
-			m_list[i].clipSize = weapon.weaponOUT;
-			m_list[i].reserveAmmo = weapon.weaponAmmo - weapon.weaponOUT;
+			m_list[i].clipSize = weapon.weaponMagazine;
+			m_list[i].reserveAmmo = weapon.weaponAmmo - weapon.weaponMagazine;
 		}
 	}
 

@@ -24,11 +24,11 @@ public class ItemCatalog {
 		public int		weaponType;				// 0 rifle, 1 SMG, 2 shotgun, 3 sniper
 		public int		classIndex;				// same as weaponType
 		public int		level;
-		public int		weaponOUT;				// magazine
+		public int		weaponMagazine;
 		public int		weaponAmmo;				// total ammo, magazine included
-		public float	weaponMAXRANGE;			// recoil
-		public float	weaponRPM;				// spread (accuracy 0..100)
-		public int		weaponACC;				// damage
+		public float	weaponRecoil;
+		public float	weaponSpread;			// accuracy 0..100
+		public int		weaponDamage;
 		public float	weaponFireDelay;		// fire interval in ms
 		public int		priceType;				// 0 gold, 1 gem
 		public int		goldPrice;
@@ -72,13 +72,13 @@ public class ItemCatalog {
 				w.name = f[1];
 				w.weaponType = w.classIndex = I(f[2]);
 				w.level = I(f[3]);
-				w.weaponOUT = w.ammo = I(f[4]);
+				w.weaponMagazine = w.ammo = I(f[4]);
 				w.weaponAmmo = w.maxAmmo = I(f[5]);
 				w.recoil = I(f[6]);
-				w.weaponMAXRANGE = w.recoil;
+				w.weaponRecoil = w.recoil;
 				w.accuracy = I(f[7]);
-				w.weaponRPM = w.accuracy;
-				w.weaponACC = w.damage = I(f[8]);
+				w.weaponSpread = w.accuracy;
+				w.weaponDamage = w.damage = I(f[8]);
 				w.weaponFireDelay = I(f[9]);
 				w.refire = I(f[10]);
 				w.weight = I(f[11]);

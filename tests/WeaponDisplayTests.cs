@@ -139,7 +139,7 @@ public class WeaponDisplayTests
 			Assert.Equal(i, w.weaponNum);
 			Assert.Equal(i, w.internalType);
 			Assert.Equal(types[i], w.weaponType);
-			Assert.InRange(w.weaponOUT, 1, w.weaponAmmo);
+			Assert.InRange(w.weaponMagazine, 1, w.weaponAmmo);
 			Assert.InRange(w.accuracy, 0, 100);
 			Assert.NotNull(w.icon);
 		}
