@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The level's soldiers: the scene's PlayerNodes, their sides and hit-point counters.
+// The level's soldiers: the scene's PlayerNodes, their sides and scores from hits.
 public class PlayerManager : MonoBehaviour {
     public static PlayerManager inst;
-    private Dictionary<int, HitPointCounter> m_dicCounter = new Dictionary<int, HitPointCounter>();
+    private Dictionary<int, ScoreCounter> m_dicCounter = new Dictionary<int, ScoreCounter>();
     void Awake() {
         inst = this;
     }
@@ -49,11 +49,11 @@ public class PlayerManager : MonoBehaviour {
             }
         }
     }
-    // the hit-point counter of an actor
-    public HitPointCounter GetHitPointCounter(int actorNr) {
-        HitPointCounter counter;
+    // the score counter of an actor
+    public ScoreCounter GetScoreCounter(int actorNr) {
+        ScoreCounter counter;
         if (!m_dicCounter.TryGetValue(actorNr, out counter)) {
-            counter = new HitPointCounter();
+            counter = new ScoreCounter();
             m_dicCounter[actorNr] = counter;
         }
         return counter;

@@ -539,11 +539,11 @@ public partial class PlayerNode : Photon.MonoBehaviour {
             if (fPower > 0f) {
                 this.ShowHitHighlight(target);
             }
-            HitPointCounter counter = PlayerManager.inst.GetHitPointCounter(shooter.actorNr);
+            ScoreCounter counter = PlayerManager.inst.GetScoreCounter(shooter.actorNr);
             if (counter != null) {
                 int point = (int)(fPower * 0.1f);
                 if (point > 0) {
-                    HitPoints.AddPoints(counter, point);
+                    Scores.AddPoints(counter, point);
                 }
             }
         }

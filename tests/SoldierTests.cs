@@ -170,7 +170,7 @@ public class SoldierTests
 			Assert.InRange(damage, min, max);
 			Assert.Contains(Debug.Lines, l => l.StartsWith("Damage = ") && l.Contains(type));
 			Assert.Contains("Ammo = 29 / 120", Debug.Lines);
-			Assert.Equal((int)(damage * 0.1f), PlayerManager.inst.GetHitPointCounter(1).m_nPoint);
+			Assert.Equal((int)(damage * 0.1f), PlayerManager.inst.GetScoreCounter(1).m_nPoint);
 		}
 
 		// same side (odd actor numbers): no damage

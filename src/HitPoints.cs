@@ -1,6 +1,0 @@
-public static class HitPoints {
-    // adds points to a hit-point counter
-    public static void AddPoints(HitPointCounter counter, int points) {
-        counter.m_nPoint += points;
-    }
-}
